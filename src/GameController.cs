@@ -1195,7 +1195,7 @@ public class GameController : MonoBehaviour {
                 if (thisGameItem != null) {
                     if (thisGameItem.isRoundMove && thisGameItem.inLattice.y >= showY) {
                         switch (thisGameItem.roundMoveData.moveType) {
-                            case ItemMapMoveType.CurrentToAround:
+                            case ItemMapMoveType.AroundRandom:
                                 List<Lattice> getAroundLattices = latticeMatrix.GetAroundLattices(thisGameItem.inLattice.x, thisGameItem.inLattice.y);
                                 //===檢查哪些格子是空的，加入換位置名單
 
@@ -1799,7 +1799,7 @@ public class GameController : MonoBehaviour {
             sameItem = thisDefulLayer.layerObject.GetComponent<GameItem>().item;
         }
         switch (useBooster.boosterType) {
-            case GameBoosterType.Normal:
+            case GameBoosterType.ClearLattice:
                 yield return StartCoroutine(LatticePop(thisLattice, false, sameItem, ItemPopType.StandardPop));
                 break;
             case GameBoosterType.Horizontal:

@@ -88,7 +88,7 @@ public class GameLevel : MonoBehaviour {
 								Item newItem = layer.layerObject == null ? null : layer.layerObject.GetComponent<Item>();
 								// Contains stops an item that sits on several layers or lattices
 								// from being listed twice.
-								if ( newItem != null && !m_mapStandardItems.Contains( newItem ) && newItem.itemType == ItemType.STANDART ) {
+								if ( newItem != null && !m_mapStandardItems.Contains( newItem ) && newItem.itemType == ItemType.Standard ) {
 									m_mapStandardItems.Add( newItem );	
 								}
 							}

@@ -281,7 +281,7 @@ public class GamingData
     /// </summary>
     public bool IsDefulTargetItem(Item thisItem)
     {
-        if (thisItem.itemType == ItemType.Defult)
+        if (thisItem.itemType == ItemType.Standard)
         {
             return this.IsTargetItem(thisItem);
         }

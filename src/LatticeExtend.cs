@@ -227,7 +227,7 @@ public static class LatticeExtend
         {
             Lattice.LatticeLayer layer = thisLattice.GetLayer(a);
             GameItem gameItem = layer.layerObject.GetComponent<GameItem>();
-            if (gameItem.item.itemType != ItemType.StandardItem)
+            if (gameItem.item.itemType != ItemType.Standard)
             {
                 return false;
             }
@@ -390,7 +390,7 @@ public static class LatticeExtend
             // 確認是否有標準類型的道具
             if (thisLattice.GetLayer(a).layerObject != null)
             {
-                if (thisLattice.GetLayer(a).layerObject.GetComponent<GameItem>().item.itemType == ItemType.StandardItem)
+                if (thisLattice.GetLayer(a).layerObject.GetComponent<GameItem>().item.itemType == ItemType.Standard)
                 {
                     return thisLattice.GetLayer(a);
                 }
