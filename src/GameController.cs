@@ -1780,6 +1780,16 @@ public class GameController : MonoBehaviour {
     /// 選擇遊戲道具(表示現在進行選Prop階段)
     /// </summary>
     private void ChooseGameBooster() {
+        //===點選的格子(只選標準物件)
+        if (Input.GetMouseButtonDown(0) && onMouseClickLattice != null) {
+            Vector3 mW = itemCamera.ScreenToWorldPoint(new Vector3(Input.mousePosition.x, Input.mousePosition.y, 40f));
+            RaycastHit2D hit = Physics2D.CircleCast(mW, 1f, Vector2.up, 0f);
+            if (hit.collider != null && hit.collider.tag == "Item") {
+                Lattice clickLattice = hit.collider.GetComponent<GameItem>().inLattice;
+                if (LatticeExtend.GetStandardItemLayer(clickLattice) != null)
+                    onMouseClickLattice(clickLattice);
+            }
+        }
     }
     /// <summary>
     /// 使用道具

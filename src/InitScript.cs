@@ -11,6 +11,9 @@ public class InitScript : MonoBehaviour {
 		Application.targetFrameRate = 300;
 		TimeManager.inter.Init ();
 		PlayerDataManager.inter.Init ();
+		if (gameBoosterManager != null) {
+			gameBoosterManager.Load ();
+		}
         
 		if (string.IsNullOrEmpty (PlayerPrefs.GetString ("FirstOpened"))) {
 			PlayerDataManager.inter.lives = 5;

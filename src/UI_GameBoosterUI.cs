@@ -53,6 +53,7 @@ public class UI_GameBoosterUI : MonoBehaviour
 		switch (type) {
 		case UI_GameBoosterUIType.HideBooster:
 			selectUI.gameObject.SetActive (true);
+			type = UI_GameBoosterUIType.ShowSelect;
 			break;
             
 		case UI_GameBoosterUIType.HideSelect:
@@ -108,6 +109,8 @@ public class UI_GameBoosterUI : MonoBehaviour
 				propsObjectUIRoot.gameObject.SetActive (false);
 				type = UI_GameBoosterUIType.HideBooster;
 
+			} else {
+				propUI.OnClick ();
 			}
 		}
 	}

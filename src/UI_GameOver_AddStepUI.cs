@@ -53,7 +53,13 @@ public class UI_GameOver_AddStepUI : MonoBehaviour {
 
 	private void watchVideoButton_OnClick(GameObject go)
 	{
-		
+		if (PlayerDataManager.inter.playerNewDayData.videoGetMoves >= PlayerDataManager.maxVideoGetMovesCount) {
+			return;
+		}
+		ADManager.ShowVideo ();
+		PlayerDataManager.inter.playerNewDayData.videoGetMoves++;
+		PlayerDataManager.inter.Save ();
+		Add5Moves ();
 	}
 
 	private void get3MovesButton_OnClick(GameObject go)

@@ -72,7 +72,7 @@ public class UI_ShowPropsInfoUI : MonoBehaviour
     /// <summary>
     /// Throws if no booster is set. With none owned, it opens the booster store page.
     /// </summary>
-    void OnClick()
+    public void OnClick()
     {
         if (thisGameBooster.playerOwnCount <= 0)
         {

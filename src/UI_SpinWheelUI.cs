@@ -219,6 +219,10 @@ public class UI_SpinWheelUI : Cyvotor_ComponentSingletonObject<UI_SpinWheelUI>
             }
             else
             {
+                // The free spins are used up: the daily video gives one more.
+                ADManager.ShowVideo();
+                PlayerDataManager.inter.GetSpinWheelForVideo();
+                DoSpinWheel();
                 spinButton.SetGrayShader();
             }
         }

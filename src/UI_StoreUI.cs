@@ -254,6 +254,8 @@ public class UI_StoreUI : MonoBehaviour {
 	private void watchVideoGetDiamondUI_WatchButton_OnClick( GameObject go )
 	{
 		if(!PlayerDataManager.inter.canGetDiamondForVideo){return;}
+		ADManager.ShowVideo();
+		PlayerDataManager.inter.GetDiamondForVideo();
 	}
 
 	//显示礼包界面
@@ -302,7 +304,7 @@ public class UI_StoreUI : MonoBehaviour {
 	private void BuyButton_OnClick( GameObject go )
 	{
 		// This flag is read later in GetBuyGoods, so it must be set before DoBuyGoods runs.
-		if(go == this.dailyGoodsObjectUI.gameObject)
+		if(go == this.dailyGoodsObjectUI.payButton.gameObject)
 		{
 			this.isBuyDailyDiamondGoods = true;
 		}
@@ -334,7 +336,16 @@ public class UI_StoreUI : MonoBehaviour {
 			GetBuyGoods(goods.bonus);
 			break;
 		case BonusType.Money:
-
+			// Paid through the store; unpaid shows the failed popup and gives the store back.
+			Billing.BillingStore.Purchase(goods.goodsAndroidID, paid => {
+				if(paid)
+				{
+					GetBuyGoods(goods.bonus);
+					return;
+				}
+				UI_StoreUI_SuccessfulPurchaseUI.inter.OnPurchaseFailed(goods);
+				this.CancelGoodsGrayShader();
+			});
 			break;
 		}
 	}

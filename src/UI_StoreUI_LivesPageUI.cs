@@ -74,6 +74,8 @@ public class UI_StoreUI_LivesPageUI : MonoBehaviour {
 	private void watchVideoButton_OnClick( GameObject go )
 	{
 		if(!PlayerDataManager.inter.canGetLivesForVideo){return;}
+		ADManager.ShowVideo();
+		PlayerDataManager.inter.GetLivesForVideo();
 	}
 
 }
