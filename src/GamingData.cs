@@ -167,7 +167,8 @@ public class GamingData
                 BonusData bonusData = new BonusData();
                 BonusData curStarReward = curGameLevel.GetReward(starCount-1);
                 BonusData needScoreReward = curGameLevel.GetReward(curGameLevel.starCount - 1);
-                bonusData.CopyData(curStarReward);
+                if (curStarReward != null)
+                    bonusData.CopyData(curStarReward);
                 if (needScoreReward != null)
                 {
                     // Pays only the part above the required tier. Example: the current tier gives

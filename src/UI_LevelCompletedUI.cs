@@ -53,7 +53,8 @@ public class UI_LevelCompletedUI : MonoBehaviour
 
         // levelID is zero-based, so level 0 shows as "1".
         inter.levelLabel.text = (GameController.getGameLevel.levelID + 1).ToString();
-        inter.awardLabel.text = "X" + GameController.gamingData.getCurBonus.count.ToString();
+        BonusData curBonus = GameController.gamingData.getCurBonus;
+        inter.awardLabel.text = "X" + (curBonus == null ? 0 : curBonus.count).ToString();
 
         Cyvotor_AudioManager.inter.StopMusice();
 

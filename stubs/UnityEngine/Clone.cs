@@ -6,6 +6,8 @@ using System.Reflection;
 using System.Runtime.CompilerServices;
 using UnityEngine.Events;
 
+#pragma warning disable SYSLIB0050 // [Serializable] and [NonSerialized] are what Unity's serializer reads
+
 namespace UnityEngine
 {
 	static class Cloner
@@ -167,11 +169,13 @@ namespace UnityEngine
 		}
 
 		static bool IsElementType(Type t) => t.IsPrimitive || t.IsEnum || t == typeof(string) || typeof(Object).IsAssignableFrom(t)
-			|| (t.IsValueType && (t.Assembly == s_stubs || t.IsSerializable)) || IsSerializableClass(t) || typeof(UnityEventBase).IsAssignableFrom(t);
+			|| (t.IsValueType && (t.Assembly == s_stubs || Marked(t))) || IsSerializableClass(t) || typeof(UnityEventBase).IsAssignableFrom(t);
 
-		static bool IsSerializableClass(Type t) => t.IsClass && !t.IsAbstract && t.IsSerializable && !typeof(Delegate).IsAssignableFrom(t)
+		static bool IsSerializableClass(Type t) => t.IsClass && !t.IsAbstract && Marked(t) && !typeof(Delegate).IsAssignableFrom(t)
 			&& !typeof(Object).IsAssignableFrom(t) && t != typeof(string) && !t.IsArray && !(t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>))
 			&& !t.FullName.StartsWith("System.");
+
+		static bool Marked(Type t) => t.IsSerializable;
 
 		// A new instance with its field initializers run (or blank when there is no parameterless constructor).
 		static object Create(Type t)

@@ -53,14 +53,11 @@ namespace UnityEngine
 				if (go.m_transform.m_parent == null && !go.m_keep)
 					DestroyNow(go);
 			s_sceneName = name;
-			Time.timeSinceLevelLoad = 0;
 			Defer(build);
 			Canvas.LayoutAll();
-			SceneManager.RaiseLoaded(SceneManager.GetActiveScene());
 		}
 
 		internal static void RequestScene(string name) { s_pendingScene = name; }
-		internal static bool SceneExists(string name) => s_scenes.ContainsKey(name);
 
 		// Runs an action with Awake/OnEnable held back, then sends them in creation order.
 		internal static void Defer(Action action)
@@ -93,7 +90,7 @@ namespace UnityEngine
 				if (Object.Alive(b) && b.m_onEnabled && !b.m_started)
 					RunStart(b);
 			Pass("Update");
-			RunCoroutines(false);
+			RunCoroutines();
 			foreach (GameObject go in SceneObjects())
 				if (go.activeInHierarchy)
 					for (int i = 0; i < go.m_components.Count; i++)
@@ -103,7 +100,6 @@ namespace UnityEngine
 			GUI.BeginPass();
 			Pass("OnGUI");
 			GUI.EndPass();
-			RunCoroutines(true);
 			for (int i = 0; i < s_destroyQueue.Count; i++) {
 				if (s_destroyQueue[i].Value <= Time.time + 1e-5f) {
 					Object obj = s_destroyQueue[i].Key;
@@ -122,8 +118,8 @@ namespace UnityEngine
 		// Frames until that many unscaled seconds have passed.
 		public static void Wait(float seconds)
 		{
-			float end = Time.unscaledTime + seconds - 1e-4f;
-			while (Time.unscaledTime < end)
+			double end = Time.s_unscaledTime + seconds - 1e-4;
+			while (Time.s_unscaledTime < end)
 				Frame();
 		}
 
@@ -144,7 +140,7 @@ namespace UnityEngine
 			b.m_started = true;
 			MethodInfo m = FindMethod(b.GetType(), "Start", 0);
 			if (m != null && Invoke(b, m, null) is IEnumerator routine)
-				StartCoroutine(b, routine, "Start");
+				StartCoroutine(b, routine);
 		}
 
 		// ---- typed input ----
@@ -234,6 +230,7 @@ namespace UnityEngine
 			}
 			s_objects.Clear();
 			s_behaviours.Clear();
+			Changed();
 			s_pending.Clear();
 			s_coroutines.Clear();
 			s_destroyQueue.Clear();
@@ -255,26 +252,37 @@ namespace UnityEngine
 		// ---- object lists ----
 
 		static bool s_dirty;
+		static int s_version, s_cachedVersion = -1;
+		static GameObject[] s_sceneCache;
+		static MonoBehaviour[] s_behaviourCache;
+
+		// Something was made, destroyed or moved: the cached lists are rebuilt on next use.
+		internal static void Changed() { s_version++; }
 
 		internal static GameObject[] SceneObjects()
 		{
-			Compact();
-			return s_objects.Where(go => !go.isPrefabAsset).ToArray();
+			Refresh();
+			return s_sceneCache;
 		}
 
 		static MonoBehaviour[] Behaviours()
 		{
-			Compact();
-			return s_behaviours.ToArray();
+			Refresh();
+			return s_behaviourCache;
 		}
 
-		static void Compact()
+		static void Refresh()
 		{
-			if (!s_dirty)
+			if (s_dirty) {
+				s_objects.RemoveAll(go => go.m_destroyed);
+				s_behaviours.RemoveAll(b => b.m_destroyed);
+				s_dirty = false;
+			}
+			if (s_cachedVersion == s_version)
 				return;
-			s_objects.RemoveAll(go => go.m_destroyed);
-			s_behaviours.RemoveAll(b => b.m_destroyed);
-			s_dirty = false;
+			s_sceneCache = s_objects.Where(go => !go.isPrefabAsset).ToArray();
+			s_behaviourCache = s_behaviours.ToArray();
+			s_cachedVersion = s_version;
 		}
 
 		internal static int RootIndex(Transform t)
@@ -296,6 +304,7 @@ namespace UnityEngine
 			if (!(c is MonoBehaviour b))
 				return;
 			s_behaviours.Add(b);
+			Changed();
 			if (s_deferDepth > 0) {
 				b.m_pending = true;
 				s_pending.Add(b);
@@ -346,6 +355,7 @@ namespace UnityEngine
 			List<GameObject> sub = root.Subtree();
 			bool[] before = sub.Select(go => go.activeInHierarchy).ToArray();
 			change();
+			Changed();
 			for (int i = 0; i < sub.Count; i++)
 				if (before[i] && !sub[i].activeInHierarchy)
 					foreach (Component c in sub[i].m_components.ToArray())
@@ -368,6 +378,7 @@ namespace UnityEngine
 			if (!Object.Alive(obj))
 				return;
 			s_dirty = true;
+			Changed();
 			if (obj is GameObject go) {
 				List<GameObject> sub = go.Subtree();
 				foreach (GameObject g in sub)
@@ -447,7 +458,7 @@ namespace UnityEngine
 
 		// ---- coroutines ----
 
-		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string methodName)
+		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
 		{
 			if (routine == null)
 				return null;
@@ -455,7 +466,7 @@ namespace UnityEngine
 				Debug.LogError("Coroutine couldn't be started because the game object '" + owner.name + "' is inactive!");
 				return null;
 			}
-			Coroutine co = new Coroutine { m_owner = owner, m_routine = routine, m_methodName = methodName };
+			Coroutine co = new Coroutine { m_owner = owner, m_routine = routine };
 			s_coroutines.Add(co);
 			Step(co);
 			return co;
@@ -470,12 +481,10 @@ namespace UnityEngine
 				}
 		}
 
-		internal static bool HasCoroutine(Predicate<Coroutine> which) => s_coroutines.Exists(which);
-
-		static void RunCoroutines(bool endOfFrame)
+		static void RunCoroutines()
 		{
 			foreach (Coroutine co in s_coroutines.ToArray()) {
-				if (co.m_done || co.m_endOfFrame != endOfFrame)
+				if (co.m_done)
 					continue;
 				if (!Object.Alive(co.m_owner) || !co.m_owner.gameObject.activeInHierarchy) {
 					StopCoroutines(c => c == co);
@@ -511,13 +520,10 @@ namespace UnityEngine
 				}
 				object y = co.m_routine.Current;
 				co.m_waitFor = null;
-				co.m_endOfFrame = false;
 				co.m_resumeFrame = Time.frameCount + 1;
 				co.m_resumeTime = float.NegativeInfinity;
-				if (y is AsyncOperation op && !op.isDone)
-					y = new WaitUntil(() => op.isDone);
 				if (y is IEnumerator nested)
-					y = StartCoroutine(co.m_owner, nested, null);
+					y = StartCoroutine(co.m_owner, nested);
 				if (y is Coroutine inner) {
 					if (inner.m_done)
 						continue;
@@ -525,10 +531,6 @@ namespace UnityEngine
 					inner.m_waiter = co;
 				} else if (y is WaitForSeconds w)
 					co.m_resumeTime = Time.time + w.m_Seconds;
-				else if (y is WaitForEndOfFrame) {
-					co.m_endOfFrame = true;
-					co.m_resumeFrame = Time.frameCount;
-				}
 				return;
 			}
 		}
@@ -542,8 +544,7 @@ namespace UnityEngine
 	{
 		internal MonoBehaviour m_owner;
 		internal IEnumerator m_routine;
-		internal string m_methodName;
-		internal bool m_done, m_endOfFrame;
+		internal bool m_done;
 		internal Coroutine m_waitFor, m_waiter;
 		internal int m_resumeFrame;
 		internal float m_resumeTime;
@@ -554,60 +555,17 @@ namespace UnityEngine
 		internal float m_Seconds;
 		public WaitForSeconds(float seconds) { m_Seconds = seconds; }
 	}
-	public sealed class WaitForEndOfFrame : YieldInstruction { }
-	public sealed class WaitForFixedUpdate : YieldInstruction { }
-
-	public abstract class CustomYieldInstruction : IEnumerator
-	{
-		public abstract bool keepWaiting { get; }
-		public object Current => null;
-		public bool MoveNext() => keepWaiting;
-		public void Reset() { }
-	}
-	public class WaitForSecondsRealtime : CustomYieldInstruction
-	{
-		readonly float m_end;
-		public WaitForSecondsRealtime(float time) { m_end = Time.unscaledTime + time; }
-		public override bool keepWaiting => Time.unscaledTime < m_end;
-	}
-	public sealed class WaitUntil : CustomYieldInstruction
-	{
-		readonly Func<bool> m_predicate;
-		public WaitUntil(Func<bool> predicate) { m_predicate = predicate; }
-		public override bool keepWaiting => !m_predicate();
-	}
-	public sealed class WaitWhile : CustomYieldInstruction
-	{
-		readonly Func<bool> m_predicate;
-		public WaitWhile(Func<bool> predicate) { m_predicate = predicate; }
-		public override bool keepWaiting => m_predicate();
-	}
-
-	public class AsyncOperation : YieldInstruction
-	{
-		public bool isDone { get; internal set; }
-		public float progress => isDone ? 1 : 0.9f;
-		public bool allowSceneActivation { get; set; } = true;
-		public int priority { get; set; }
-		public event Action<AsyncOperation> completed;
-		internal void Complete() { isDone = true; completed?.Invoke(this); }
-	}
 
 	// ---- Time ----
 
 	public static class Time
 	{
-		static double s_time, s_unscaledTime, s_sinceLoad;	// summed in double so long waits stay exact
+		internal static double s_time, s_unscaledTime;	// summed in double so long waits stay exact
 		public static float time => (float)s_time;
 		public static float deltaTime { get; private set; }
 		public static float unscaledTime => (float)s_unscaledTime;
 		public static float unscaledDeltaTime { get; private set; }
 		public static float realtimeSinceStartup => unscaledTime;
-		public static float timeSinceLevelLoad { get { return (float)s_sinceLoad; } internal set { s_sinceLoad = value; } }
-		public static float smoothDeltaTime => deltaTime;
-		public static float fixedDeltaTime { get; set; } = 0.02f;
-		public static float fixedTime => time;
-		public static float maximumDeltaTime { get; set; } = 1f / 3f;
 		public static int frameCount { get; private set; }
 		static float s_timeScale = 1;
 		public static float timeScale { get { return s_timeScale; } set { s_timeScale = Math.Max(0, value); } }
@@ -619,12 +577,11 @@ namespace UnityEngine
 			s_unscaledTime += step;
 			deltaTime = step * s_timeScale;
 			s_time += (double)step * s_timeScale;
-			s_sinceLoad += deltaTime;
 		}
 
 		internal static void Reset()
 		{
-			s_time = s_unscaledTime = s_sinceLoad = 0;
+			s_time = s_unscaledTime = 0;
 			deltaTime = unscaledDeltaTime = 0;
 			frameCount = 0;
 			s_timeScale = 1;
@@ -646,24 +603,13 @@ namespace UnityEngine
 		Vietnamese, ChineseSimplified, ChineseTraditional, Unknown
 	}
 
-	public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
-
 	public static class Application
 	{
 		public static RuntimePlatform platform => RuntimePlatform.WindowsPlayer;
 		public static bool isEditor => false;
 		public static bool isPlaying => true;
-		public static bool isMobilePlatform => false;
-		public static bool isFocused { get; internal set; } = true;
-		public static bool runInBackground { get; set; }
 		public static int targetFrameRate { get; set; } = -1;
 		public static SystemLanguage systemLanguage => SystemLanguage.English;
-		public static NetworkReachability internetReachability => NetworkReachability.ReachableViaLocalAreaNetwork;
-		public static string persistentDataPath => System.IO.Path.GetTempPath();
-		public static string dataPath => AppContext.BaseDirectory;
-		public static string version => "1.0";
-		public static string productName => "Bubble";
-		public static string identifier => "com.bubble.game";
 		public static void OpenURL(string url) { Console.WriteLine("OpenURL " + url); }
 		public static void Quit() { Console.WriteLine("Application.Quit"); Engine.quitRequested = true; }
 	}
@@ -674,52 +620,31 @@ namespace UnityEngine
 		public const int SystemSetting = -2;
 	}
 
-	public enum ScreenOrientation { Unknown, Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight, AutoRotation }
-
 	public static class Screen
 	{
 		public static int width { get; private set; } = 1080;
 		public static int height { get; private set; } = 1920;
 		public static bool fullScreen { get; set; } = true;
-		public static float dpi => 96;
 		public static int sleepTimeout { get; set; } = SleepTimeout.SystemSetting;
-		public static ScreenOrientation orientation { get; set; } = ScreenOrientation.Portrait;
 		public static void SetResolution(int width, int height, bool fullscreen)
 		{
 			Screen.width = width;
 			Screen.height = height;
 			fullScreen = fullscreen;
 		}
-		public static void SetResolution(int width, int height, bool fullscreen, int preferredRefreshRate) { SetResolution(width, height, fullscreen); }
 	}
 
 	public static class Debug
 	{
-		public static bool isDebugBuild => true;
 		public static void Log(object message) { Console.WriteLine(message); }
 		public static void Log(object message, Object context) { Log(message); }
 		public static void LogFormat(string format, params object[] args) { Log(string.Format(format, args)); }
 		public static void LogWarning(object message) { Console.WriteLine("Warning: " + message); }
 		public static void LogWarning(object message, Object context) { LogWarning(message); }
-		public static void LogWarningFormat(string format, params object[] args) { LogWarning(string.Format(format, args)); }
 		public static void LogError(object message) { Console.WriteLine("Error: " + message); }
 		public static void LogError(object message, Object context) { LogError(message); }
-		public static void LogErrorFormat(string format, params object[] args) { LogError(string.Format(format, args)); }
 		public static void LogException(Exception exception) { Engine.LogException(exception); }
-		public static void Assert(bool condition, object message = null) { if (!condition) LogError("Assertion failed " + message); }
 		public static void DrawLine(Vector3 start, Vector3 end, Color color = default, float duration = 0, bool depthTest = true) { }
-		public static void DrawRay(Vector3 start, Vector3 dir, Color color = default, float duration = 0, bool depthTest = true) { }
-		public static void Break() { }
-	}
-
-	public static class Gizmos
-	{
-		public static Color color { get; set; }
-		public static void DrawLine(Vector3 from, Vector3 to) { }
-		public static void DrawSphere(Vector3 center, float radius) { }
-		public static void DrawWireSphere(Vector3 center, float radius) { }
-		public static void DrawCube(Vector3 center, Vector3 size) { }
-		public static void DrawWireCube(Vector3 center, Vector3 size) { }
 	}
 
 	// ---- Resources: prefabs come from PrefabLoader (src/Resources/<name>.json) ----
@@ -748,7 +673,6 @@ namespace UnityEngine
 				return go.GetComponent(systemTypeInstance);
 			return systemTypeInstance.IsInstanceOfType(asset) ? asset : null;
 		}
-		public static AsyncOperation UnloadUnusedAssets() { AsyncOperation op = new AsyncOperation(); op.Complete(); return op; }
 		internal static void Reset() { s_loaded.Clear(); }
 	}
 
@@ -773,41 +697,19 @@ namespace UnityEngine
 
 namespace UnityEngine.SceneManagement
 {
-	public enum LoadSceneMode { Single, Additive }
-
 	public struct Scene
 	{
 		public string name { get; internal set; }
 		public int buildIndex => Engine.s_sceneOrder.IndexOf(name);
 		public bool isLoaded => name == Engine.s_sceneName;
-		public bool IsValid() => name != null;
 		public override string ToString() => name;
 	}
 
 	public static class SceneManager
 	{
-		public static event UnityEngine.Events.UnityAction<Scene, LoadSceneMode> sceneLoaded;
-		public static int sceneCount => 1;
 		public static Scene GetActiveScene() => new Scene { name = Engine.s_sceneName };
 		// Takes effect at the end of the frame, as in Unity.
 		public static void LoadScene(string sceneName) { Engine.RequestScene(sceneName); }
-		public static void LoadScene(string sceneName, LoadSceneMode mode) { LoadScene(sceneName); }
 		public static void LoadScene(int sceneBuildIndex) { LoadScene(Engine.s_sceneOrder[sceneBuildIndex]); }
-		public static AsyncOperation LoadSceneAsync(string sceneName)
-		{
-			AsyncOperation op = new AsyncOperation();
-			LoadScene(sceneName);
-			sceneLoadedOnce = op;
-			return op;
-		}
-		public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode) => LoadSceneAsync(sceneName);
-		static AsyncOperation sceneLoadedOnce;
-
-		internal static void RaiseLoaded(Scene scene)
-		{
-			sceneLoadedOnce?.Complete();
-			sceneLoadedOnce = null;
-			sceneLoaded?.Invoke(scene, LoadSceneMode.Single);
-		}
 	}
 }

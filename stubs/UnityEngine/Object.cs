@@ -31,7 +31,6 @@ namespace UnityEngine
 		public static void Destroy(Object obj) { Destroy(obj, 0); }
 		public static void Destroy(Object obj, float t) { if (Alive(obj)) Engine.QueueDestroy(obj, t); }
 		public static void DestroyImmediate(Object obj) { if (Alive(obj)) Engine.DestroyNow(obj); }
-		public static void DestroyImmediate(Object obj, bool allowDestroyingAssets) { DestroyImmediate(obj); }
 
 		// Only root objects (or components on them) are kept, as in Unity.
 		public static void DontDestroyOnLoad(Object target)
@@ -55,24 +54,6 @@ namespace UnityEngine
 		public static T Instantiate<T>(T original, Transform parent, bool worldSpace) where T : Object => (T)Instantiate((Object)original, parent, worldSpace);
 		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)Instantiate((Object)original, position, rotation);
 		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object => (T)Instantiate((Object)original, position, rotation, parent);
-
-		public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T));
-		public static T[] FindObjectsOfType<T>() where T : Object => Array.ConvertAll(FindObjectsOfType(typeof(T)), o => (T)o);
-		public static Object FindObjectOfType(Type type) { Object[] all = FindObjectsOfType(type); return all.Length > 0 ? all[0] : null; }
-		public static Object[] FindObjectsOfType(Type type)
-		{
-			List<Object> found = new List<Object>();
-			foreach (GameObject go in Engine.SceneObjects()) {
-				if (!go.activeInHierarchy)
-					continue;
-				if (type.IsInstanceOfType(go))
-					found.Add(go);
-				foreach (Component c in go.m_components)
-					if (type.IsInstanceOfType(c) && (!(c is Behaviour b) || b.enabled))
-						found.Add(c);
-			}
-			return found.ToArray();
-		}
 	}
 
 	public sealed class GameObject : Object
@@ -90,6 +71,7 @@ namespace UnityEngine
 			m_transform = new Transform();
 			Attach(m_transform);
 			Engine.s_objects.Add(this);
+			Engine.Changed();
 			foreach (Type t in components)
 				AddComponent(t);
 		}
@@ -100,7 +82,6 @@ namespace UnityEngine
 		public int layer { get; set; }
 		public bool CompareTag(string tag) => m_tag == tag;
 		public bool activeSelf => m_activeSelf;
-		public bool isStatic { get; set; }
 
 		// A prefab asset (and everything under it) is in no scene: never active, gets no messages.
 		public bool isPrefabAsset
@@ -177,12 +158,9 @@ namespace UnityEngine
 			return null;
 		}
 		public T GetComponent<T>() => (T)(object)GetComponent(typeof(T));
-		public Component GetComponent(string type) => m_components.Find(c => c.GetType().Name == type);
-		public bool TryGetComponent<T>(out T component) { component = GetComponent<T>(); return component != null; }
 
 		public Component[] GetComponents(Type type) => m_components.FindAll(c => type.IsInstanceOfType(c)).ToArray();
 		public T[] GetComponents<T>() => Array.ConvertAll(GetComponents(typeof(T)), c => (T)(object)c);
-		public void GetComponents<T>(List<T> results) { results.Clear(); results.AddRange(GetComponents<T>()); }
 
 		public Component GetComponentInChildren(Type type, bool includeInactive = false)
 		{
@@ -200,7 +178,6 @@ namespace UnityEngine
 			return found.ToArray();
 		}
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) => Array.ConvertAll(GetComponentsInChildren(typeof(T), includeInactive), c => (T)(object)c);
-		public void GetComponentsInChildren<T>(bool includeInactive, List<T> results) { results.Clear(); results.AddRange(GetComponentsInChildren<T>(includeInactive)); }
 
 		public Component GetComponentInParent(Type type, bool includeInactive = false)
 		{
@@ -212,15 +189,6 @@ namespace UnityEngine
 			return null;
 		}
 		public T GetComponentInParent<T>(bool includeInactive = false) => (T)(object)GetComponentInParent(typeof(T), includeInactive);
-		public T[] GetComponentsInParent<T>(bool includeInactive = false)
-		{
-			List<T> found = new List<T>();
-			for (Transform t = m_transform; t != null; t = t.m_parent)
-				if (includeInactive || t.m_gameObject.activeInHierarchy)
-					found.AddRange(t.m_gameObject.GetComponents<T>());
-			return found.ToArray();
-		}
-
 		// This object and all below it, depth first.
 		internal List<GameObject> Subtree()
 		{
@@ -229,56 +197,7 @@ namespace UnityEngine
 			Walk(m_transform);
 			return list;
 		}
-
-		public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-		public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
-		public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
-		public void SendMessage(string methodName, object value, SendMessageOptions options)
-		{
-			bool any = false;
-			foreach (Component c in m_components.ToArray())
-				if (c is MonoBehaviour b)
-					any |= Engine.Send(b, methodName, value == null ? null : new[] { value });
-			if (!any && options == SendMessageOptions.RequireReceiver)
-				Debug.LogError("SendMessage " + methodName + " has no receiver!");
-		}
-		public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-		{
-			foreach (GameObject go in Subtree())
-				if (go.activeInHierarchy)
-					go.SendMessage(methodName, value, SendMessageOptions.DontRequireReceiver);
-		}
-
-		public static GameObject Find(string name)
-		{
-			if (name.Contains("/")) {
-				string[] parts = name.TrimStart('/').Split(new[] { '/' }, 2);
-				foreach (GameObject root in Engine.SceneObjects())
-					if (root.m_transform.m_parent == null && root.name == parts[0] && root.activeInHierarchy) {
-						Transform t = root.m_transform.Find(parts[1]);
-						if (t != null && t.gameObject.activeInHierarchy)
-							return t.gameObject;
-					}
-				return null;
-			}
-			foreach (GameObject go in Engine.SceneObjects())
-				if (go.name == name && go.activeInHierarchy)
-					return go;
-			return null;
-		}
-		public static GameObject FindWithTag(string tag) => FindGameObjectWithTag(tag);
-		public static GameObject FindGameObjectWithTag(string tag) { GameObject[] all = FindGameObjectsWithTag(tag); return all.Length > 0 ? all[0] : null; }
-		public static GameObject[] FindGameObjectsWithTag(string tag)
-		{
-			List<GameObject> found = new List<GameObject>();
-			foreach (GameObject go in Engine.SceneObjects())
-				if (go.m_tag == tag && go.activeInHierarchy)
-					found.Add(go);
-			return found.ToArray();
-		}
 	}
-
-	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
 
 	public class Component : Object
 	{
@@ -292,25 +211,17 @@ namespace UnityEngine
 
 		public Component GetComponent(Type type) => m_gameObject.GetComponent(type);
 		public T GetComponent<T>() => m_gameObject.GetComponent<T>();
-		public Component GetComponent(string type) => m_gameObject.GetComponent(type);
-		public bool TryGetComponent<T>(out T component) => m_gameObject.TryGetComponent(out component);
 		public Component[] GetComponents(Type type) => m_gameObject.GetComponents(type);
 		public T[] GetComponents<T>() => m_gameObject.GetComponents<T>();
-		public void GetComponents<T>(List<T> results) { m_gameObject.GetComponents(results); }
 		public Component GetComponentInChildren(Type type, bool includeInactive = false) => m_gameObject.GetComponentInChildren(type, includeInactive);
 		public T GetComponentInChildren<T>(bool includeInactive = false) => m_gameObject.GetComponentInChildren<T>(includeInactive);
 		public Component[] GetComponentsInChildren(Type type, bool includeInactive = false) => m_gameObject.GetComponentsInChildren(type, includeInactive);
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) => m_gameObject.GetComponentsInChildren<T>(includeInactive);
-		public void GetComponentsInChildren<T>(bool includeInactive, List<T> results) { m_gameObject.GetComponentsInChildren(includeInactive, results); }
 		public Component GetComponentInParent(Type type) => m_gameObject.GetComponentInParent(type);
 		public T GetComponentInParent<T>(bool includeInactive = false) => m_gameObject.GetComponentInParent<T>(includeInactive);
-		public T[] GetComponentsInParent<T>(bool includeInactive = false) => m_gameObject.GetComponentsInParent<T>(includeInactive);
 
 		// Per-frame work of a stand-in component (animations, sounds) on an active object.
 		internal virtual void Tick(float deltaTime) { }
-
-		public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { m_gameObject.SendMessage(methodName, value, options); }
-		public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { m_gameObject.BroadcastMessage(methodName, value, options); }
 	}
 
 	public class Behaviour : Component
@@ -336,65 +247,19 @@ namespace UnityEngine
 	{
 		internal bool m_awoken, m_onEnabled, m_started, m_pending;
 
-		public bool useGUILayout { get; set; } = true;
-		public static void print(object message) { Debug.Log(message); }
-
-		public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine, null);
-		public Coroutine StartCoroutine(string methodName) => StartCoroutine(methodName, null);
-		public Coroutine StartCoroutine(string methodName, object value)
-		{
-			var method = Engine.FindMethod(GetType(), methodName, value == null ? 0 : 1);
-			if (method == null) {
-				Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
-				return null;
-			}
-			return Engine.StartCoroutine(this, (IEnumerator)method.Invoke(this, value == null ? null : new[] { value }), methodName);
-		}
+		public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine);
 		public void StopCoroutine(Coroutine routine) { if (routine != null) Engine.StopCoroutines(c => c == routine); }
 		public void StopCoroutine(IEnumerator routine) { Engine.StopCoroutines(c => c.m_routine == routine); }
-		public void StopCoroutine(string methodName) { Engine.StopCoroutines(c => c.m_owner == this && c.m_methodName == methodName); }
 		public void StopAllCoroutines() { Engine.StopCoroutines(c => c.m_owner == this); }
-
-		public void Invoke(string methodName, float time) { InvokeRepeating(methodName, time, -1); }
-		public void InvokeRepeating(string methodName, float time, float repeatRate)
-		{
-			Engine.StartCoroutine(this, Invoker(methodName, time, repeatRate), "invoke:" + methodName);
-		}
-		IEnumerator Invoker(string methodName, float time, float repeatRate)
-		{
-			if (time > 0)
-				yield return new WaitForSeconds(time);
-			do {
-				Engine.Send(this, methodName, null);
-				if (repeatRate >= 0)
-					yield return new WaitForSeconds(repeatRate);
-			} while (repeatRate >= 0);
-		}
-		public void CancelInvoke() { Engine.StopCoroutines(c => c.m_owner == this && c.m_methodName != null && c.m_methodName.StartsWith("invoke:")); }
-		public void CancelInvoke(string methodName) { StopCoroutine("invoke:" + methodName); }
-		public bool IsInvoking(string methodName) => Engine.HasCoroutine(c => c.m_owner == this && c.m_methodName == "invoke:" + methodName);
 	}
 
 	// ---- attributes ----
 	[AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
 	[AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }
 	[AttributeUsage(AttributeTargets.Class)] public sealed class ExecuteInEditMode : Attribute { }
-	[AttributeUsage(AttributeTargets.Class)] public sealed class ExecuteAlways : Attribute { }
-	[AttributeUsage(AttributeTargets.Class)] public sealed class DisallowMultipleComponent : Attribute { }
-	[AttributeUsage(AttributeTargets.Class)] public sealed class AddComponentMenu : Attribute { public AddComponentMenu(string menuName, int order = 0) { } }
-	[AttributeUsage(AttributeTargets.Method)] public sealed class ContextMenu : Attribute { public ContextMenu(string itemName) { } }
 	public class PropertyAttribute : Attribute { }
 	public sealed class HeaderAttribute : PropertyAttribute { public readonly string header; public HeaderAttribute(string header) { this.header = header; } }
 	public sealed class TooltipAttribute : PropertyAttribute { public readonly string tooltip; public TooltipAttribute(string tooltip) { this.tooltip = tooltip; } }
-	public sealed class SpaceAttribute : PropertyAttribute { public SpaceAttribute() { } public SpaceAttribute(float height) { } }
-	public sealed class MultilineAttribute : PropertyAttribute { public MultilineAttribute() { } public MultilineAttribute(int lines) { } }
-	public sealed class TextAreaAttribute : PropertyAttribute { public TextAreaAttribute() { } public TextAreaAttribute(int minLines, int maxLines) { } }
-	public sealed class RangeAttribute : PropertyAttribute
-	{
-		public readonly float min, max;
-		public RangeAttribute(float min, float max) { this.min = min; this.max = max; }
-	}
-
 	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true, Inherited = true)]
 	public sealed class RequireComponent : Attribute
 	{

@@ -8,7 +8,6 @@ namespace UnityEngine
 	{
 		public bool isTrigger;
 		public Vector2 offset;
-		public Rigidbody2D attachedRigidbody => GetComponent<Rigidbody2D>();
 
 		internal Vector2 WorldCenter => transform.TransformPoint(offset);
 
@@ -19,8 +18,6 @@ namespace UnityEngine
 			point = normal = Vector2.zero;
 			return false;
 		}
-
-		public bool OverlapPoint(Vector2 point) => Cast(point, Vector2.right, 0, out float t, out _, out _) && t == 0;
 	}
 
 	public class CircleCollider2D : Collider2D
@@ -46,7 +43,6 @@ namespace UnityEngine
 	public class BoxCollider2D : Collider2D
 	{
 		public Vector2 size = Vector2.one;
-		public float edgeRadius;
 
 		internal override bool Cast(Vector2 o, Vector2 d, float r, out float t, out Vector2 point, out Vector2 normal)
 		{
@@ -56,7 +52,6 @@ namespace UnityEngine
 			// Into the box's frame (rotation about z).
 			Quaternion rot = transform.rotation, inv = Quaternion.Inverse(rot);
 			Vector2 lo = inv * (Vector3)(o - c), ld = inv * (Vector3)d;
-			r += edgeRadius;
 			point = normal = Vector2.zero;
 			if (!CastBox(lo, ld, r, h, out t))
 				return false;
@@ -97,13 +92,6 @@ namespace UnityEngine
 		}
 	}
 
-	public class Rigidbody2D : Component
-	{
-		public Vector2 velocity;
-		public float angularVelocity, gravityScale = 1, mass = 1;
-		public bool isKinematic, simulated = true;
-	}
-
 	public struct RaycastHit2D
 	{
 		public Collider2D collider { get; set; }
@@ -111,9 +99,7 @@ namespace UnityEngine
 		public Vector2 normal { get; set; }
 		public Vector2 centroid { get; set; }
 		public float distance { get; set; }
-		public float fraction { get; set; }
 		public Transform transform => collider != null ? collider.transform : null;
-		public Rigidbody2D rigidbody => collider != null ? collider.attachedRigidbody : null;
 		public static implicit operator bool(RaycastHit2D hit) => hit.collider != null;
 	}
 
@@ -121,19 +107,14 @@ namespace UnityEngine
 	{
 		public const int IgnoreRaycastLayer = 1 << 2;
 		public const int DefaultRaycastLayers = ~IgnoreRaycastLayer;
-		public const int AllLayers = ~0;
 		public static bool queriesStartInColliders = true;
 		public static bool queriesHitTriggers = true;
-		public static Vector2 gravity = new Vector2(0, -9.81f);
 
 		public static RaycastHit2D CircleCast(Vector2 origin, float radius, Vector2 direction, float distance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
 		{
 			RaycastHit2D[] all = CircleCastAll(origin, radius, direction, distance, layerMask);
 			return all.Length > 0 ? all[0] : default;
 		}
-
-		public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
-			=> CircleCast(origin, 0, direction, distance, layerMask);
 
 		// Every enabled collider on an active object the circle meets, nearest first.
 		public static RaycastHit2D[] CircleCastAll(Vector2 origin, float radius, Vector2 direction, float distance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
@@ -146,33 +127,12 @@ namespace UnityEngine
 				if (t == 0 && !queriesStartInColliders)
 					continue;
 				hits.Add(new RaycastHit2D {
-					collider = c, point = point, normal = normal, centroid = origin + d * t, distance = t,
-					fraction = float.IsInfinity(distance) ? 0 : t / Math.Max(distance, 1e-6f)
+					collider = c, point = point, normal = normal, centroid = origin + d * t, distance = t
 				});
 			}
 			hits.Sort((a, b) => a.distance.CompareTo(b.distance));
 			return hits.ToArray();
 		}
-
-		public static RaycastHit2D[] RaycastAll(Vector2 origin, Vector2 direction, float distance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
-			=> CircleCastAll(origin, 0, direction, distance, layerMask);
-
-		public static Collider2D OverlapCircle(Vector2 point, float radius, int layerMask = DefaultRaycastLayers)
-		{
-			Collider2D[] all = OverlapCircleAll(point, radius, layerMask);
-			return all.Length > 0 ? all[0] : null;
-		}
-
-		public static Collider2D[] OverlapCircleAll(Vector2 point, float radius, int layerMask = DefaultRaycastLayers)
-		{
-			List<Collider2D> found = new List<Collider2D>();
-			foreach (Collider2D c in Colliders(layerMask))
-				if (c.Cast(point, Vector2.right, radius, out float t, out _, out _) && t == 0)
-					found.Add(c);
-			return found.ToArray();
-		}
-
-		public static Collider2D OverlapPoint(Vector2 point, int layerMask = DefaultRaycastLayers) => OverlapCircle(point, 0, layerMask);
 
 		static IEnumerable<Collider2D> Colliders(int layerMask)
 		{

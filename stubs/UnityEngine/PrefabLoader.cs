@@ -179,21 +179,43 @@ namespace UnityEngine
 			lock (s_componentTypes) {
 				if (s_componentTypes.TryGetValue(name, out Type known))
 					return known;
-				Type found = null;
-				List<Assembly> assemblies = new List<Assembly>(AppDomain.CurrentDomain.GetAssemblies());
-				foreach (Assembly a in assemblies) {
-					foreach (Type t in SafeTypes(a))
-						if ((t.Name == name || t.FullName == name) && typeof(Component).IsAssignableFrom(t) && !t.IsAbstract && !t.IsGenericTypeDefinition) {
-							found = t;
-							break;
-						}
-					if (found != null)
-						break;
-				}
+				Type found = SearchComponentType(name);
+				if (found == null && LoadProgramAssemblies())
+					found = SearchComponentType(name);
 				if (found != null)
 					s_componentTypes[name] = found;
 				return found;
 			}
+		}
+
+		static Type SearchComponentType(string name)
+		{
+			foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
+				foreach (Type t in SafeTypes(a))
+					if ((t.Name == name || t.FullName == name) && typeof(Component).IsAssignableFrom(t) && !t.IsAbstract && !t.IsGenericTypeDefinition)
+						return t;
+			return null;
+		}
+
+		// The game's assembly may not be loaded yet when nothing has touched its types: load the program's own.
+		static bool LoadProgramAssemblies()
+		{
+			HashSet<string> loaded = new HashSet<string>();
+			foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
+				loaded.Add(a.GetName().Name);
+			bool any = false;
+			foreach (string file in Directory.GetFiles(AppContext.BaseDirectory, "*.dll")) {
+				try {
+					AssemblyName assemblyName = AssemblyName.GetAssemblyName(file);
+					if (loaded.Contains(assemblyName.Name))
+						continue;
+					Assembly.Load(assemblyName);
+					any = true;
+				} catch (Exception) {
+					// not a loadable assembly
+				}
+			}
+			return any;
 		}
 
 		static Type[] SafeTypes(Assembly a)
@@ -210,7 +232,7 @@ namespace UnityEngine
 		static bool IsEngineType(Type t) => t.Assembly == typeof(Object).Assembly;
 
 		static bool IsSerializedField(FieldInfo f) =>
-			!f.IsStatic && !f.IsInitOnly && !f.IsLiteral && !f.IsNotSerialized
+			!f.IsStatic && !f.IsInitOnly && !f.IsLiteral && (f.Attributes & FieldAttributes.NotSerialized) == 0
 			&& (f.IsPublic || f.IsDefined(typeof(SerializeField), false))
 			&& !typeof(Delegate).IsAssignableFrom(f.FieldType);
 

@@ -8,11 +8,9 @@ namespace UnityEngine
 {
 	public enum FilterMode { Point, Bilinear, Trilinear }
 	public enum TextureWrapMode { Repeat, Clamp, Mirror, MirrorOnce }
-	public enum TextureFormat { Alpha8 = 1, RGB24 = 3, RGBA32 = 4, ARGB32 = 5 }
 	public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
 	public enum FontStyle { Normal, Bold, Italic, BoldAndItalic }
 	public enum WrapMode { Once = 1, Loop = 2, PingPong = 4, Default = 0, ClampForever = 8, Clamp = 1 }
-	public enum CameraClearFlags { Skybox = 1, Color = 2, SolidColor = 2, Depth = 3, Nothing = 4 }
 
 	// ---- assets ----
 
@@ -29,15 +27,10 @@ namespace UnityEngine
 		Color[] m_pixels;
 		public Texture2D() : this(2, 2) { }
 		public Texture2D(int width, int height) { this.width = width; this.height = height; }
-		public Texture2D(int width, int height, TextureFormat format, bool mipChain) : this(width, height) { }
-		public TextureFormat format => TextureFormat.RGBA32;
 		Color[] Pixels => m_pixels ?? (m_pixels = new Color[width * height]);
 		public void SetPixel(int x, int y, Color color) { if (x >= 0 && y >= 0 && x < width && y < height) Pixels[y * width + x] = color; }
 		public Color GetPixel(int x, int y) => x >= 0 && y >= 0 && x < width && y < height ? Pixels[y * width + x] : Color.clear;
-		public void SetPixels(Color[] colors) { m_pixels = (Color[])colors.Clone(); }
-		public Color[] GetPixels() => (Color[])Pixels.Clone();
 		public void Apply() { }
-		public void Apply(bool updateMipmaps, bool makeNoLongerReadable = false) { }
 	}
 
 	public class Sprite : Object
@@ -48,9 +41,6 @@ namespace UnityEngine
 		public Rect rect { get; set; } = new Rect(0, 0, 100, 100);
 		public Vector2 pivot { get; set; } = new Vector2(50, 50);
 		public float pixelsPerUnit { get; set; } = 100;
-		public Vector4 border { get; set; }
-		public Bounds bounds => new Bounds(Vector3.zero, new Vector3(rect.width / pixelsPerUnit, rect.height / pixelsPerUnit, 0));
-		public Sprite() { }
 		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit = 100)
 		{
 			return new Sprite {
@@ -60,29 +50,17 @@ namespace UnityEngine
 		}
 	}
 
-	public struct Bounds
-	{
-		public Vector3 center, extents;
-		public Bounds(Vector3 center, Vector3 size) { this.center = center; extents = size * 0.5f; }
-		public Vector3 size { get { return extents * 2; } set { extents = value * 0.5f; } }
-		public Vector3 min => center - extents;
-		public Vector3 max => center + extents;
-		public bool Contains(Vector3 p) => p.x >= min.x && p.x <= max.x && p.y >= min.y && p.y <= max.y && p.z >= min.z && p.z <= max.z;
-	}
-
 	public class Font : Object { }
 
 	public class Shader : Object
 	{
 		static readonly Dictionary<string, Shader> s_shaders = new Dictionary<string, Shader>();
-		public Shader() { }
 		public static Shader Find(string name)
 		{
 			if (!s_shaders.TryGetValue(name, out Shader shader) || !Alive(shader))
 				s_shaders[name] = shader = new Shader { name = name };
 			return shader;
 		}
-		public static int PropertyToID(string name) => name.GetHashCode();
 	}
 
 	// Keeps the shader and every property set on it.
@@ -91,7 +69,6 @@ namespace UnityEngine
 		readonly Dictionary<string, object> m_props = new Dictionary<string, object>();
 		public Shader shader { get; set; }
 		public int renderQueue { get; set; } = 2000;
-		public string[] shaderKeywords { get; set; } = new string[0];
 
 		public Material() { }
 		public Material(Shader shader) { this.shader = shader; name = shader != null ? shader.name : ""; }
@@ -109,56 +86,37 @@ namespace UnityEngine
 		public Texture mainTexture { get { return GetTexture("_MainTex"); } set { SetTexture("_MainTex", value); } }
 		public Vector2 mainTextureOffset { get { return GetTextureOffset("_MainTex"); } set { SetTextureOffset("_MainTex", value); } }
 		public Vector2 mainTextureScale { get { return GetTextureScale("_MainTex"); } set { SetTextureScale("_MainTex", value); } }
-		public bool HasProperty(string name) => m_props.ContainsKey(name);
 		public void SetFloat(string name, float value) { m_props[name] = value; }
 		public float GetFloat(string name) => Get(name, 0f);
-		public void SetInt(string name, int value) { m_props[name] = (float)value; }
-		public int GetInt(string name) => (int)Get(name, 0f);
 		public void SetColor(string name, Color value) { m_props[name] = value; }
 		public Color GetColor(string name) => Get(name, Color.white);
-		public void SetVector(string name, Vector4 value) { m_props[name] = value; }
-		public Vector4 GetVector(string name) => Get(name, Vector4.zero);
 		public void SetTexture(string name, Texture value) { m_props[name] = value; }
 		public Texture GetTexture(string name) => Get<Texture>(name, null);
 		public void SetTextureOffset(string name, Vector2 value) { m_props[name + "_ST_offset"] = value; }
 		public Vector2 GetTextureOffset(string name) => Get(name + "_ST_offset", Vector2.zero);
 		public void SetTextureScale(string name, Vector2 value) { m_props[name + "_ST_scale"] = value; }
 		public Vector2 GetTextureScale(string name) => Get(name + "_ST_scale", Vector2.one);
-		public void EnableKeyword(string keyword) { if (!shaderKeywords.Contains(keyword)) shaderKeywords = shaderKeywords.Append(keyword).ToArray(); }
-		public void DisableKeyword(string keyword) { shaderKeywords = shaderKeywords.Where(k => k != keyword).ToArray(); }
-		public bool IsKeywordEnabled(string keyword) => shaderKeywords.Contains(keyword);
 	}
 
 	public class AudioClip : Object
 	{
 		public float length { get; set; }
-		public int frequency { get; set; } = 44100;
-		public int channels { get; set; } = 2;
-		public int samples => (int)(length * frequency);
-		public AudioClip() { }
 	}
 
 	public class AnimationClip : Object
 	{
 		public float length { get; set; }
-		public float frameRate { get; set; } = 60;
 		public WrapMode wrapMode { get; set; }
-		public bool legacy { get; set; } = true;
-		public bool isLooping => wrapMode == WrapMode.Loop || wrapMode == WrapMode.PingPong;
-		public AnimationClip() { }
 	}
 
 	// ---- renderers ----
 
 	public class Renderer : Component
 	{
-		Material m_shared;
+		Material m_shared = new Material { name = "Default-Material" };	// art is a blank
 		bool m_instanced;
 		public bool enabled { get; set; } = true;
 		public int sortingOrder { get; set; }
-		public string sortingLayerName { get; set; } = "Default";
-		public int sortingLayerID { get; set; }
-		public bool isVisible => enabled && gameObject.activeInHierarchy;
 		public Material sharedMaterial { get { return m_shared; } set { m_shared = value; m_instanced = false; } }
 		// Reading material gives this renderer its own copy, as in Unity.
 		public Material material
@@ -173,48 +131,31 @@ namespace UnityEngine
 			}
 			set { m_shared = value; m_instanced = true; }
 		}
-		public Material[] sharedMaterials { get { return m_shared == null ? new Material[0] : new[] { m_shared }; } set { sharedMaterial = value.FirstOrDefault(); } }
-		public Material[] materials { get { return m_shared == null ? new Material[0] : new[] { material }; } set { material = value.FirstOrDefault(); } }
 	}
 
 	public class SpriteRenderer : Renderer
 	{
 		public Sprite sprite { get; set; }
 		public Color color { get; set; } = Color.white;
-		public bool flipX { get; set; }
-		public bool flipY { get; set; }
 	}
 
 	public class LineRenderer : Renderer
 	{
 		List<Vector3> m_positions = new List<Vector3>();
-		public float startWidth { get; set; } = 1;
-		public float endWidth { get; set; } = 1;
-		public float widthMultiplier { get; set; } = 1;
 		public Color startColor { get; set; } = Color.white;
 		public Color endColor { get; set; } = Color.white;
-		public bool useWorldSpace { get; set; } = true;
-		public bool loop { get; set; }
 		public int positionCount
 		{
 			get { return m_positions.Count; }
 			set { while (m_positions.Count < value) m_positions.Add(Vector3.zero); if (m_positions.Count > value) m_positions.RemoveRange(value, m_positions.Count - value); }
 		}
-		public void SetVertexCount(int count) { positionCount = count; }
 		public void SetPosition(int index, Vector3 position) { m_positions[index] = position; }
 		public Vector3 GetPosition(int index) => m_positions[index];
-		public void SetPositions(Vector3[] positions) { m_positions = new List<Vector3>(positions); }
-		public int GetPositions(Vector3[] positions) { m_positions.CopyTo(0, positions, 0, Math.Min(positions.Length, m_positions.Count)); return m_positions.Count; }
-		public void SetWidth(float start, float end) { startWidth = start; endWidth = end; }
-		public void SetColors(Color start, Color end) { startColor = start; endColor = end; }
 	}
 
 	public class TrailRenderer : Renderer
 	{
 		public float time { get; set; } = 5;
-		public float startWidth { get; set; } = 1;
-		public float endWidth { get; set; } = 1;
-		public bool emitting { get; set; } = true;
 		public void Clear() { }
 	}
 
@@ -228,69 +169,20 @@ namespace UnityEngine
 			public float startLifetime { get; set; }
 			public float remainingLifetime { get; set; }
 			public float startSize { get; set; }
-			public Color32 startColor { get; set; }
+			public Color startColor { get; set; }
 			public float rotation { get; set; }
 		}
 
-		public struct MinMaxCurve
-		{
-			public float constant;
-			public MinMaxCurve(float constant) { this.constant = constant; }
-			public static implicit operator MinMaxCurve(float constant) => new MinMaxCurve(constant);
-		}
-
-		public struct MinMaxGradient
-		{
-			public Color color;
-			public MinMaxGradient(Color color) { this.color = color; }
-			public static implicit operator MinMaxGradient(Color color) => new MinMaxGradient(color);
-		}
-
-		// Unity's modules are handles onto the system; so are these.
-		public struct MainModule
-		{
-			readonly ParticleSystem m_ps;
-			internal MainModule(ParticleSystem ps) { m_ps = ps; }
-			public float duration { get { return m_ps.m_duration; } set { m_ps.m_duration = value; } }
-			public bool loop { get { return m_ps.m_loop; } set { m_ps.m_loop = value; } }
-			public bool playOnAwake { get { return m_ps.m_playOnAwake; } set { m_ps.m_playOnAwake = value; } }
-			public MinMaxGradient startColor { get { return m_ps.m_startColor; } set { m_ps.m_startColor = value; } }
-			public MinMaxCurve startSize { get { return m_ps.m_startSize; } set { m_ps.m_startSize = value; } }
-			public MinMaxCurve startSpeed { get { return m_ps.m_startSpeed; } set { m_ps.m_startSpeed = value; } }
-			public MinMaxCurve startLifetime { get { return m_ps.m_startLifetime; } set { m_ps.m_startLifetime = value; } }
-		}
-
-		public struct EmissionModule
-		{
-			readonly ParticleSystem m_ps;
-			internal EmissionModule(ParticleSystem ps) { m_ps = ps; }
-			public bool enabled { get { return m_ps.m_emission; } set { m_ps.m_emission = value; } }
-		}
-
-		internal float m_duration = 5;
-		internal bool m_loop = true, m_playOnAwake = true, m_emission = true;
-		internal MinMaxGradient m_startColor = Color.white;
-		internal MinMaxCurve m_startSize = 1, m_startSpeed = 5, m_startLifetime = 5;
-		bool m_playing, m_paused;
-		float m_time;
+		bool m_playing;
 		Particle[] m_particles = new Particle[0];
 
-		public MainModule main => new MainModule(this);
-		public EmissionModule emission => new EmissionModule(this);
-		public bool isPlaying => m_playing && !m_paused;
-		public bool isPaused => m_paused;
+		public bool isPlaying => m_playing;
 		public bool isStopped => !m_playing;
-		public bool isEmitting => isPlaying && m_emission;
-		public float time { get { return m_time; } set { m_time = value; } }
 		public int particleCount => m_particles.Length;
 
-		public void Play(bool withChildren = true) { ForAll(withChildren, p => { if (!p.m_playing) p.m_time = 0; p.m_playing = true; p.m_paused = false; }); }
-		public void Stop(bool withChildren = true) { ForAll(withChildren, p => { p.m_playing = p.m_paused = false; p.m_particles = new Particle[0]; }); }
-		public void Pause(bool withChildren = true) { ForAll(withChildren, p => p.m_paused = true); }
+		public void Play(bool withChildren = true) { ForAll(withChildren, p => p.m_playing = true); }
+		public void Stop(bool withChildren = true) { ForAll(withChildren, p => { p.m_playing = false; p.m_particles = new Particle[0]; }); }
 		public void Clear(bool withChildren = true) { ForAll(withChildren, p => p.m_particles = new Particle[0]); }
-		public void Simulate(float t, bool withChildren = true, bool restart = true) { ForAll(withChildren, p => p.m_time = restart ? t : p.m_time + t); }
-		public void Emit(int count) { m_particles = m_particles.Concat(new Particle[count]).ToArray(); }
-		public bool IsAlive(bool withChildren = true) => m_playing || m_particles.Length > 0;
 		public void SetParticles(Particle[] particles, int size) { m_particles = particles.Take(size).ToArray(); }
 		public void SetParticles(Particle[] particles) { SetParticles(particles, particles.Length); }
 		public int GetParticles(Particle[] particles) { int n = Math.Min(particles.Length, m_particles.Length); Array.Copy(m_particles, particles, n); return n; }
@@ -303,15 +195,6 @@ namespace UnityEngine
 				foreach (ParticleSystem p in GetComponentsInChildren<ParticleSystem>(true))
 					act(p);
 		}
-
-		internal override void Tick(float deltaTime)
-		{
-			if (!isPlaying)
-				return;
-			m_time += deltaTime;
-			if (!m_loop && m_time >= m_duration + m_startLifetime.constant)
-				m_playing = false;
-		}
 	}
 
 	// ---- camera ----
@@ -319,22 +202,15 @@ namespace UnityEngine
 	public class Camera : Behaviour
 	{
 		public bool orthographic;
-		public float orthographicSize = 5, fieldOfView = 60, nearClipPlane = 0.3f, farClipPlane = 1000, depth;
+		public float orthographicSize = 5, fieldOfView = 60, depth;
 		public int cullingMask = -1;
-		public Color backgroundColor = new Color(0.19f, 0.3f, 0.47f, 0);
-		public CameraClearFlags clearFlags = CameraClearFlags.Skybox;
-		public Rect rect = new Rect(0, 0, 1, 1);
 
 		// Enabled cameras on active objects, by depth; main is the first tagged MainCamera.
 		public static Camera[] allCameras => Engine.SceneObjects().Where(go => go.activeInHierarchy)
 			.SelectMany(go => go.GetComponents<Camera>()).Where(c => c.enabled).OrderBy(c => c.depth).ToArray();
-		public static int allCamerasCount => allCameras.Length;
 		public static Camera main => allCameras.FirstOrDefault(c => c.CompareTag("MainCamera"));
-		public static Camera current => main;
 
 		public float aspect => (float)Screen.width / Screen.height;
-		public int pixelWidth => Screen.width;
-		public int pixelHeight => Screen.height;
 
 		// Half the view's height at a distance along the view.
 		float HalfHeight(float z) => orthographic ? orthographicSize : z * (float)Math.Tan(fieldOfView * Mathf.Deg2Rad / 2);
@@ -353,49 +229,32 @@ namespace UnityEngine
 		}
 		public Vector3 ScreenToWorldPoint(Vector3 p) => ViewportToWorldPoint(new Vector3(p.x / Screen.width, p.y / Screen.height, p.z));
 		public Vector3 WorldToScreenPoint(Vector3 p) { Vector3 v = WorldToViewportPoint(p); return new Vector3(v.x * Screen.width, v.y * Screen.height, v.z); }
-		public Vector3 ScreenToViewportPoint(Vector3 p) => new Vector3(p.x / Screen.width, p.y / Screen.height, p.z);
-		public Vector3 ViewportToScreenPoint(Vector3 p) => new Vector3(p.x * Screen.width, p.y * Screen.height, p.z);
 	}
 
 	// ---- audio ----
-
-	public class AudioListener : Behaviour
-	{
-		public static float volume { get; set; } = 1;
-		public static bool pause { get; set; }
-	}
 
 	// Plays for the clip's length in scaled time (or until stopped when looping).
 	public class AudioSource : Behaviour
 	{
 		public AudioClip clip;
-		public float volume = 1, pitch = 1, spatialBlend, panStereo;
-		public bool loop, mute, playOnAwake = true, ignoreListenerPause;
-		public int priority = 128;
+		public float volume = 1, pitch = 1;
+		public bool loop, mute, playOnAwake = true;
 		bool m_playing, m_paused;
-		float m_time, m_delay;
+		float m_time;
 
-		public bool isPlaying => m_playing && !m_paused && m_delay <= 0;
+		public bool isPlaying => m_playing && !m_paused;
 		public float time { get { return m_time; } set { m_time = value; } }
 
-		public void Play() { PlayDelayed(0); }
-		public void Play(ulong delaySamples) { PlayDelayed(delaySamples / 44100f); }
-		public void PlayDelayed(float delay) { m_playing = clip != null; m_paused = false; m_time = 0; m_delay = delay; }
-		public void PlayOneShot(AudioClip clip) { PlayOneShot(clip, 1); }
-		public void PlayOneShot(AudioClip clip, float volumeScale) { }
+		public void Play() { m_playing = clip != null; m_paused = false; m_time = 0; }
+		public void PlayOneShot(AudioClip clip, float volumeScale = 1) { }
 		public void Stop() { m_playing = m_paused = false; m_time = 0; }
 		public void Pause() { m_paused = true; }
 		public void UnPause() { m_paused = false; }
-		public static void PlayClipAtPoint(AudioClip clip, Vector3 position, float volume = 1) { }
 
 		internal override void Tick(float deltaTime)
 		{
 			if (!m_playing || m_paused)
 				return;
-			if (m_delay > 0) {
-				m_delay -= deltaTime;
-				return;
-			}
 			m_time += deltaTime * Math.Abs(pitch);
 			if (clip == null || (!loop && m_time >= clip.length))
 				Stop();
@@ -406,8 +265,6 @@ namespace UnityEngine
 
 	// ---- legacy Animation: clips play for their length ----
 
-	public enum PlayMode { StopSameLayer = 0, StopAll = 4 }
-
 	public class AnimationState
 	{
 		public AnimationClip clip { get; internal set; }
@@ -415,9 +272,7 @@ namespace UnityEngine
 		public bool enabled { get; set; }
 		public float time { get; set; }
 		public float speed { get; set; } = 1;
-		public float weight { get; set; }
 		public WrapMode wrapMode { get; set; }
-		public int layer { get; set; }
 		public float length => clip != null ? clip.length : 0;
 		public float normalizedTime { get { return length > 0 ? time / length : 1; } set { time = value * length; } }
 	}
@@ -445,13 +300,10 @@ namespace UnityEngine
 		}
 
 		public void AddClip(AnimationClip clip, string newName) { if (clip != null) AddState(clip, newName); }
-		public void AddClip(AnimationClip clip, string newName, int firstFrame, int lastFrame, bool addLoopFrame = false) { AddClip(clip, newName); }
 		public void RemoveClip(string clipName) { m_states.RemoveAll(s => s.name == clipName); }
-		public void RemoveClip(AnimationClip clip) { m_states.RemoveAll(s => s.clip == clip); }
 
 		public bool Play() => clip != null && Play(clip.name);
-		public bool Play(PlayMode mode) => Play();
-		public bool Play(string animation, PlayMode mode = PlayMode.StopSameLayer)
+		public bool Play(string animation)
 		{
 			AnimationState state = this[animation];
 			if (state == null) {
@@ -464,16 +316,12 @@ namespace UnityEngine
 			if (!state.enabled)
 				state.time = 0;
 			state.enabled = true;
-			state.weight = 1;
 			return true;
 		}
-		public void CrossFade(string animation, float fadeLength = 0.3f, PlayMode mode = PlayMode.StopSameLayer) { Play(animation, mode); }
-		public AnimationState PlayQueued(string animation) { Play(animation); return this[animation]; }
 		public void Stop() { foreach (AnimationState s in m_states) { s.enabled = false; s.time = 0; } }
 		public void Stop(string name) { AnimationState s = this[name]; if (s != null) { s.enabled = false; s.time = 0; } }
 		public void Rewind() { foreach (AnimationState s in m_states) s.time = 0; }
 		public void Rewind(string name) { AnimationState s = this[name]; if (s != null) s.time = 0; }
-		public void Sample() { }
 		public IEnumerator GetEnumerator() => m_states.ToArray().GetEnumerator();
 
 		internal override void Tick(float deltaTime)
@@ -503,7 +351,6 @@ namespace UnityEngine
 
 		public List<State> states = new List<State>();
 		public List<Transition> transitions = new List<Transition>();
-		public AnimationClip[] animationClips => states.Select(s => new AnimationClip { name = s.name, length = s.length }).ToArray();
 	}
 
 	public struct AnimatorStateInfo
@@ -513,7 +360,6 @@ namespace UnityEngine
 		public float length { get; internal set; }
 		public bool loop { get; internal set; }
 		public int shortNameHash => Animator.StringToHash(m_name ?? "");
-		public int fullPathHash => Animator.StringToHash("Base Layer." + m_name);
 		public bool IsName(string name) => name == m_name || name == "Base Layer." + m_name;
 	}
 
@@ -521,7 +367,6 @@ namespace UnityEngine
 	{
 		public RuntimeAnimatorController runtimeAnimatorController;
 		public float speed = 1;
-		public bool applyRootMotion;
 		Dictionary<string, object> m_params = new Dictionary<string, object>();
 		HashSet<string> m_triggers = new HashSet<string>();
 		RuntimeAnimatorController.State m_state;
@@ -531,13 +376,7 @@ namespace UnityEngine
 		T Get<T>(string name) => m_params.TryGetValue(name, out object v) && v is T t ? t : default;
 		public bool GetBool(string name) => Get<bool>(name);
 		public void SetBool(string name, bool value) { m_params[name] = value; }
-		public int GetInteger(string name) => Get<int>(name);
-		public void SetInteger(string name, int value) { m_params[name] = value; }
-		public float GetFloat(string name) => Get<float>(name);
-		public void SetFloat(string name, float value) { m_params[name] = value; }
 		public void SetTrigger(string name) { m_triggers.Add(name); }
-		public void ResetTrigger(string name) { m_triggers.Remove(name); }
-		public bool isInitialized => true;
 
 		RuntimeAnimatorController.State State
 		{
@@ -555,7 +394,6 @@ namespace UnityEngine
 			m_state = s ?? new RuntimeAnimatorController.State { name = stateName };
 			m_time = normalizedTime * m_state.length;
 		}
-		public void Rebind() { m_state = null; m_time = 0; }
 
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
 		{

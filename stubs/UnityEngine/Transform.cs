@@ -5,8 +5,6 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum Space { World, Self }
-
 	public class Transform : Component, IEnumerable
 	{
 		internal Vector3 m_localPosition;
@@ -15,8 +13,6 @@ namespace UnityEngine
 		internal Vector3? m_euler;		// the local euler angles last set, kept as Unity's inspector keeps them
 		internal Transform m_parent;
 		internal readonly List<Transform> m_children = new List<Transform>();
-
-		public bool hasChanged { get; set; }
 
 		internal virtual void CopyTransform(Transform src)
 		{
@@ -27,9 +23,9 @@ namespace UnityEngine
 		}
 
 		// ---- local values ----
-		public Vector3 localPosition { get { return m_localPosition; } set { m_localPosition = value; hasChanged = true; } }
-		public Vector3 localScale { get { return m_localScale; } set { m_localScale = value; hasChanged = true; } }
-		public Quaternion localRotation { get { return m_localRotation; } set { m_localRotation = value; m_euler = null; hasChanged = true; } }
+		public Vector3 localPosition { get { return m_localPosition; } set { m_localPosition = value; } }
+		public Vector3 localScale { get { return m_localScale; } set { m_localScale = value; } }
+		public Quaternion localRotation { get { return m_localRotation; } set { m_localRotation = value; m_euler = null; } }
 		public Vector3 localEulerAngles
 		{
 			get { return m_euler ?? m_localRotation.eulerAngles; }
@@ -37,7 +33,6 @@ namespace UnityEngine
 			{
 				m_localRotation = Quaternion.Euler(value);
 				m_euler = new Vector3(Wrap(value.x), Wrap(value.y), Wrap(value.z));
-				hasChanged = true;
 			}
 		}
 		static float Wrap(float a) { a %= 360; return a < 0 ? a + 360 : a; }
@@ -59,23 +54,20 @@ namespace UnityEngine
 			set { if (m_parent == null) localEulerAngles = value; else rotation = Quaternion.Euler(value); }
 		}
 		public Vector3 lossyScale => m_parent == null ? m_localScale : Vector3.Scale(m_parent.lossyScale, m_localScale);
-		public Vector3 right { get { return rotation * Vector3.right; } set { rotation = Quaternion.LookRotation(Vector3.forward, Vector3.Cross(Vector3.forward, value)); } }
-		public Vector3 up { get { return rotation * Vector3.up; } set { rotation = Quaternion.LookRotation(Vector3.forward, value); } }
-		public Vector3 forward { get { return rotation * Vector3.forward; } set { rotation = Quaternion.LookRotation(value); } }
-		public void SetPositionAndRotation(Vector3 position, Quaternion rotation) { this.position = position; this.rotation = rotation; }
+		public Vector3 right => rotation * Vector3.right;
+		public Vector3 up => rotation * Vector3.up;
+		public Vector3 forward => rotation * Vector3.forward;
 
 		public Vector3 TransformPoint(Vector3 p)
 		{
 			Vector3 v = m_localPosition + m_localRotation * Vector3.Scale(m_localScale, p);
 			return m_parent == null ? v : m_parent.TransformPoint(v);
 		}
-		public Vector3 TransformPoint(float x, float y, float z) => TransformPoint(new Vector3(x, y, z));
 		public Vector3 InverseTransformPoint(Vector3 p)
 		{
 			Vector3 v = m_parent == null ? p : m_parent.InverseTransformPoint(p);
 			return Unscale(Quaternion.Inverse(m_localRotation) * (v - m_localPosition), m_localScale);
 		}
-		public Vector3 InverseTransformPoint(float x, float y, float z) => InverseTransformPoint(new Vector3(x, y, z));
 		public Vector3 TransformDirection(Vector3 d) => rotation * d;
 		public Vector3 InverseTransformDirection(Vector3 d) => Quaternion.Inverse(rotation) * d;
 		public Vector3 TransformVector(Vector3 v)
@@ -89,31 +81,6 @@ namespace UnityEngine
 			return Unscale(Quaternion.Inverse(m_localRotation) * w, m_localScale);
 		}
 		static Vector3 Unscale(Vector3 v, Vector3 s) => new Vector3(s.x == 0 ? 0 : v.x / s.x, s.y == 0 ? 0 : v.y / s.y, s.z == 0 ? 0 : v.z / s.z);
-
-		public void Translate(Vector3 v) { Translate(v, Space.Self); }
-		public void Translate(Vector3 v, Space relativeTo) { position += relativeTo == Space.World ? v : TransformDirection(v); }
-		public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z)); }
-		public void Translate(Vector3 v, Transform relativeTo) { position += relativeTo == null ? v : relativeTo.TransformDirection(v); }
-		public void Rotate(Vector3 eulers) { Rotate(eulers, Space.Self); }
-		public void Rotate(Vector3 eulers, Space relativeTo)
-		{
-			Quaternion q = Quaternion.Euler(eulers);
-			if (relativeTo == Space.Self)
-				localRotation = m_localRotation * q;
-			else
-				rotation = q * rotation;
-		}
-		public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z)); }
-		public void Rotate(Vector3 axis, float angle) { localRotation = m_localRotation * Quaternion.AngleAxis(angle, axis); }
-		public void RotateAround(Vector3 point, Vector3 axis, float angle)
-		{
-			Quaternion q = Quaternion.AngleAxis(angle, axis);
-			position = point + q * (position - point);
-			rotation = q * rotation;
-		}
-		public void LookAt(Transform target) { LookAt(target.position); }
-		public void LookAt(Vector3 worldPosition) { LookAt(worldPosition, Vector3.up); }
-		public void LookAt(Vector3 worldPosition, Vector3 worldUp) { if (worldPosition != position) rotation = Quaternion.LookRotation(worldPosition - position, worldUp); }
 
 		// ---- hierarchy ----
 		public Transform parent { get { return m_parent; } set { SetParent(value); } }
@@ -176,13 +143,6 @@ namespace UnityEngine
 			}
 			return t;
 		}
-		public Transform FindChild(string path) => Find(path);
-
-		public void DetachChildren()
-		{
-			foreach (Transform c in m_children.ToArray())
-				c.SetParent(null);
-		}
 
 		public IEnumerator GetEnumerator() => m_children.ToArray().GetEnumerator();
 	}
@@ -194,9 +154,6 @@ namespace UnityEngine
 		public Vector2 anchorMax = new Vector2(0.5f, 0.5f);
 		public Vector2 pivot = new Vector2(0.5f, 0.5f);
 		public Vector2 sizeDelta = new Vector2(100, 100);
-
-		public enum Edge { Left, Right, Top, Bottom }
-		public enum Axis { Horizontal, Vertical }
 
 		internal override void CopyTransform(Transform src)
 		{
@@ -214,11 +171,6 @@ namespace UnityEngine
 			get { return new Vector2(m_localPosition.x, m_localPosition.y); }
 			set { localPosition = new Vector3(value.x, value.y, m_localPosition.z); }
 		}
-		public Vector3 anchoredPosition3D
-		{
-			get { return m_localPosition; }
-			set { localPosition = value; }
-		}
 
 		// Stretching anchors add the parent's size between them, as in Unity.
 		public Rect rect
@@ -230,41 +182,6 @@ namespace UnityEngine
 					size += Vector2.Scale(anchorMax - anchorMin, p.rect.size);
 				return new Rect(-pivot.x * size.x, -pivot.y * size.y, size.x, size.y);
 			}
-		}
-
-		public Vector2 offsetMin
-		{
-			get { Rect r = rect; return anchoredPosition + r.min; }
-			set { Vector2 d = value - offsetMin; sizeDelta -= d; anchoredPosition += Vector2.Scale(d, Vector2.one - pivot); }
-		}
-		public Vector2 offsetMax
-		{
-			get { Rect r = rect; return anchoredPosition + r.max; }
-			set { Vector2 d = value - offsetMax; sizeDelta += d; anchoredPosition += Vector2.Scale(d, pivot); }
-		}
-
-		public void SetSizeWithCurrentAnchors(Axis axis, float size)
-		{
-			Vector2 parentSize = m_parent is RectTransform p ? p.rect.size : Vector2.zero;
-			int i = (int)axis;
-			Vector2 s = sizeDelta;
-			s[i] = size - parentSize[i] * (anchorMax[i] - anchorMin[i]);
-			sizeDelta = s;
-		}
-
-		public void GetLocalCorners(Vector3[] corners)
-		{
-			Rect r = rect;
-			corners[0] = new Vector3(r.xMin, r.yMin);
-			corners[1] = new Vector3(r.xMin, r.yMax);
-			corners[2] = new Vector3(r.xMax, r.yMax);
-			corners[3] = new Vector3(r.xMax, r.yMin);
-		}
-		public void GetWorldCorners(Vector3[] corners)
-		{
-			GetLocalCorners(corners);
-			for (int i = 0; i < 4; i++)
-				corners[i] = TransformPoint(corners[i]);
 		}
 	}
 }
