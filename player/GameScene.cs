@@ -20,16 +20,16 @@ public static class GameScene
 		GameItemPanel panel = SceneKit.Node("GameItemPanel").AddComponent<GameItemPanel>();
 		GameController game = SceneKit.Node("GameController").AddComponent<GameController>();
 
-		// The item canvas at the origin, one world unit a canvas unit (canvasScale 1).
+		// The item canvas: world space at the origin, one world unit a canvas unit (canvasScale 1).
 		GameObject board = SceneKit.Node("ItemCanvas");
-		board.AddComponent<Canvas>();
+		board.AddComponent<Canvas>().renderMode = RenderMode.WorldSpace;
 		game.itemCanvas = board.AddComponent<CanvasScaler>();
 		game.itemCanvas.referenceResolution = new Vector2(1080, BoardHeight);
 		panel.itemCanvasScaler = panel.moveItemCanvasScaler = game.itemCanvas;
 
-		// The item camera: orthographic over the whole canvas height, at the origin once its
-		// opening scroll ends, so a screen pixel is BoardHeight/1920 canvas units.
-		game.itemCamera = SceneKit.Node("ItemCamera").AddComponent<Camera>();
+		// The item camera, in the canvas: orthographic over the canvas height, at the origin once
+		// its opening scroll ends, so a screen pixel is BoardHeight/1920 canvas units.
+		game.itemCamera = SceneKit.Node("ItemCamera", board.transform).AddComponent<Camera>();
 		game.itemCamera.orthographic = true;
 		game.itemCamera.orthographicSize = BoardHeight / 2;
 		game.itemCamera.transform.localPosition = new Vector3(0, 0, -100);
@@ -43,7 +43,7 @@ public static class GameScene
 		game.itemRoot = root.AddComponent<RectTransform>();
 		root.AddComponent<Cyvotor_TweenRuntime>();
 		BoxCollider2D ceiling = root.AddComponent<BoxCollider2D>();
-		ceiling.size = new Vector2(4000, 100);
+		ceiling.size = new Vector2(8000, 100);
 		ceiling.offset = new Vector2(0, 90);
 		panel.itemPlanel = game.itemRoot;
 		panel.moveItemPlanel = SceneKit.Node("MoveItemPanel", board.transform).AddComponent<RectTransform>();
@@ -126,14 +126,20 @@ public static class GameScene
 		replaced.itemNote.gameObject.AddComponent<Image>();
 		SceneKit.Fill(replaced);
 
-		SceneKit.Add<UI_DiamondLevelTipUI>("UI_DiamondLevelTipUI", canvas).gameObject.AddComponent<Cyvotor_PositionTween>();
+		// The Line level's tip, closed by its OK button.
+		UI_DiamondLevelTipUI tip = SceneKit.Add<UI_DiamondLevelTipUI>("UI_DiamondLevelTipUI", canvas);
+		tip.gameObject.AddComponent<Cyvotor_PositionTween>();
+		tip.okButton.gameObject.AddComponent<Text>().text = "OK";
 
 		// The win screen; its tween's end shows the stars or switches it off (wired in the scene).
 		UI_LevelCompletedUI won = SceneKit.Node("UI_LevelCompletedUI", canvas).AddComponent<UI_LevelCompletedUI>();
 		won.tweenPosition = won.gameObject.AddComponent<Cyvotor_PositionTween>();
 		won.stars = Images("star", won.transform, 3);
 		foreach (Image star in won.stars)
+		{
+			star.sprite = Resources.Load<Sprite>("star");
 			star.gameObject.AddComponent<Cyvotor_ScaleTween>();
+		}
 		won.tweenPosition.AddOnFinished(won.OnUIFishing);
 		SceneKit.Fill(won);
 

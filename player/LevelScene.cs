@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -15,7 +16,7 @@ public static class LevelScene
 		Transform target = Target(canvas);
 		Store(canvas);
 		Wheel(canvas);
-		UI_GameSettingUI_Main setting = SceneKit.Add<UI_GameSettingUI_Main>("UI_GameSettingUI_Main", canvas);
+		UI_GameSettingUI_Main setting = SceneKit.Node("UI_GameSettingUI_Main", canvas).AddComponent<UI_GameSettingUI_Main>();
 		setting.closeButton = Button("settingCloseButton", setting.transform);
 		SceneKit.Fill(setting);
 		foreach (GUI_Button button in new[] { setting.soundButton, setting.musicButton })
@@ -53,20 +54,23 @@ public static class LevelScene
 		// The icon is a prefab: kept under an inactive holder, so only its clones wake.
 		GameObject prefabs = SceneKit.Node("Prefabs");
 		prefabs.SetActive(false);
-		UI_GameLevelIcon icon = SceneKit.Add<UI_GameLevelIcon>("levelIcon", prefabs.transform);
+		UI_GameLevelIcon icon = SceneKit.Node("levelIcon", prefabs.transform).AddComponent<UI_GameLevelIcon>();
 		icon.gameObject.AddComponent<GUI_Button>();
-		icon.stars = Stars(icon.transform);
 		Image(icon.openObj = SceneKit.Node("openObj", icon.transform), "levelOpen");
 		Image(icon.closeObj = SceneKit.Node("closeObj", icon.transform), "levelLock");
-		select.levelIcon = icon;
+		icon.stars = Stars(icon.openObj.transform);
+		select.levelIcon = SceneKit.Fill(icon);
 
-		// The path of group 0 (world points), about 1100 map units high, so that every level
-		// stays within the 1200 around the view that the map keeps active.
+		// The path of group 0 in world points (the canvas is laid out at the screen's centre, scale
+		// 1), about 1100 high, so that every level stays within the 1200 the map keeps active.
 		UI_GameLevelLineInfo line = SceneKit.Node("lineInfo", root).AddComponent<UI_GameLevelLineInfo>();
-		foreach (Vector2 p in new[] { new Vector2(-250, -600), new Vector2(250, -250), new Vector2(-250, 150), new Vector2(250, 500) })
-			line.linePoints.Add(root.TransformPoint(p));
-		select.gameLevelMapData = new[] { new UI_GameLevelSelectUI.GameLevelMapData { lineInfo = line, background = Sprite("levelMapBackground") } };
+		foreach (Vector3 p in new[] { new Vector3(-250, -600), new Vector3(250, -250), new Vector3(-250, 150), new Vector3(250, 500) })
+			line.linePoints.Add(p + new Vector3(Screen.width / 2f, Screen.height / 2f));
+		select.gameLevelMapData = new[] { new UI_GameLevelSelectUI.GameLevelMapData { lineInfo = line, background = new Sprite { name = "levelMapBackground" } } };
 		SceneKit.Fill(select);
+		// Only the lives box has a number on its icon.
+		Object.DestroyImmediate(select.coinTextBox.transform.Find("m_iconText").gameObject);
+		Object.DestroyImmediate(select.diamTextBox.transform.Find("m_iconText").gameObject);
 		foreach (GUI_TextBox box in new[] { select.lifeTextBox, select.coinTextBox, select.diamTextBox })
 			Rename(box.transform, box.name.Replace("TextBox", ""));
 		select.gameObject.AddComponent<Names>().levelRoot = select.gameLevelRoot;
@@ -109,7 +113,6 @@ public static class LevelScene
 		store.storeUI = SceneKit.Node("storeUI", store.transform);
 		store.scrollRect = SceneKit.Node("scrollRect", store.storeUI.transform).AddComponent<ScrollRect>();
 		store.goodsUIGrid = SceneKit.Node("goodsUIGrid", store.scrollRect.transform).transform;
-		store.scrollRect.content = store.goodsUIGrid as RectTransform;
 		store.dailyGoodsObjectUI = Goods("dailyGoodsObjectUI", store.goodsUIGrid);
 		store.goodsObjectUI = Goods("goodsObjectUI", store.goodsUIGrid);
 		store.freeBonusUI = SceneKit.Node("freeBonusUI", store.storeUI.transform);
@@ -149,10 +152,16 @@ public static class LevelScene
 		wheel.wheel = SceneKit.Node("wheel", wheel.transform).transform;
 		for (int i = 0; i < 8; i++)
 			SceneKit.Add<UI_SpinWheelUI_ItemUI>("item" + (i + 1), wheel.wheel);
+		wheel.spinButton_SpinUI = Label("spinButton_SpinUI", wheel.spinButton.transform, "Spin");
+		wheel.spinButton_VideoUI = Label("spinButton_VideoUI", wheel.spinButton.transform, "Watch a video to spin");
+		wheel.spinButton_BuySpinUI = Label("spinButton_BuySpinUI", wheel.spinButton.transform, "Buy a spin");
+		wheel.spinPriceText = SceneKit.Node("spinPriceText", wheel.spinButton_BuySpinUI.transform).AddComponent<Text>();
 		GameObject bonus = SceneKit.Node("bonusUI", wheel.transform);
 		bonus.AddComponent<Cyvotor_ScaleTween>();
 		bonus.AddComponent<Button>().onClick.AddListener(bonus.AddComponent<Other_ShowObject>().Hide);
 		wheel.bonusUI = bonus.transform;
+		wheel.bonusImage = SceneKit.Node("bonusImage", bonus.transform).AddComponent<Image>();
+		wheel.bonusText = SceneKit.Node("bonusText", bonus.transform).AddComponent<Text>();
 		UI_SpinWheelUI data = Resources.Load<UI_SpinWheelUI>("SpinWheelBonus");
 		wheel.bonusData = data.bonusData;
 		wheel.spinPrice = data.spinPrice;
@@ -187,6 +196,13 @@ public static class LevelScene
 		}
 	}
 
+	static GameObject Label(string name, Transform parent, string text)
+	{
+		Text label = SceneKit.Node(name, parent).AddComponent<Text>();
+		label.text = text;
+		return label.gameObject;
+	}
+
 	static Image[] Stars(Transform parent)
 	{
 		Image[] stars = new Image[3];
@@ -198,23 +214,21 @@ public static class LevelScene
 		return stars;
 	}
 
+	/// <summary>
+	/// An image with a named blank sprite (none for null).
+	/// </summary>
 	static Image Image(GameObject go, string sprite)
 	{
-		Image image = go.GetComponent<Image>() ?? go.AddComponent<Image>();
+		Image image = go.AddComponent<Image>();
 		if (sprite != null)
-			image.sprite = Sprite(sprite);
+			image.sprite = new Sprite { name = sprite };
 		return image;
-	}
-
-	static Sprite Sprite(string name)
-	{
-		return new Sprite { name = name };
 	}
 
 	/// <summary>
 	/// Names what the scripts clone or pool and leave unnamed, so a typed click can tell them
-	/// apart: the level icons "Level1", "Level2"... and the store rows' pay buttons "payButton1"...
-	/// in page order ("dailyPayButton" for the daily deal).
+	/// apart: the level icons "Level1", "Level2"... and the parts of the store's rows numbered in
+	/// page order ("goodsNameText2", "payButton2"; "payButtonDaily" for the daily deal).
 	/// </summary>
 	public class Names : MonoBehaviour
 	{
@@ -239,7 +253,9 @@ public static class LevelScene
 					UI_StoreUI_GoodsObjectUI row = goodsGrid.GetChild(i).GetComponent<UI_StoreUI_GoodsObjectUI>();
 					if (row == null || !row.gameObject.activeSelf)
 						continue;
-					row.payButton.name = row.name == "dailyGoodsObjectUI" ? "dailyPayButton" : "payButton" + (++n);
+					string suffix = row.name == "dailyGoodsObjectUI" ? "Daily" : (++n).ToString();
+					foreach (Component part in new Component[] { row.goodsIcon, row.getCountLabel, row.goodsNameText, row.payCountLabel, row.payIcon, row.payButton })
+						part.name = Regex.Replace(part.name, "(Daily|[0-9]+)$", "") + suffix;
 				}
 			}
 		}

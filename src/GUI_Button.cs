@@ -45,7 +45,7 @@ public class GUI_Button : MonoBehaviour {
 	/// 设置按钮上的文字
 	/// </summary>
 	public void SetText( string text ) {
-		Text label = GetComponentInChildren<Text>();
+		Text label = GetComponentInChildren<Text>( true );
 		if ( label != null ) {
 			label.text = text;
 		}

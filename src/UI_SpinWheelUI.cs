@@ -72,9 +72,9 @@ public class UI_SpinWheelUI : Cyvotor_ComponentSingletonObject<UI_SpinWheelUI>
         closeButton.SetNewListener(closeButton_OnClick);
         spinButton.SetNewListener(spinButton_OnClick);
 
+        items = GetComponentsInChildren<UI_SpinWheelUI_ItemUI>();
         Hide();
 
-        items = GetComponentsInChildren<UI_SpinWheelUI_ItemUI>();
         bonusUI.gameObject.SetActive(false);
         spinPriceText.text = spinPrice.ToString();
     }

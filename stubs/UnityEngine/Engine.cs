@@ -168,7 +168,8 @@ namespace UnityEngine
 						lines.Add("Text " + go.name + ": " + text.text);
 					else if (c is Image image && image.enabled && image.sprite != null) {
 						Vector3 p = t.position;
-						lines.Add("Image " + go.name + " " + image.sprite.name + " (" + Num(p.x) + ", " + Num(p.y) + ")");
+						string material = image.m_Material != null ? " [" + image.m_Material.name + "]" : "";
+						lines.Add("Image " + go.name + " " + image.sprite.name + " (" + Num(p.x) + ", " + Num(p.y) + ")" + material);
 					}
 				}
 				foreach (Transform child in t.m_children.ToArray())

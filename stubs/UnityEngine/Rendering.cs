@@ -313,8 +313,6 @@ namespace UnityEngine
 			foreach (AnimationState s in m_states)
 				if (s != state)
 					s.enabled = false;
-			if (!state.enabled)
-				state.time = 0;
 			state.enabled = true;
 			return true;
 		}
@@ -331,7 +329,7 @@ namespace UnityEngine
 					continue;
 				s.time += deltaTime * s.speed;
 				WrapMode mode = s.wrapMode != WrapMode.Default ? s.wrapMode : wrapMode;
-				if (s.time >= s.length && (mode == WrapMode.Once || mode == WrapMode.Default)) {
+				if ((s.speed < 0 ? s.time <= 0 : s.time >= s.length) && (mode == WrapMode.Once || mode == WrapMode.Default)) {
 					s.enabled = false;
 					s.time = 0;
 				}

@@ -60,7 +60,7 @@ namespace UnityEngine.UI
 		static Material s_defaultMaterial;
 		public static Material defaultGraphicMaterial => s_defaultMaterial ?? (s_defaultMaterial = new Material(Shader.Find("UI/Default")) { name = "Default UI Material" });
 
-		[SerializeField] protected Material m_Material;
+		[SerializeField] protected internal Material m_Material;
 		[SerializeField] Color m_Color = Color.white;
 		[SerializeField] bool m_RaycastTarget = true;
 
