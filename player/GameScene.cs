@@ -153,12 +153,7 @@ public static class GameScene
 
 		LevelScene.Store(canvas);
 
-		UI_LoadingUI loading = SceneKit.Add<UI_LoadingUI>("UI_LoadingUI", canvas);
-		Animation animation = loading.gameObject.AddComponent<Animation>();
-		AnimationClip clip = new AnimationClip();
-		clip.name = "LoadingAnimation02";
-		clip.length = 1f;
-		animation.AddClip(clip, clip.name);
+		LevelScene.Loading(canvas);
 	}
 
 	static Image[] Images(string name, Transform parent, int count)

@@ -92,7 +92,7 @@ public static class LevelScene
 	/// <summary>
 	/// The loading cover: its clip is played backwards to uncover the scene, forwards to leave it.
 	/// </summary>
-	static Transform Loading(Transform canvas)
+	public static Transform Loading(Transform canvas)
 	{
 		UI_LoadingUI loading = SceneKit.Add<UI_LoadingUI>("UI_LoadingUI", canvas);
 		Animation animation = loading.gameObject.AddComponent<Animation>();

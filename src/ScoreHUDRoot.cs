@@ -80,6 +80,8 @@ public class ScoreHUDRoot : MonoBehaviour {
 			showLabel = newLabel.GetComponent<Text> ();
 		}
 
+		hideLabelList.Remove (showLabel);
+		showLabelList.Add (showLabel);
 		showLabel.text = showText;
 		showLabel.GetComponent<Cyvotor_ScaleTween> ().Play ();
 		showLabel.transform.localPosition = copyShowPosition;
