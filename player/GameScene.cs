@@ -117,6 +117,7 @@ public static class GameScene
 		boosters.propObjectUI = SceneKit.Add<UI_ShowPropsInfoUI>("booster", prefabs.transform);
 		boosters.propObjectUI.gameObject.AddComponent<GUI_Button>();
 		SceneKit.Fill(boosters);
+		boosters.selectIcon.AddComponent<Image>().sprite = Resources.Load<Sprite>("selectIcon");
 		boosters.gameObject.AddComponent<Names>().grid = boosters.propsUIGrid;
 
 		UI_ItemUI_ReplacedItemUI replaced = SceneKit.Node("UI_ItemUI_ReplacedItemUI", canvas).AddComponent<UI_ItemUI_ReplacedItemUI>();
@@ -150,6 +151,8 @@ public static class GameScene
 		UI_PauseUI pause = SceneKit.Add<UI_PauseUI>("UI_PauseUI", canvas);
 		pause.musicButton.gameObject.AddComponent<GUI_Materials>();
 		pause.soundButton.gameObject.AddComponent<GUI_Materials>();
+		pause.musicButton.gameObject.AddComponent<Image>().sprite = Resources.Load<Sprite>("musicButton");
+		pause.soundButton.gameObject.AddComponent<Image>().sprite = Resources.Load<Sprite>("soundButton");
 
 		LevelScene.Store(canvas);
 

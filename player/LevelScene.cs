@@ -137,7 +137,12 @@ public static class LevelScene
 		SceneKit.Fill(store);
 		store.gameObject.AddComponent<Names>().goodsGrid = store.goodsUIGrid;
 
-		SceneKit.Add<UI_StoreUI_SuccessfulPurchaseUI>("UI_StoreUI_SuccessfulPurchaseUI", canvas);
+		// The popup's two faces carry their labels; the count belongs to the successful one.
+		UI_StoreUI_SuccessfulPurchaseUI popup = SceneKit.Node("UI_StoreUI_SuccessfulPurchaseUI", canvas).AddComponent<UI_StoreUI_SuccessfulPurchaseUI>();
+		popup.successfulUI = Label("successfulUI", popup.transform, "Purchase successful");
+		popup.failedUI = Label("failedUI", popup.transform, "Purchase failed");
+		popup.getCount = SceneKit.Node("getCount", popup.successfulUI.transform).AddComponent<Text>();
+		SceneKit.Fill(popup);
 	}
 
 	/// <summary>
