@@ -101,6 +101,10 @@ public static class GameScene
 		goal.tweenPosition.animationTime = 2;
 		goal.tweenPosition.AddOnFinished(goal.Showed);
 		SceneKit.Fill(goal);
+		// Each goal face carries its words, as the map's goal popup words them.
+		goal.clearAllItemUI.AddComponent<Text>().text = "Clear all Items!";
+		goal.itemObj.AddComponent<Text>().text = "Save Birds!";
+		goal.openTopUI.AddComponent<Text>().text = "Open the path!";
 
 		SceneKit.Node("UI_GameGuideUI", canvas).AddComponent<UI_GameGuideUI>();
 
@@ -131,6 +135,7 @@ public static class GameScene
 		UI_DiamondLevelTipUI tip = SceneKit.Add<UI_DiamondLevelTipUI>("UI_DiamondLevelTipUI", canvas);
 		tip.gameObject.AddComponent<Cyvotor_PositionTween>();
 		tip.okButton.gameObject.AddComponent<Text>().text = "OK";
+		tip.gameObject.AddComponent<Text>().text = "Clear the bubbles before the time runs out!";
 
 		// The win screen; its tween's end shows the stars or switches it off (wired in the scene).
 		UI_LevelCompletedUI won = SceneKit.Node("UI_LevelCompletedUI", canvas).AddComponent<UI_LevelCompletedUI>();

@@ -1831,7 +1831,7 @@ public class GameController : MonoBehaviour {
 
         yield return new WaitForSeconds(0.2f); //延長時間
         isDoIEnumerator = false;
-        SetGamingStatus(GamingStatus.RoundOver);
+        SetGamingStatus(GamingStatus.DropNotFixedBubble);
     }
 
     #endregion

@@ -182,7 +182,8 @@ public class GamingData
     }
     public int itemTotalInMap
     {
-        get { return m_itemTotalInMap; }
+        // Counted on reading: OnItemLoad runs before the item is placed in its lattice.
+        get { UpdateItemTotalInMap(); return m_itemTotalInMap; }
     }
 
     #endregion
