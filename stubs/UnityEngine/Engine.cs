@@ -148,9 +148,18 @@ namespace UnityEngine
 		// Presses the button on the active object of that name, else clicks an OnGUI button with that label.
 		public static bool Click(string name)
 		{
-			foreach (GameObject go in SceneObjects())
-				if (go.name == name && go.activeInHierarchy && ExecuteEvents.Click(go))
+			// The first active object of that name whose button (on it or a parent) takes a click.
+			foreach (GameObject go in SceneObjects()) {
+				Button button = go.name == name && go.activeInHierarchy ? go.GetComponentInParent<Button>() : null;
+				if (button != null && button.isActiveAndEnabled && button.interactable) {
+					try {
+						button.onClick.Invoke();
+					} catch (Exception e) {
+						Debug.LogException(e);
+					}
 					return true;
+				}
+			}
 			GUI.s_click = name;
 			return GUI.s_lastShown.Contains("GUI Button " + name);
 		}

@@ -107,7 +107,7 @@ namespace UnityEngine.UI
 		public virtual string text { get { return m_Text; } set { m_Text = value ?? ""; } }
 	}
 
-	public class Selectable : UIBehaviour, IPointerDownHandler, IPointerUpHandler
+	public class Selectable : UIBehaviour
 	{
 		[SerializeField] bool m_Interactable = true;
 		[SerializeField] Graphic m_TargetGraphic;
@@ -117,24 +117,15 @@ namespace UnityEngine.UI
 		public Image image { get { return m_TargetGraphic as Image; } set { m_TargetGraphic = value; } }
 
 		public virtual bool IsInteractable() => m_Interactable;
-
-		public virtual void OnPointerDown(PointerEventData eventData) { }
-		public virtual void OnPointerUp(PointerEventData eventData) { }
 	}
 
-	public class Button : Selectable, IPointerClickHandler
+	public class Button : Selectable
 	{
 		[Serializable]
 		public class ButtonClickedEvent : UnityEvent { }
 
 		[SerializeField] ButtonClickedEvent m_OnClick = new ButtonClickedEvent();
 		public ButtonClickedEvent onClick { get { return m_OnClick; } set { m_OnClick = value; } }
-
-		public virtual void OnPointerClick(PointerEventData eventData)
-		{
-			if (eventData.button == PointerEventData.InputButton.Left && IsActive() && IsInteractable())
-				m_OnClick.Invoke();
-		}
 	}
 
 	public class Slider : Selectable
@@ -311,76 +302,5 @@ namespace UnityEngine.EventSystems
 		public bool IsPointerOverGameObject(int pointerId) => false;
 		public void SetSelectedGameObject(GameObject selected) { currentSelectedGameObject = selected; }
 		void OnEnable() { s_current = this; }
-	}
-
-	public class BaseEventData
-	{
-		public BaseEventData(EventSystem eventSystem) { }
-	}
-
-	public class PointerEventData : BaseEventData
-	{
-		public enum InputButton { Left, Right, Middle }
-		public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
-		public int pointerId { get; set; } = -1;
-		public Vector2 position { get; set; }
-		public Vector2 pressPosition { get; set; }
-		public InputButton button { get; set; }
-		public int clickCount { get; set; }
-		public bool eligibleForClick { get; set; }
-		public GameObject pointerEnter { get; set; }
-		public GameObject pointerPress { get; set; }
-		public GameObject rawPointerPress { get; set; }
-	}
-
-	public interface IEventSystemHandler { }
-	public interface IPointerDownHandler : IEventSystemHandler { void OnPointerDown(PointerEventData eventData); }
-	public interface IPointerUpHandler : IEventSystemHandler { void OnPointerUp(PointerEventData eventData); }
-	public interface IPointerClickHandler : IEventSystemHandler { void OnPointerClick(PointerEventData eventData); }
-
-	// A click as the input module delivers it: down to the first handler up the hierarchy, up to it, then click.
-	static class ExecuteEvents
-	{
-		static List<T> Handlers<T>(GameObject go) => go == null || !go.activeInHierarchy ? new List<T>()
-			: go.GetComponents<Component>().Where(c => c is T && (!(c is Behaviour b) || b.isActiveAndEnabled)).Cast<T>().ToList();
-
-		static GameObject HandlerOf<T>(GameObject go)
-		{
-			for (Transform t = go.transform; t != null; t = t.parent)
-				if (Handlers<T>(t.gameObject).Count > 0)
-					return t.gameObject;
-			return null;
-		}
-
-		// Exceptions in handlers are logged, as Unity does.
-		static void Send<T>(GameObject target, Action<T> call)
-		{
-			foreach (T h in Handlers<T>(target)) {
-				try {
-					call(h);
-				} catch (Exception e) {
-					Debug.LogException(e);
-				}
-			}
-		}
-
-		// False when nothing there takes the press (or only a button that is not interactable).
-		internal static bool Click(GameObject target)
-		{
-			GameObject down = HandlerOf<IPointerDownHandler>(target), click = HandlerOf<IPointerClickHandler>(target);
-			GameObject press = down ?? click;
-			if (press == null || !press.GetComponents<Component>().Any(c => (c is IPointerDownHandler || c is IPointerClickHandler)
-				&& (!(c is Behaviour b) || b.isActiveAndEnabled) && (!(c is Selectable s) || s.IsInteractable())))
-				return false;
-			PointerEventData data = new PointerEventData(EventSystem.current) {
-				position = Input.mousePosition, pressPosition = Input.mousePosition, button = PointerEventData.InputButton.Left,
-				clickCount = 1, eligibleForClick = true, rawPointerPress = target, pointerEnter = target, pointerPress = press
-			};
-			Send<IPointerDownHandler>(down, h => h.OnPointerDown(data));
-			Send<IPointerUpHandler>(press, h => h.OnPointerUp(data));
-			if (press == click)
-				Send<IPointerClickHandler>(click, h => h.OnPointerClick(data));
-			return true;
-		}
 	}
 }

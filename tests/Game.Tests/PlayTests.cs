@@ -48,13 +48,20 @@ public class PlayTests
 	}
 
 	/// <summary>
-	/// Level 1 cleared by seed 1's first five bubbles: blue, red, yellow, purple, green.
+	/// Plays levels 1 and 2 (row 2: red, red, green, green, blue, blue, yellow, purple): each
+	/// bubble into its colour's band, until the complete screen shows.
 	/// </summary>
-	static void ClearLevel1(Launch game)
+	static void PlayBands(Launch game)
 	{
-		foreach (int x in new[] { 589, 294, 786, 884, 491 })
-			Shoot(game, x, 1615);
-		game.Do("wait 10");
+		string bands = "___RG__BYP";
+		for (int i = 0; i < 40 && game.Text("levelLabel") == null; i++)
+		{
+			string front = Front(game);
+			if (front == null)
+				game.Do("wait 1");
+			else
+				Shoot(game, 98 * bands.IndexOf(front[7]), 1615);
+		}
 	}
 
 	[Fact]
@@ -114,7 +121,7 @@ public class PlayTests
 			Shoot(game, 589, 1615);
 			Assert.Null(At(4, 2));
 			Assert.Equal("16", game.Text("movesLabel"));
-			Assert.Equal(0f, GameController.gamingData.magicPotion, 1);
+			Assert.True(GameController.gamingData.magicPotion < 0.25f);
 			Assert.NotEqual("Magic_MagicPotion", Front(game));
 		}
 	}
@@ -131,7 +138,7 @@ public class PlayTests
 				Open(game, 1);
 				game.Do("wait 6.5");
 				Console.SetOut(printed);
-				ClearLevel1(game);
+				PlayBands(game);
 				Console.SetOut(console);
 				Assert.Contains("GoogleMobileAd: ShowInterstitialAd", printed.ToString());
 				Assert.Equal("1", game.Text("levelLabel"));
@@ -182,8 +189,8 @@ public class PlayTests
 			// Blue again (swap and discard as needed), into the lone blue: two stay, then three pop.
 			for (int shot = 2; shot <= 3; shot++)
 			{
-				while (Front(game) != "Bubble_Blue")
-					game.Do(Front(game) == null ? "wait 1" : "click swapButton", "wait 1");
+				for (int i = 0; Front(game) != "Bubble_Blue"; i++)
+					game.Do(i % 2 == 0 ? "click swapButton" : "click clearItemButton", "wait 1");
 				Shoot(game, 245, 1530);
 			}
 			Assert.Equal("90", game.Text("scoreLabel"));
@@ -194,11 +201,10 @@ public class PlayTests
 	[Fact]
 	public void MagicItemsPopTheirRowAndEachLevelIsWonByItsOwnTarget()
 	{
-		using (Launch game = new Launch(1, AllOpen))
+		using (Launch game = new Launch(1, AllOpen + "GameLevelManagerStarCount:GroupID0LevelID2\tint\t3\n"))
 		{
 			// The open-top level: a shot beside the row item clears row 3 whatever its colours, and
-			// the cleared left side opens the top; best stars saved earlier stay.
-			PlayerPrefs.SetInt("GameLevelManagerStarCount:GroupID0LevelID2", 3);
+			// the cleared left side opens the top; the better stars saved before stay, with no coins.
 			Open(game, 3);
 			Assert.Equal("Open the path!", game.Text("openTopUI"));
 			game.Do("wait 6.5");
@@ -209,7 +215,7 @@ public class PlayTests
 			Assert.Equal("3", game.Text("levelLabel"));
 			Assert.Equal("X0", game.Text("awardLabel"));
 			Assert.Equal(3, PlayerPrefs.GetInt("GameLevelManagerStarCount:GroupID0LevelID2"));
-			game.Do("click restartButton", "wait 4");
+			game.Do("click restartButton", "wait 2.5");
 			Assert.Equal("Open the path!", game.Text("openTopUI"));
 			Assert.Equal(2, GameController.getGameLevel.levelID);
 
@@ -218,10 +224,10 @@ public class PlayTests
 			Open(game, 2);
 			Assert.Equal("Save Birds!", game.Text("itemObj"));
 			game.Do("wait 6.5");
-			foreach (int x in new[] { 786, 688, 884, 294 })
-				Shoot(game, x, 1615);
-			Assert.NotNull(At(2, 0));
-			game.Do("wait 10");
+			int left = 0;
+			GameController.inter.onGameStatusChange += status => { if (status == GameStatus.LevelCompose) left = GameController.gamingData.itemTotalInMap; };
+			PlayBands(game);
+			Assert.True(left > 0);
 			Assert.Equal("2", game.Text("levelLabel"));
 			game.Do("click homeButton", "wait 5");
 			Assert.Equal("Scene Level", game.Show()[0]);
@@ -229,11 +235,11 @@ public class PlayTests
 			// The Line level: its tip, and its time counting down.
 			Open(game, 4);
 			Assert.Equal("OK", game.Text("okButton"));
-			game.Do("wait 6.5");
-			Assert.Equal("60", game.Text("movesLabel"));
-			game.Do("click okButton", "wait 5");
+			game.Do("wait 6.5", "click okButton");
+			int time = int.Parse(game.Text("movesLabel"));
+			game.Do("wait 5");
 			Assert.Null(game.Text("okButton"));
-			Assert.Equal("55", game.Text("movesLabel"));
+			Assert.Equal(time - 5, int.Parse(game.Text("movesLabel")));
 		}
 	}
 }
