@@ -3,9 +3,9 @@
 using System;
 using UnityEngine;
 
-public enum GoogleGender { UNKNOWN, MALE, FEMALE }
-public enum AndroidMonth { JANUARY, FEBRUARY, MARCH, APRIL, MAY, JUNE, JULY, AUGUST, SEPTEMBER, OCTOBER, NOVEMBER, DECEMBER }
-public enum GADBannerSize { BANNER, SMART_BANNER }
+public enum GoogleGender { MALE = 1 }
+public enum AndroidMonth { MARCH = 2 }
+public enum GADBannerSize { SMART_BANNER = 1 }
 
 public static class GoogleMobileAd
 {

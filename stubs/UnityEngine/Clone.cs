@@ -15,7 +15,7 @@ namespace UnityEngine
 		const BindingFlags Fields = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
 		static readonly Assembly s_stubs = typeof(Object).Assembly;
 
-		internal static Object Clone(Object original, Transform parent, bool worldSpace, Vector3? position, Quaternion? rotation)
+		internal static Object Clone(Object original, Transform parent)
 		{
 			if (!Object.Alive(original))
 				throw new ArgumentException("The Object you want to instantiate is null.");
@@ -36,16 +36,12 @@ namespace UnityEngine
 				foreach (var pair in pairs)
 					CopyComponent(pair.Key, pair.Value, map);
 				Transform t = copy.transform;
-				if (position == null && (worldSpace || parent == null) && source.transform.parent != null) {
+				if (parent == null && source.transform.parent != null) {
 					t.position = source.transform.position;
 					t.rotation = source.transform.rotation;
 				}
 				if (parent != null)
-					t.SetParent(parent, worldSpace);
-				if (position != null) {
-					t.position = position.Value;
-					t.rotation = rotation.Value;
-				}
+					t.SetParent(parent, false);
 			});
 			return original is GameObject ? copy : (Object)map[original];
 		}

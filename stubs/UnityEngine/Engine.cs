@@ -5,8 +5,6 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Reflection;
-using UnityEngine.EventSystems;
-using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
 namespace UnityEngine
@@ -17,7 +15,6 @@ namespace UnityEngine
 		public static float frameStep = 1f / 30f;
 		// While true, every new GameObject is a prefab asset (no scene, no messages).
 		public static bool prefabMode;
-		public static bool quitRequested;
 		// Exceptions thrown by game code inside messages and coroutines (logged, as Unity does).
 		public static readonly List<Exception> exceptions = new List<Exception>();
 
@@ -31,15 +28,12 @@ namespace UnityEngine
 		static int s_deferDepth;
 		static string s_pendingScene;
 		internal static string s_sceneName = "";
-		internal static List<string> s_sceneOrder = new List<string>();
 
 		// ---- scenes ----
 
 		public static void RegisterScene(string name, Action build)
 		{
 			s_scenes[name] = build;
-			if (!s_sceneOrder.Contains(name))
-				s_sceneOrder.Add(name);
 		}
 
 		// Loads a scene now (SceneManager.LoadScene waits for the end of the frame).
@@ -207,7 +201,6 @@ namespace UnityEngine
 			foreach (MonoBehaviour b in Behaviours())
 				if (Object.Alive(b) && b.m_awoken)
 					Send(b, "OnApplicationQuit", null);
-			quitRequested = true;
 		}
 
 		// A new active object named after the type, with that component (as dropping a script in the editor).
@@ -245,12 +238,10 @@ namespace UnityEngine
 			s_coroutines.Clear();
 			s_destroyQueue.Clear();
 			s_scenes.Clear();
-			s_sceneOrder.Clear();
 			s_deferDepth = 0;
 			s_pendingScene = null;
 			s_sceneName = "";
 			prefabMode = false;
-			quitRequested = false;
 			exceptions.Clear();
 			Time.Reset();
 			Input.Reset();
@@ -573,9 +564,6 @@ namespace UnityEngine
 		internal static double s_time, s_unscaledTime;	// summed in double so long waits stay exact
 		public static float time => (float)s_time;
 		public static float deltaTime { get; private set; }
-		public static float unscaledTime => (float)s_unscaledTime;
-		public static float unscaledDeltaTime { get; private set; }
-		public static float realtimeSinceStartup => unscaledTime;
 		public static int frameCount { get; private set; }
 		static float s_timeScale = 1;
 		public static float timeScale { get { return s_timeScale; } set { s_timeScale = Math.Max(0, value); } }
@@ -583,7 +571,6 @@ namespace UnityEngine
 		internal static void Advance(float step)
 		{
 			frameCount++;
-			unscaledDeltaTime = step;
 			s_unscaledTime += step;
 			deltaTime = step * s_timeScale;
 			s_time += (double)step * s_timeScale;
@@ -592,7 +579,7 @@ namespace UnityEngine
 		internal static void Reset()
 		{
 			s_time = s_unscaledTime = 0;
-			deltaTime = unscaledDeltaTime = 0;
+			deltaTime = 0;
 			frameCount = 0;
 			s_timeScale = 1;
 		}
@@ -602,15 +589,12 @@ namespace UnityEngine
 
 	public enum RuntimePlatform
 	{
-		OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13, LinuxEditor = 16, WebGLPlayer = 17
+		WindowsPlayer = 2, Android = 11
 	}
 
 	public enum SystemLanguage
 	{
-		Afrikaans, Arabic, Basque, Belarusian, Bulgarian, Catalan, Chinese, Czech, Danish, Dutch, English, Estonian, Faroese, Finnish,
-		French, German, Greek, Hebrew, Hungarian, Icelandic, Indonesian, Italian, Japanese, Korean, Latvian, Lithuanian, Norwegian,
-		Polish, Portuguese, Romanian, Russian, SerboCroatian, Slovak, Slovenian, Spanish, Swedish, Thai, Turkish, Ukrainian,
-		Vietnamese, ChineseSimplified, ChineseTraditional, Unknown
+		Chinese = 6, English = 10, ChineseSimplified = 40
 	}
 
 	public static class Application
@@ -621,12 +605,10 @@ namespace UnityEngine
 		public static int targetFrameRate { get; set; } = -1;
 		public static SystemLanguage systemLanguage => SystemLanguage.English;
 		public static void OpenURL(string url) { Console.WriteLine("OpenURL " + url); }
-		public static void Quit() { Console.WriteLine("Application.Quit"); Engine.quitRequested = true; }
 	}
 
 	public static class SleepTimeout
 	{
-		public const int NeverSleep = -1;
 		public const int SystemSetting = -2;
 	}
 
@@ -634,27 +616,20 @@ namespace UnityEngine
 	{
 		public static int width { get; private set; } = 1080;
 		public static int height { get; private set; } = 1920;
-		public static bool fullScreen { get; set; } = true;
 		public static int sleepTimeout { get; set; } = SleepTimeout.SystemSetting;
 		public static void SetResolution(int width, int height, bool fullscreen)
 		{
 			Screen.width = width;
 			Screen.height = height;
-			fullScreen = fullscreen;
 		}
 	}
 
 	public static class Debug
 	{
 		public static void Log(object message) { Console.WriteLine(message); }
-		public static void Log(object message, Object context) { Log(message); }
-		public static void LogFormat(string format, params object[] args) { Log(string.Format(format, args)); }
 		public static void LogWarning(object message) { Console.WriteLine("Warning: " + message); }
-		public static void LogWarning(object message, Object context) { LogWarning(message); }
 		public static void LogError(object message) { Console.WriteLine("Error: " + message); }
-		public static void LogError(object message, Object context) { LogError(message); }
 		public static void LogException(Exception exception) { Engine.LogException(exception); }
-		public static void DrawLine(Vector3 start, Vector3 end, Color color = default, float duration = 0, bool depthTest = true) { }
 	}
 
 	// ---- Resources: prefabs come from PrefabLoader (src/Resources/<name>.json) ----
@@ -663,7 +638,6 @@ namespace UnityEngine
 	{
 		static readonly Dictionary<string, Object> s_loaded = new Dictionary<string, Object>();
 
-		public static Object Load(string path) => Load(path, typeof(Object));
 		public static T Load<T>(string path) where T : Object => Load(path, typeof(T)) as T;
 		public static Object Load(string path, Type systemTypeInstance)
 		{
@@ -691,10 +665,8 @@ namespace UnityEngine
 	{
 		public AndroidJavaObject(string className, params object[] args) { }
 		public void Call(string methodName, params object[] args) { }
-		public T Call<T>(string methodName, params object[] args) => default;
 		public void CallStatic(string methodName, params object[] args) { }
 		public T CallStatic<T>(string methodName, params object[] args) => default;
-		public T Get<T>(string fieldName) => default;
 		public T GetStatic<T>(string fieldName) => default;
 		public void Dispose() { }
 	}
@@ -707,19 +679,9 @@ namespace UnityEngine
 
 namespace UnityEngine.SceneManagement
 {
-	public struct Scene
-	{
-		public string name { get; internal set; }
-		public int buildIndex => Engine.s_sceneOrder.IndexOf(name);
-		public bool isLoaded => name == Engine.s_sceneName;
-		public override string ToString() => name;
-	}
-
 	public static class SceneManager
 	{
-		public static Scene GetActiveScene() => new Scene { name = Engine.s_sceneName };
 		// Takes effect at the end of the frame, as in Unity.
 		public static void LoadScene(string sceneName) { Engine.RequestScene(sceneName); }
-		public static void LoadScene(int sceneBuildIndex) { LoadScene(Engine.s_sceneOrder[sceneBuildIndex]); }
 	}
 }

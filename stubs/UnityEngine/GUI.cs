@@ -29,7 +29,6 @@ namespace UnityEngine
 		internal static void DoLabel(string text) { s_shown.Add("GUI Label " + text); }
 
 		public static bool Button(Rect position, string text) => DoButton(text);
-		public static void Label(Rect position, string text) { DoLabel(text); }
 	}
 
 	public static class GUILayout

@@ -13,14 +13,12 @@ namespace UnityEngine
 		static int s_lastId;
 
 		public virtual string name { get { return m_name; } set { m_name = value; } }
-		public int GetInstanceID() => m_id;
 		public override string ToString() => name + " (" + GetType().FullName + ")";
 		public override bool Equals(object other) => other is Object o ? this == o : other == null && !Alive(this);
 		public override int GetHashCode() => m_id;
 
-		// Unity's "fake null": a destroyed object equals null and is false.
+		// Unity's "fake null": a destroyed object equals null.
 		internal static bool Alive(Object o) => (object)o != null && !o.m_destroyed;
-		public static implicit operator bool(Object o) => Alive(o);
 		public static bool operator ==(Object a, Object b)
 		{
 			bool la = Alive(a), lb = Alive(b);
@@ -44,16 +42,8 @@ namespace UnityEngine
 				go.m_keep = true;
 		}
 
-		public static Object Instantiate(Object original) => Cloner.Clone(original, null, false, null, null);
-		public static Object Instantiate(Object original, Transform parent) => Cloner.Clone(original, parent, false, null, null);
-		public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace) => Cloner.Clone(original, parent, instantiateInWorldSpace, null, null);
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Cloner.Clone(original, null, true, position, rotation);
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent) => Cloner.Clone(original, parent, true, position, rotation);
-		public static T Instantiate<T>(T original) where T : Object => (T)Instantiate((Object)original);
+		public static Object Instantiate(Object original, Transform parent) => Cloner.Clone(original, parent);
 		public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Instantiate((Object)original, parent);
-		public static T Instantiate<T>(T original, Transform parent, bool worldSpace) where T : Object => (T)Instantiate((Object)original, parent, worldSpace);
-		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)Instantiate((Object)original, position, rotation);
-		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object => (T)Instantiate((Object)original, position, rotation, parent);
 	}
 
 	public sealed class GameObject : Object
@@ -80,7 +70,6 @@ namespace UnityEngine
 		public GameObject gameObject => this;
 		public string tag { get { return m_tag; } set { m_tag = value; } }
 		public int layer { get; set; }
-		public bool CompareTag(string tag) => m_tag == tag;
 		public bool activeSelf => m_activeSelf;
 
 		// A prefab asset (and everything under it) is in no scene: never active, gets no messages.
@@ -119,9 +108,8 @@ namespace UnityEngine
 		public Component AddComponent(Type type)
 		{
 			foreach (RequireComponent rc in type.GetCustomAttributes(typeof(RequireComponent), true))
-				foreach (Type need in new[] { rc.m_Type0, rc.m_Type1, rc.m_Type2 })
-					if (need != null && GetComponent(need) == null)
-						AddComponent(need);
+				if (rc.m_Type0 != null && GetComponent(rc.m_Type0) == null)
+					AddComponent(rc.m_Type0);
 			if (typeof(Transform).IsAssignableFrom(type))
 				return type.IsInstanceOfType(m_transform) ? m_transform : ReplaceTransform(type);
 			Component c = (Component)Activator.CreateInstance(type, true);
@@ -207,17 +195,10 @@ namespace UnityEngine
 		public Transform transform => m_gameObject?.m_transform;
 		public override string name { get { return m_gameObject != null ? m_gameObject.name : base.name; } set { if (m_gameObject != null) m_gameObject.name = value; else base.name = value; } }
 		public string tag { get { return m_gameObject.tag; } set { m_gameObject.tag = value; } }
-		public bool CompareTag(string tag) => m_gameObject.CompareTag(tag);
 
-		public Component GetComponent(Type type) => m_gameObject.GetComponent(type);
 		public T GetComponent<T>() => m_gameObject.GetComponent<T>();
-		public Component[] GetComponents(Type type) => m_gameObject.GetComponents(type);
-		public T[] GetComponents<T>() => m_gameObject.GetComponents<T>();
-		public Component GetComponentInChildren(Type type, bool includeInactive = false) => m_gameObject.GetComponentInChildren(type, includeInactive);
 		public T GetComponentInChildren<T>(bool includeInactive = false) => m_gameObject.GetComponentInChildren<T>(includeInactive);
-		public Component[] GetComponentsInChildren(Type type, bool includeInactive = false) => m_gameObject.GetComponentsInChildren(type, includeInactive);
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) => m_gameObject.GetComponentsInChildren<T>(includeInactive);
-		public Component GetComponentInParent(Type type) => m_gameObject.GetComponentInParent(type);
 		public T GetComponentInParent<T>(bool includeInactive = false) => m_gameObject.GetComponentInParent<T>(includeInactive);
 
 		// Per-frame work of a stand-in component (animations, sounds) on an active object.
@@ -248,9 +229,6 @@ namespace UnityEngine
 		internal bool m_awoken, m_onEnabled, m_started, m_pending;
 
 		public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine);
-		public void StopCoroutine(Coroutine routine) { if (routine != null) Engine.StopCoroutines(c => c == routine); }
-		public void StopCoroutine(IEnumerator routine) { Engine.StopCoroutines(c => c.m_routine == routine); }
-		public void StopAllCoroutines() { Engine.StopCoroutines(c => c.m_owner == this); }
 	}
 
 	// ---- attributes ----
@@ -258,15 +236,13 @@ namespace UnityEngine
 	[AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }
 	[AttributeUsage(AttributeTargets.Class)] public sealed class ExecuteInEditMode : Attribute { }
 	public class PropertyAttribute : Attribute { }
-	public sealed class HeaderAttribute : PropertyAttribute { public readonly string header; public HeaderAttribute(string header) { this.header = header; } }
-	public sealed class TooltipAttribute : PropertyAttribute { public readonly string tooltip; public TooltipAttribute(string tooltip) { this.tooltip = tooltip; } }
+	public sealed class HeaderAttribute : PropertyAttribute { public HeaderAttribute(string header) { } }
+	public sealed class TooltipAttribute : PropertyAttribute { public TooltipAttribute(string tooltip) { } }
 	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true, Inherited = true)]
 	public sealed class RequireComponent : Attribute
 	{
-		public Type m_Type0, m_Type1, m_Type2;
+		public Type m_Type0;
 		public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
-		public RequireComponent(Type requiredComponent, Type requiredComponent2) { m_Type0 = requiredComponent; m_Type1 = requiredComponent2; }
-		public RequireComponent(Type requiredComponent, Type requiredComponent2, Type requiredComponent3) { m_Type0 = requiredComponent; m_Type1 = requiredComponent2; m_Type2 = requiredComponent3; }
 	}
 }
 

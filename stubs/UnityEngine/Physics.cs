@@ -12,10 +12,10 @@ namespace UnityEngine
 		internal Vector2 WorldCenter => transform.TransformPoint(offset);
 
 		// Sweeps a circle from o along the unit direction d; t is the distance travelled to first contact.
-		internal virtual bool Cast(Vector2 o, Vector2 d, float r, out float t, out Vector2 point, out Vector2 normal)
+		internal virtual bool Cast(Vector2 o, Vector2 d, float r, out float t, out Vector2 point)
 		{
 			t = 0;
-			point = normal = Vector2.zero;
+			point = Vector2.zero;
 			return false;
 		}
 	}
@@ -26,15 +26,15 @@ namespace UnityEngine
 
 		internal float WorldRadius { get { Vector3 s = transform.lossyScale; return radius * Math.Max(Math.Abs(s.x), Math.Abs(s.y)); } }
 
-		internal override bool Cast(Vector2 o, Vector2 d, float r, out float t, out Vector2 point, out Vector2 normal)
+		internal override bool Cast(Vector2 o, Vector2 d, float r, out float t, out Vector2 point)
 		{
 			Vector2 c = WorldCenter;
 			float R = WorldRadius;
-			point = normal = Vector2.zero;
+			point = Vector2.zero;
 			if (!Physics2D.RayCircle(o, d, c, r + R, out t))
 				return false;
 			Vector2 centroid = o + d * t;
-			normal = (centroid - c).sqrMagnitude > 1e-12f ? (centroid - c).normalized : -d;
+			Vector2 normal = (centroid - c).sqrMagnitude > 1e-12f ? (centroid - c).normalized : -d;
 			point = c + normal * R;
 			return true;
 		}
@@ -44,7 +44,7 @@ namespace UnityEngine
 	{
 		public Vector2 size = Vector2.one;
 
-		internal override bool Cast(Vector2 o, Vector2 d, float r, out float t, out Vector2 point, out Vector2 normal)
+		internal override bool Cast(Vector2 o, Vector2 d, float r, out float t, out Vector2 point)
 		{
 			Vector3 s = transform.lossyScale;
 			Vector2 h = new Vector2(Math.Abs(size.x * s.x) / 2, Math.Abs(size.y * s.y) / 2);
@@ -52,14 +52,12 @@ namespace UnityEngine
 			// Into the box's frame (rotation about z).
 			Quaternion rot = transform.rotation, inv = Quaternion.Inverse(rot);
 			Vector2 lo = inv * (Vector3)(o - c), ld = inv * (Vector3)d;
-			point = normal = Vector2.zero;
+			point = Vector2.zero;
 			if (!CastBox(lo, ld, r, h, out t))
 				return false;
 			Vector2 centroid = lo + ld * t;
 			Vector2 closest = new Vector2(Mathf.Clamp(centroid.x, -h.x, h.x), Mathf.Clamp(centroid.y, -h.y, h.y));
-			Vector2 n = (centroid - closest).sqrMagnitude > 1e-12f ? (centroid - closest).normalized : -ld;
 			point = c + (Vector2)(rot * (Vector3)closest);
-			normal = rot * (Vector3)n;
 			return true;
 		}
 
@@ -96,11 +94,7 @@ namespace UnityEngine
 	{
 		public Collider2D collider { get; set; }
 		public Vector2 point { get; set; }
-		public Vector2 normal { get; set; }
-		public Vector2 centroid { get; set; }
 		public float distance { get; set; }
-		public Transform transform => collider != null ? collider.transform : null;
-		public static implicit operator bool(RaycastHit2D hit) => hit.collider != null;
 	}
 
 	public static class Physics2D
@@ -122,12 +116,12 @@ namespace UnityEngine
 			Vector2 d = direction.normalized;
 			List<RaycastHit2D> hits = new List<RaycastHit2D>();
 			foreach (Collider2D c in Colliders(layerMask)) {
-				if (!c.Cast(origin, d, radius, out float t, out Vector2 point, out Vector2 normal) || t > distance)
+				if (!c.Cast(origin, d, radius, out float t, out Vector2 point) || t > distance)
 					continue;
 				if (t == 0 && !queriesStartInColliders)
 					continue;
 				hits.Add(new RaycastHit2D {
-					collider = c, point = point, normal = normal, centroid = origin + d * t, distance = t
+					collider = c, point = point, distance = t
 				});
 			}
 			hits.Sort((a, b) => a.distance.CompareTo(b.distance));

@@ -35,14 +35,9 @@ namespace UnityEngine
 		}
 
 		public static int GetInt(string key, int defaultValue = 0) => s_values.TryGetValue(key, out object v) && v is int i ? i : defaultValue;
-		public static float GetFloat(string key, float defaultValue = 0) => s_values.TryGetValue(key, out object v) && v is float f ? f : defaultValue;
 		public static string GetString(string key, string defaultValue = "") => s_values.TryGetValue(key, out object v) && v is string s ? s : defaultValue;
-		public static bool HasKey(string key) => s_values.ContainsKey(key);
 		public static void SetInt(string key, int value) { s_values[key] = value; Save(); }
-		public static void SetFloat(string key, float value) { s_values[key] = value; Save(); }
 		public static void SetString(string key, string value) { s_values[key] = value ?? ""; Save(); }
-		public static void DeleteKey(string key) { if (s_values.Remove(key)) Save(); }
-		public static void DeleteAll() { s_values.Clear(); Save(); }
 
 		public static void Save()
 		{

@@ -6,11 +6,10 @@ using System.Linq;
 
 namespace UnityEngine
 {
-	public enum FilterMode { Point, Bilinear, Trilinear }
-	public enum TextureWrapMode { Repeat, Clamp, Mirror, MirrorOnce }
-	public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
-	public enum FontStyle { Normal, Bold, Italic, BoldAndItalic }
-	public enum WrapMode { Once = 1, Loop = 2, PingPong = 4, Default = 0, ClampForever = 8, Clamp = 1 }
+	public enum FilterMode { Bilinear = 1 }
+	public enum TextureWrapMode { Repeat }
+	public enum TextAnchor { LowerCenter = 7 }
+	public enum WrapMode { Once = 1, Default = 0 }
 
 	// ---- assets ----
 
@@ -29,7 +28,6 @@ namespace UnityEngine
 		public Texture2D(int width, int height) { this.width = width; this.height = height; }
 		Color[] Pixels => m_pixels ?? (m_pixels = new Color[width * height]);
 		public void SetPixel(int x, int y, Color color) { if (x >= 0 && y >= 0 && x < width && y < height) Pixels[y * width + x] = color; }
-		public Color GetPixel(int x, int y) => x >= 0 && y >= 0 && x < width && y < height ? Pixels[y * width + x] : Color.clear;
 		public void Apply() { }
 	}
 
@@ -39,18 +37,13 @@ namespace UnityEngine
 		// A blank sprite has a blank texture of its name, as every Unity sprite has a texture.
 		public Texture2D texture { get { return m_texture ?? (m_texture = new Texture2D((int)rect.width, (int)rect.height) { name = name }); } set { m_texture = value; } }
 		public Rect rect { get; set; } = new Rect(0, 0, 100, 100);
-		public Vector2 pivot { get; set; } = new Vector2(50, 50);
-		public float pixelsPerUnit { get; set; } = 100;
 		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit = 100)
 		{
 			return new Sprite {
-				texture = texture, rect = rect, pivot = new Vector2(pivot.x * rect.width, pivot.y * rect.height),
-				pixelsPerUnit = pixelsPerUnit, name = texture != null ? texture.name : ""
+				texture = texture, rect = rect, name = texture != null ? texture.name : ""
 			};
 		}
 	}
-
-	public class Font : Object { }
 
 	public class Shader : Object
 	{
@@ -82,16 +75,8 @@ namespace UnityEngine
 		}
 
 		T Get<T>(string key, T fallback) => m_props.TryGetValue(key, out object v) && v is T t ? t : fallback;
-		public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
-		public Texture mainTexture { get { return GetTexture("_MainTex"); } set { SetTexture("_MainTex", value); } }
 		public Vector2 mainTextureOffset { get { return GetTextureOffset("_MainTex"); } set { SetTextureOffset("_MainTex", value); } }
 		public Vector2 mainTextureScale { get { return GetTextureScale("_MainTex"); } set { SetTextureScale("_MainTex", value); } }
-		public void SetFloat(string name, float value) { m_props[name] = value; }
-		public float GetFloat(string name) => Get(name, 0f);
-		public void SetColor(string name, Color value) { m_props[name] = value; }
-		public Color GetColor(string name) => Get(name, Color.white);
-		public void SetTexture(string name, Texture value) { m_props[name] = value; }
-		public Texture GetTexture(string name) => Get<Texture>(name, null);
 		public void SetTextureOffset(string name, Vector2 value) { m_props[name + "_ST_offset"] = value; }
 		public Vector2 GetTextureOffset(string name) => Get(name + "_ST_offset", Vector2.zero);
 		public void SetTextureScale(string name, Vector2 value) { m_props[name + "_ST_scale"] = value; }
@@ -115,8 +100,6 @@ namespace UnityEngine
 	{
 		Material m_shared = new Material { name = "Default-Material" };	// art is a blank
 		bool m_instanced;
-		public bool enabled { get; set; } = true;
-		public int sortingOrder { get; set; }
 		public Material sharedMaterial { get { return m_shared; } set { m_shared = value; m_instanced = false; } }
 		// Reading material gives this renderer its own copy, as in Unity.
 		public Material material
@@ -133,12 +116,6 @@ namespace UnityEngine
 		}
 	}
 
-	public class SpriteRenderer : Renderer
-	{
-		public Sprite sprite { get; set; }
-		public Color color { get; set; } = Color.white;
-	}
-
 	public class LineRenderer : Renderer
 	{
 		List<Vector3> m_positions = new List<Vector3>();
@@ -150,42 +127,29 @@ namespace UnityEngine
 			set { while (m_positions.Count < value) m_positions.Add(Vector3.zero); if (m_positions.Count > value) m_positions.RemoveRange(value, m_positions.Count - value); }
 		}
 		public void SetPosition(int index, Vector3 position) { m_positions[index] = position; }
-		public Vector3 GetPosition(int index) => m_positions[index];
 	}
 
 	public class TrailRenderer : Renderer
 	{
-		public float time { get; set; } = 5;
 		public void Clear() { }
 	}
 
-	// Holds its play state; particles given to SetParticles are kept as they are.
+	// Particles given to SetParticles are kept as they are.
 	public class ParticleSystem : Component
 	{
 		public struct Particle
 		{
 			public Vector3 position { get; set; }
-			public Vector3 velocity { get; set; }
-			public float startLifetime { get; set; }
-			public float remainingLifetime { get; set; }
-			public float startSize { get; set; }
-			public Color startColor { get; set; }
-			public float rotation { get; set; }
 		}
 
-		bool m_playing;
 		Particle[] m_particles = new Particle[0];
 
-		public bool isPlaying => m_playing;
-		public bool isStopped => !m_playing;
 		public int particleCount => m_particles.Length;
 
-		public void Play(bool withChildren = true) { ForAll(withChildren, p => p.m_playing = true); }
-		public void Stop(bool withChildren = true) { ForAll(withChildren, p => { p.m_playing = false; p.m_particles = new Particle[0]; }); }
+		public void Play(bool withChildren = true) { }
+		public void Stop(bool withChildren = true) { ForAll(withChildren, p => p.m_particles = new Particle[0]); }
 		public void Clear(bool withChildren = true) { ForAll(withChildren, p => p.m_particles = new Particle[0]); }
 		public void SetParticles(Particle[] particles, int size) { m_particles = particles.Take(size).ToArray(); }
-		public void SetParticles(Particle[] particles) { SetParticles(particles, particles.Length); }
-		public int GetParticles(Particle[] particles) { int n = Math.Min(particles.Length, m_particles.Length); Array.Copy(m_particles, particles, n); return n; }
 
 		void ForAll(bool withChildren, Action<ParticleSystem> act)
 		{
@@ -205,10 +169,9 @@ namespace UnityEngine
 		public float orthographicSize = 5, fieldOfView = 60, depth;
 		public int cullingMask = -1;
 
-		// Enabled cameras on active objects, by depth; main is the first tagged MainCamera.
+		// Enabled cameras on active objects, by depth.
 		public static Camera[] allCameras => Engine.SceneObjects().Where(go => go.activeInHierarchy)
 			.SelectMany(go => go.GetComponents<Camera>()).Where(c => c.enabled).OrderBy(c => c.depth).ToArray();
-		public static Camera main => allCameras.FirstOrDefault(c => c.CompareTag("MainCamera"));
 
 		public float aspect => (float)Screen.width / Screen.height;
 
@@ -221,14 +184,7 @@ namespace UnityEngine
 			Vector3 local = new Vector3((v.x * 2 - 1) * hh * aspect, (v.y * 2 - 1) * hh, v.z);
 			return transform.position + transform.rotation * local;
 		}
-		public Vector3 WorldToViewportPoint(Vector3 p)
-		{
-			Vector3 local = Quaternion.Inverse(transform.rotation) * (p - transform.position);
-			float hh = HalfHeight(local.z);
-			return hh == 0 ? Vector3.zero : new Vector3((local.x / (hh * aspect) + 1) / 2, (local.y / hh + 1) / 2, local.z);
-		}
 		public Vector3 ScreenToWorldPoint(Vector3 p) => ViewportToWorldPoint(new Vector3(p.x / Screen.width, p.y / Screen.height, p.z));
-		public Vector3 WorldToScreenPoint(Vector3 p) { Vector3 v = WorldToViewportPoint(p); return new Vector3(v.x * Screen.width, v.y * Screen.height, v.z); }
 	}
 
 	// ---- audio ----
@@ -237,23 +193,20 @@ namespace UnityEngine
 	public class AudioSource : Behaviour
 	{
 		public AudioClip clip;
-		public float volume = 1, pitch = 1;
-		public bool loop, mute, playOnAwake = true;
-		bool m_playing, m_paused;
+		public float pitch = 1;
+		public bool loop;
+		bool m_playing;
 		float m_time;
 
-		public bool isPlaying => m_playing && !m_paused;
-		public float time { get { return m_time; } set { m_time = value; } }
+		public bool isPlaying => m_playing;
 
-		public void Play() { m_playing = clip != null; m_paused = false; m_time = 0; }
+		public void Play() { m_playing = clip != null; m_time = 0; }
 		public void PlayOneShot(AudioClip clip, float volumeScale = 1) { }
-		public void Stop() { m_playing = m_paused = false; m_time = 0; }
-		public void Pause() { m_paused = true; }
-		public void UnPause() { m_paused = false; }
+		public void Stop() { m_playing = false; m_time = 0; }
 
 		internal override void Tick(float deltaTime)
 		{
-			if (!m_playing || m_paused)
+			if (!m_playing)
 				return;
 			m_time += deltaTime * Math.Abs(pitch);
 			if (clip == null || (!loop && m_time >= clip.length))
@@ -274,21 +227,16 @@ namespace UnityEngine
 		public float speed { get; set; } = 1;
 		public WrapMode wrapMode { get; set; }
 		public float length => clip != null ? clip.length : 0;
-		public float normalizedTime { get { return length > 0 ? time / length : 1; } set { time = value * length; } }
 	}
 
 	public class Animation : Behaviour, IEnumerable
 	{
 		public AnimationClip clip;
-		public bool playAutomatically = true;
 		public WrapMode wrapMode;
 		List<AnimationState> m_states = new List<AnimationState>();
 
 		public bool isPlaying => m_states.Any(s => s.enabled);
 		public AnimationState this[string name] => m_states.FirstOrDefault(s => s.name == name) ?? AddDefault(name);
-		public bool IsPlaying(string name) => m_states.Any(s => s.name == name && s.enabled);
-		public int GetClipCount() => m_states.Count;
-		public AnimationClip GetClip(string name) => m_states.FirstOrDefault(s => s.name == name)?.clip;
 
 		AnimationState AddDefault(string name) => clip != null && clip.name == name ? AddState(clip, name) : null;
 		AnimationState AddState(AnimationClip c, string name)
@@ -300,7 +248,6 @@ namespace UnityEngine
 		}
 
 		public void AddClip(AnimationClip clip, string newName) { if (clip != null) AddState(clip, newName); }
-		public void RemoveClip(string clipName) { m_states.RemoveAll(s => s.name == clipName); }
 
 		public bool Play() => clip != null && Play(clip.name);
 		public bool Play(string animation)
@@ -317,9 +264,6 @@ namespace UnityEngine
 			return true;
 		}
 		public void Stop() { foreach (AnimationState s in m_states) { s.enabled = false; s.time = 0; } }
-		public void Stop(string name) { AnimationState s = this[name]; if (s != null) { s.enabled = false; s.time = 0; } }
-		public void Rewind() { foreach (AnimationState s in m_states) s.time = 0; }
-		public void Rewind(string name) { AnimationState s = this[name]; if (s != null) s.time = 0; }
 		public IEnumerator GetEnumerator() => m_states.ToArray().GetEnumerator();
 
 		internal override void Tick(float deltaTime)
@@ -337,88 +281,20 @@ namespace UnityEngine
 		}
 	}
 
-	// ---- Animator: parameters, and states moved by a controller's transitions ----
-
-	// The controller asset: states with a length, and transitions on bool/trigger parameters or at a state's end.
-	public class RuntimeAnimatorController : Object
-	{
-		[Serializable]
-		public class State { public string name; public float length = 1; public bool loop; }
-		[Serializable]
-		public class Transition { public string from, to, parameter; public bool value = true; public bool atEnd; }
-
-		public List<State> states = new List<State>();
-		public List<Transition> transitions = new List<Transition>();
-	}
+	// ---- Animator: keeps its parameters; no controller, so no state is ever current ----
 
 	public struct AnimatorStateInfo
 	{
-		internal string m_name;
-		public float normalizedTime { get; internal set; }
-		public float length { get; internal set; }
-		public bool loop { get; internal set; }
-		public int shortNameHash => Animator.StringToHash(m_name ?? "");
-		public bool IsName(string name) => name == m_name || name == "Base Layer." + m_name;
+		public float normalizedTime { get; }
+		public bool IsName(string name) => false;
 	}
 
 	public class Animator : Behaviour
 	{
-		public RuntimeAnimatorController runtimeAnimatorController;
-		public float speed = 1;
-		Dictionary<string, object> m_params = new Dictionary<string, object>();
-		HashSet<string> m_triggers = new HashSet<string>();
-		RuntimeAnimatorController.State m_state;
-		float m_time;
+		Dictionary<string, bool> m_bools = new Dictionary<string, bool>();
 
-		public static int StringToHash(string name) => name.GetHashCode();
-		T Get<T>(string name) => m_params.TryGetValue(name, out object v) && v is T t ? t : default;
-		public bool GetBool(string name) => Get<bool>(name);
-		public void SetBool(string name, bool value) { m_params[name] = value; }
-		public void SetTrigger(string name) { m_triggers.Add(name); }
-
-		RuntimeAnimatorController.State State
-		{
-			get
-			{
-				if (m_state == null && runtimeAnimatorController != null)
-					m_state = runtimeAnimatorController.states.FirstOrDefault();
-				return m_state;
-			}
-		}
-
-		public void Play(string stateName, int layer = -1, float normalizedTime = 0)
-		{
-			RuntimeAnimatorController.State s = runtimeAnimatorController?.states.FirstOrDefault(x => x.name == stateName);
-			m_state = s ?? new RuntimeAnimatorController.State { name = stateName };
-			m_time = normalizedTime * m_state.length;
-		}
-
-		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
-		{
-			RuntimeAnimatorController.State s = State;
-			float length = s != null ? s.length : 1;
-			return new AnimatorStateInfo { m_name = s?.name, length = length, loop = s != null && s.loop, normalizedTime = length > 0 ? m_time / length : 1 };
-		}
-
-		internal override void Tick(float deltaTime)
-		{
-			m_time += deltaTime * speed;
-			RuntimeAnimatorController.State s = State;
-			if (s == null)
-				return;
-			foreach (RuntimeAnimatorController.Transition t in runtimeAnimatorController.transitions) {
-				if (!string.IsNullOrEmpty(t.from) && t.from != s.name || t.to == s.name)
-					continue;
-				bool trigger = !string.IsNullOrEmpty(t.parameter) && m_triggers.Contains(t.parameter);
-				bool go = (string.IsNullOrEmpty(t.parameter) || (trigger ? t.value : GetBool(t.parameter) == t.value)) && (!t.atEnd || m_time >= s.length);
-				if (go && trigger)
-					m_triggers.Remove(t.parameter);
-				if (go) {
-					m_state = runtimeAnimatorController.states.FirstOrDefault(x => x.name == t.to) ?? s;
-					m_time = 0;
-					break;
-				}
-			}
-		}
+		public bool GetBool(string name) => m_bools.TryGetValue(name, out bool v) && v;
+		public void SetBool(string name, bool value) { m_bools[name] = value; }
+		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) => new AnimatorStateInfo();
 	}
 }

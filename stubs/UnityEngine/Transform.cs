@@ -48,13 +48,7 @@ namespace UnityEngine
 			get { return m_parent == null ? m_localRotation : m_parent.rotation * m_localRotation; }
 			set { localRotation = m_parent == null ? value : Quaternion.Inverse(m_parent.rotation) * value; }
 		}
-		public Vector3 eulerAngles
-		{
-			get { return m_parent == null ? localEulerAngles : rotation.eulerAngles; }
-			set { if (m_parent == null) localEulerAngles = value; else rotation = Quaternion.Euler(value); }
-		}
 		public Vector3 lossyScale => m_parent == null ? m_localScale : Vector3.Scale(m_parent.lossyScale, m_localScale);
-		public Vector3 right => rotation * Vector3.right;
 		public Vector3 up => rotation * Vector3.up;
 		public Vector3 forward => rotation * Vector3.forward;
 
@@ -68,23 +62,15 @@ namespace UnityEngine
 			Vector3 v = m_parent == null ? p : m_parent.InverseTransformPoint(p);
 			return Unscale(Quaternion.Inverse(m_localRotation) * (v - m_localPosition), m_localScale);
 		}
-		public Vector3 TransformDirection(Vector3 d) => rotation * d;
-		public Vector3 InverseTransformDirection(Vector3 d) => Quaternion.Inverse(rotation) * d;
 		public Vector3 TransformVector(Vector3 v)
 		{
 			Vector3 w = m_localRotation * Vector3.Scale(m_localScale, v);
 			return m_parent == null ? w : m_parent.TransformVector(w);
 		}
-		public Vector3 InverseTransformVector(Vector3 v)
-		{
-			Vector3 w = m_parent == null ? v : m_parent.InverseTransformVector(v);
-			return Unscale(Quaternion.Inverse(m_localRotation) * w, m_localScale);
-		}
 		static Vector3 Unscale(Vector3 v, Vector3 s) => new Vector3(s.x == 0 ? 0 : v.x / s.x, s.y == 0 ? 0 : v.y / s.y, s.z == 0 ? 0 : v.z / s.z);
 
 		// ---- hierarchy ----
 		public Transform parent { get { return m_parent; } set { SetParent(value); } }
-		public Transform root { get { Transform t = this; while (t.m_parent != null) t = t.m_parent; return t; } }
 		public int childCount => m_children.Count;
 		public Transform GetChild(int index) => m_children[index];
 		public int GetSiblingIndex() => m_parent == null ? Engine.RootIndex(this) : m_parent.m_children.IndexOf(this);
@@ -96,8 +82,6 @@ namespace UnityEngine
 			list.Remove(this);
 			list.Insert(Math.Max(0, Math.Min(index, list.Count)), this);
 		}
-		public void SetAsFirstSibling() { SetSiblingIndex(0); }
-		public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
 		public bool IsChildOf(Transform parent) { for (Transform t = this; t != null; t = t.m_parent) if (t == parent) return true; return false; }
 
 		public void SetParent(Transform p) { SetParent(p, true); }
@@ -164,12 +148,6 @@ namespace UnityEngine
 				pivot = r.pivot;
 				sizeDelta = r.sizeDelta;
 			}
-		}
-
-		public Vector2 anchoredPosition
-		{
-			get { return new Vector2(m_localPosition.x, m_localPosition.y); }
-			set { localPosition = new Vector3(value.x, value.y, m_localPosition.z); }
 		}
 
 		// Stretching anchors add the parent's size between them, as in Unity.

@@ -1,7 +1,6 @@
 // Stand-in for the Unity engine (not Unity's code): Canvas, UnityEngine.UI, UnityEngine.Events and UnityEngine.EventSystems.
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
@@ -62,46 +61,29 @@ namespace UnityEngine.UI
 
 		[SerializeField] protected internal Material m_Material;
 		[SerializeField] Color m_Color = Color.white;
-		[SerializeField] bool m_RaycastTarget = true;
 
 		public virtual Color color { get { return m_Color; } set { m_Color = value; } }
 		public virtual Material material { get { return m_Material != null ? m_Material : defaultMaterial; } set { m_Material = value; } }
 		public virtual Material defaultMaterial => defaultGraphicMaterial;
-		public virtual bool raycastTarget { get { return m_RaycastTarget; } set { m_RaycastTarget = value; } }
 		public RectTransform rectTransform => transform as RectTransform;
-		public Canvas canvas => GetComponentInParent<Canvas>(true);
-
-		public virtual void SetNativeSize() { }
 	}
 
 	public abstract class MaskableGraphic : Graphic
 	{
-		public bool maskable { get; set; } = true;
 	}
 
 	public class Image : MaskableGraphic
 	{
-		public enum Type { Simple, Sliced, Tiled, Filled }
-		public enum FillMethod { Horizontal, Vertical, Radial90, Radial180, Radial360 }
-
 		[SerializeField] Sprite m_Sprite;
 		[SerializeField] float m_FillAmount = 1;
-		public Type type;
-		public FillMethod fillMethod = FillMethod.Radial360;
 
 		public Sprite sprite { get { return m_Sprite; } set { m_Sprite = value; } }
 		public float fillAmount { get { return m_FillAmount; } set { m_FillAmount = Mathf.Clamp01(value); } }
-		public override void SetNativeSize() { if (m_Sprite != null && rectTransform != null) rectTransform.sizeDelta = m_Sprite.rect.size; }
 	}
 
 	public class Text : MaskableGraphic
 	{
 		[SerializeField] string m_Text = "";
-		public Font font;
-		public int fontSize = 14;
-		public FontStyle fontStyle;
-		public TextAnchor alignment;
-		public float lineSpacing = 1;
 
 		public Text() { color = new Color(50 / 255f, 50 / 255f, 50 / 255f, 1); }
 		public virtual string text { get { return m_Text; } set { m_Text = value ?? ""; } }
@@ -114,9 +96,6 @@ namespace UnityEngine.UI
 
 		public bool interactable { get { return m_Interactable; } set { m_Interactable = value; } }
 		public Graphic targetGraphic { get { return m_TargetGraphic; } set { m_TargetGraphic = value; } }
-		public Image image { get { return m_TargetGraphic as Image; } set { m_TargetGraphic = value; } }
-
-		public virtual bool IsInteractable() => m_Interactable;
 	}
 
 	public class Button : Selectable
@@ -128,101 +107,22 @@ namespace UnityEngine.UI
 		public ButtonClickedEvent onClick { get { return m_OnClick; } set { m_OnClick = value; } }
 	}
 
+	// Clamped to 0..1, as a slider with its default range.
 	public class Slider : Selectable
 	{
-		[Serializable]
-		public class SliderEvent : UnityEvent<float> { }
-
-		[SerializeField] float m_Value;
-		public float minValue = 0, maxValue = 1;
-		public bool wholeNumbers;
-		public SliderEvent onValueChanged = new SliderEvent();
-
-		public virtual float value { get { return wholeNumbers ? Mathf.Round(m_Value) : m_Value; } set { Set(value, true); } }
-		public float normalizedValue
-		{
-			get { return Mathf.InverseLerp(minValue, maxValue, value); }
-			set { this.value = Mathf.Lerp(minValue, maxValue, value); }
-		}
-		public virtual void SetValueWithoutNotify(float input) { Set(input, false); }
-		void Set(float input, bool send)
-		{
-			float v = Mathf.Clamp(input, Math.Min(minValue, maxValue), Math.Max(minValue, maxValue));
-			if (wholeNumbers)
-				v = Mathf.Round(v);
-			if (m_Value == v)
-				return;
-			m_Value = v;
-			if (send)
-				onValueChanged.Invoke(v);
-		}
+		float m_Value;
+		public float value { get { return m_Value; } set { m_Value = Mathf.Clamp01(value); } }
 	}
 
-	// Normalized positions place the content against the view, as Unity computes them.
 	public class ScrollRect : UIBehaviour
 	{
-		[Serializable]
-		public class ScrollRectEvent : UnityEvent<Vector2> { }
-
-		public RectTransform content, viewport;
-		public bool horizontal = true, vertical = true;
-		public Vector2 velocity;
-		public ScrollRectEvent onValueChanged = new ScrollRectEvent();
-
-		public float horizontalNormalizedPosition { get { return GetNormalized(0); } set { SetNormalized(value, 0); } }
-		public float verticalNormalizedPosition { get { return GetNormalized(1); } set { SetNormalized(value, 1); } }
-		public Vector2 normalizedPosition
-		{
-			get { return new Vector2(GetNormalized(0), GetNormalized(1)); }
-			set { SetNormalized(value.x, 0); SetNormalized(value.y, 1); }
-		}
-		public void StopMovement() { velocity = Vector2.zero; }
-
-		RectTransform View => viewport != null ? viewport : transform as RectTransform;
-
-		// The content's lower edge and the hidden length on an axis, in the view's space.
-		bool Measure(int axis, out float contentMin, out float hidden, out float viewMin)
-		{
-			contentMin = hidden = viewMin = 0;
-			RectTransform view = View;
-			if (content == null || view == null)
-				return false;
-			Rect c = content.rect, v = view.rect;
-			Vector3 lo = view.InverseTransformPoint(content.TransformPoint(new Vector3(c.xMin, c.yMin)));
-			Vector3 hi = view.InverseTransformPoint(content.TransformPoint(new Vector3(c.xMax, c.yMax)));
-			contentMin = Math.Min(lo[axis], hi[axis]);
-			hidden = Math.Abs(hi[axis] - lo[axis]) - v.size[axis];
-			viewMin = v.min[axis];
-			return true;
-		}
-
-		float GetNormalized(int axis)
-		{
-			if (!Measure(axis, out float contentMin, out float hidden, out float viewMin))
-				return 0;
-			if (hidden <= 0)
-				return viewMin > contentMin + 0.001f ? 1 : 0;
-			return (viewMin - contentMin) / hidden;
-		}
-
-		void SetNormalized(float value, int axis)
-		{
-			if (!Measure(axis, out float contentMin, out float hidden, out float viewMin))
-				return;
-			float delta = viewMin - value * Math.Max(hidden, 0) - contentMin;
-			if (Math.Abs(delta) < 0.01f)
-				return;
-			Vector3 shift = Vector3.zero;
-			shift[axis] = delta;
-			content.position += View.TransformVector(shift);
-			onValueChanged.Invoke(normalizedPosition);
-		}
+		public float verticalNormalizedPosition { get; set; }
 	}
 
 	[RequireComponent(typeof(Canvas))]
 	public class CanvasScaler : UIBehaviour
 	{
-		public enum ScaleMode { ConstantPixelSize, ScaleWithScreenSize, ConstantPhysicalSize }
+		public enum ScaleMode { ConstantPixelSize, ScaleWithScreenSize }
 		public enum ScreenMatchMode { MatchWidthOrHeight, Expand, Shrink }
 
 		public ScaleMode uiScaleMode;
@@ -256,26 +156,15 @@ namespace UnityEngine.Events
 	{
 		readonly List<Delegate> m_calls = new List<Delegate>();
 		protected void Add(Delegate call) { if (call != null) m_calls.Add(call); }
-		protected void Remove(Delegate call) { m_calls.Remove(call); }
 		protected Delegate[] Calls => m_calls.ToArray();
 		public void RemoveAllListeners() { m_calls.Clear(); }
-		public int GetPersistentEventCount() => 0;
 	}
 
 	[Serializable]
 	public class UnityEvent : UnityEventBase
 	{
 		public void AddListener(UnityAction call) { Add(call); }
-		public void RemoveListener(UnityAction call) { Remove(call); }
 		public void Invoke() { foreach (UnityAction a in Calls) a(); }
-	}
-
-	[Serializable]
-	public class UnityEvent<T0> : UnityEventBase
-	{
-		public void AddListener(UnityAction<T0> call) { Add(call); }
-		public void RemoveListener(UnityAction<T0> call) { Remove(call); }
-		public void Invoke(T0 arg0) { foreach (UnityAction<T0> a in Calls) a(arg0); }
 	}
 }
 
@@ -283,7 +172,6 @@ namespace UnityEngine.EventSystems
 {
 	public class UIBehaviour : MonoBehaviour
 	{
-		public virtual bool IsActive() => isActiveAndEnabled;
 	}
 
 	// The pointer is never over UI: typed clicks go straight to the named object.
@@ -296,11 +184,7 @@ namespace UnityEngine.EventSystems
 			set { s_current = value; }
 		}
 
-		public GameObject currentSelectedGameObject { get; private set; }
-
 		public bool IsPointerOverGameObject() => false;
 		public bool IsPointerOverGameObject(int pointerId) => false;
-		public void SetSelectedGameObject(GameObject selected) { currentSelectedGameObject = selected; }
-		void OnEnable() { s_current = this; }
 	}
 }
