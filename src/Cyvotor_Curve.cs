@@ -38,6 +38,9 @@ public class Cyvotor_Curve
 
         //求最高点。x2 = (x1-x0)/2 + x0;
         float disX = x1 - x0;
+        // Start and end one above the other: no parabola in x, the point runs straight between them.
+        if (disX == 0)
+            return new Vector3(x0, y0 + (y1 - y0) * t, 0);
         // The raised point sits at mid x. It is the peak only when start and end y match.
         float x2 = x0 + disX / 2;
 

@@ -26,6 +26,7 @@ public class Cyvotor_FllowParticleSystem : MonoBehaviour {
 
 			ParticleSystem.Particle newParticle = newParticles [i];
 			newParticle.position = startPoint;
+			newParticles [i] = newParticle;
 
 			fllowParticleData.particleNotes [i] = new ParticleNote (newParticle, targetPostition);
 			fllowParticleData.startPoint = startPoint;

@@ -59,7 +59,7 @@ public class FllowParticles : MonoBehaviour {
                         move.value += Time.deltaTime * 2;
                         move.value = move.value > 1 ? 1 : move.value;
                         Vector2 worldPoint = Cyvotor_Curve.GetSpiral2DPointAtTime(move.pointPosition,move.targetPosition,1.2f * move.dir,move.value);
-                        move.note.transform.position = worldPoint;
+                        move.note.transform.position = new Vector3(worldPoint.x, worldPoint.y, Mathf.Lerp(move.pointPosition.z, targetPositon.z, move.value));
                     }
                 }
 

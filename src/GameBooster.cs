@@ -103,7 +103,7 @@ public class GameBooster : MonoBehaviour
 
     public void Load()
     {
-        // A missing key reads as 0, replacing the serialized default of 2.
-        playerOwnCount = PlayerPrefs.GetInt("GameBoosterOwnCount" + m_boosterType.ToString());
+        // A missing key keeps the current count, the serialized default of 2.
+        playerOwnCount = PlayerPrefs.GetInt("GameBoosterOwnCount" + m_boosterType.ToString(), playerOwnCount);
     }
 }

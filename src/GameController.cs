@@ -1707,11 +1707,11 @@ public class GameController : MonoBehaviour {
         }
     }
     private IEnumerator DoAddMagicPotionItem() {
-        // The potion goes to the front of the queue. The +1 step change gives back a move for it,
-        // and also marks the round as new.
+        // The potion goes to the front of the queue and gives back a move for it. The move goes
+        // straight to the data, so a round that has already ended is not marked new again.
         if (gamingData.magicPotion >= 1 && !isAddMagicPotionItem) {
             m_shootingItemList.Insert(0, magicPotionItem);
-            onGameStepChange(1);
+            gamingData.OnGameMovesChange(1);
             isAddMagicPotionItem = true;
             yield return new WaitForSeconds(1.0f);//設置延長秒數
             if (onShootingItemUpdate != null)
@@ -2125,7 +2125,7 @@ public class GameController : MonoBehaviour {
                 case ItemEventType.AroundDyeing:
                     Lattice randomStanLat = GetRandomStandardLattice();
                     Lattice.LatticeLayer stanLayer = LatticeExtend.GetStandardItemLayer(randomStanLat);
-                    GameItem stanGameItem = stanLayer.layerObject == null ? null : stanLayer.layerObject.GetComponent<GameItem>();
+                    GameItem stanGameItem = stanLayer == null || stanLayer.layerObject == null ? null : stanLayer.layerObject.GetComponent<GameItem>();
                     Item stanItem = stanGameItem == null ? null : stanGameItem.item;
                     // A standard shot waiting to fire overrides the random colour, so dyed
                     // neighbours match the next shot.
@@ -2308,7 +2308,7 @@ public class GameController : MonoBehaviour {
                 }
             }
         }
-        return standardItemLattices[Random.Range(0, standardItemLattices.Count)];
+        return standardItemLattices.Count > 0 ? standardItemLattices[Random.Range(0, standardItemLattices.Count)] : null;
     }
     /// <summary>
     /// 讀取全部的指定顏色Item Lattice

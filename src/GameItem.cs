@@ -643,6 +643,7 @@ public class GameItem : MonoBehaviour
                 if (life > 0)
                 {
                     Cyvotor_AudioManager.inter.Play(item.soundSetting.popSound);
+                    SetStatus(GameItemStatus.Static);
                 }
                 else
                 {

@@ -93,6 +93,9 @@ public class GameItemPanel : MonoBehaviour {
 
 			Destroy( thisMoveItemInfo.moveItem.gameObject );
 			dropItemsInfos.Remove( thisMoveItemInfo );
+			if( thisMoveItemInfo.moveFinish != null ) {
+				thisMoveItemInfo.moveFinish();
+			}
 		}
 	}
 
@@ -130,8 +133,8 @@ public class GameItemPanel : MonoBehaviour {
 	// 更新移动
 	void UpdateMoveItemInfo( MoveItemInfo thisMoveItemInfo ) {
 		
-		// This is the fraction of the trip done so far, and it can go past 1. LineMove clamps it
-		// itself.
+		// This is the fraction of the trip done so far, and it can go past 1. LineMove and CurveMove
+		// clamp it themselves.
 		float _moveTime = ( Time.time - thisMoveItemInfo.startTime ) / thisMoveItemInfo.moveTime;
 		switch( thisMoveItemInfo.moveData.moveType ) {
 			case ItemMoveType.None:
@@ -167,6 +170,7 @@ public class GameItemPanel : MonoBehaviour {
 
 	// 曲线移动
 	void CurveMove( MoveItemInfo thisMoveItemInfo, float moveTime ) {
+		moveTime = moveTime > 1 ? 1 : moveTime;
 		thisMoveItemInfo.moveItem.transform.localPosition = iTween.PointOnPath( thisMoveItemInfo.path, moveTime );
 
 		if( moveTime >= 1 ) {

@@ -183,6 +183,7 @@ public class GameShootingGun : MonoBehaviour
                 if(animationValidate >= 1)
                 {
                     bubbleData.icon.gameObject.SetActive(false);
+                    hideIconList.Add(bubbleData.icon);
                     // Step the index back after removal so the next entry is not skipped.
                     fireBubbleData.RemoveAt(i);
                     i--;
@@ -277,6 +278,7 @@ public class GameShootingGun : MonoBehaviour
             if(itemNoteList.Count > i)
             {
                 ShootingItemNote thisItemNote = itemNoteList[i];
+                thisItemNote.item = itemList[i];
                 thisItemNote.icon.sprite = itemList[i].GetUIShowSprite().sprite;
                 thisItemNote.circleCenter = Vector3.zero;
 
@@ -350,7 +352,7 @@ public class GameShootingGun : MonoBehaviour
 
     /// <summary>
     /// Fires the front queued item if there is one, otherwise a pooled icon showing fireItem; the
-    /// icon returns to the pool only by being hidden, not re-added.
+    /// icon returns to the pool when its flight ends.
     /// </summary>
     public void FireBubble(Item fireItem)
     {

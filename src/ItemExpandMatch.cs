@@ -72,10 +72,11 @@ public class ItemExpandMatch:BooleanBase
 	}
 
 	/// <summary>
-	/// Appends to the existing list without clearing it, so copying twice duplicates entries.
+	/// Replaces the list with new entries made from the source's.
 	/// </summary>
 	public void Copy(ItemExpandMatch copyExpandMatch)
 	{
+		m_expandMatchs.Clear();
 		m_booleanValue=copyExpandMatch.m_booleanValue;
 		m_expandType=copyExpandMatch.expandType;
 

@@ -499,7 +499,7 @@ public static class LatticeExtend
             if (layer.layerObject != null)
             {
                 GameItem gameitem = layer.layerObject.GetComponent<GameItem>();
-                if (gameitem.isFull)
+                if (gameitem != null && gameitem.isFull)
                 {
                     return gameitem;
                 }

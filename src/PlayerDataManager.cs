@@ -113,9 +113,8 @@ public class PlayerDataManager : MonoBehaviour
             {
                 TimeManager.SaveGetLivesTime();
             }
-            // Clamps to zero, and saves if changed, before the cap; the cap is applied after that
-            // save.
-            SetValidate(ref _lives, value);
+            // Capped at maxLives and clamped to zero, then saved if changed.
+            SetValidate(ref _lives, value > maxLives ? maxLives : value);
             if (_lives > maxLives)
             {
                 _lives = maxLives;                              

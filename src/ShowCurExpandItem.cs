@@ -29,7 +29,7 @@ public class ShowCurExpandItem : MonoBehaviour
                 image.sprite = imageSprite == null ? null : imageSprite.sprite;
             }
             // Hidden only; it is never reactivated here.
-            if(curShowItem == null)
+            if(curShowItem == null && image != null)
             {
                 image.gameObject.SetActive(false);
             }

@@ -71,6 +71,9 @@ public class UI_GameBoosterUI : MonoBehaviour
 
 	void yesButton_OnClick (GameObject go)
 	{
+		// With no standard bubble to mark, Yes waits for a tapped one.
+		if (curSelectLattice == null)
+			return;
 		curSelectUI.getGameBooster.playerOwnCount--;
 		curSelectUI.getGameBooster.Save ();
 		
@@ -118,7 +121,7 @@ public class UI_GameBoosterUI : MonoBehaviour
 	void OnLatticeClick (Lattice thisLattice)
 	{
 		curSelectLattice = thisLattice;
-		if (selectIcon.activeSelf) {
+		if (selectIcon.activeSelf && thisLattice != null) {
 			selectIcon.transform.position = GameController.inter.GetLatticeWorldPosition (thisLattice);
 		}
 	}

@@ -171,11 +171,10 @@ public class UI_GameLevelSelectUI : MonoBehaviour {
 		float timeSpace = 0;
 		lineRenderer.positionCount = pointCount;
 		for (int i = 0; i < pointCount; i++) {
+			// Point i sits at t = i/(pointCount-1), so the line runs from the path's start to its end.
+			timeSpace = pointCount > 1 ? (i * 1f / (pointCount - 1)) : 0;
 			Vector3 pos = lineRenderer.transform.InverseTransformPoint (iTween.PointOnPath (pathNodes, timeSpace));
 			lineRenderer.SetPosition (i, pos);
-			// The first point is sampled at t = 0 and each later point uses the previous index's
-			// t, so point i sits at (i-1)/(pointCount-1).
-			timeSpace = pointCount > 1 ? (i * 1f / (pointCount - 1)) : 0;
 		}
 		lineRenderer.material.mainTextureScale = new Vector2 (length * 2, 1);
 

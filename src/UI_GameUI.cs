@@ -100,17 +100,21 @@ public class UI_GameUI : MonoBehaviour {
                 // 400, a score of 300 gives 0.45 * 0.5 + 0.15 = 0.375.
                 scoreBar.fillAmount = 0.45f * ((GameController.gamingData.getGameScore - GameController.getGameLevel.GetStarScore(0)) * 1.0f / (GameController.getGameLevel.GetStarScore(1) - GameController.getGameLevel.GetStarScore(0))) + 0.15f;
                 // Stars only turn lit here and are never set back to gray, so a star stays lit
-                // after it is earned. Lighting star one does not touch star two or three.
+                // after it is earned. Each case lights its star and those below it, so a score
+                // that jumps past a threshold lights the star it skipped.
                 scoreStar[0].sprite = starDefulSprite;
                 break;
             case 2:
                 // The last segment spans 0.6 to 1.0. Nothing clamps the ratio, so the fill follows
                 // the score between the two thresholds.
                 scoreBar.fillAmount = 0.4f * ((GameController.gamingData.getGameScore - GameController.getGameLevel.GetStarScore(1)) * 1.0f / (GameController.getGameLevel.GetStarScore(2) - GameController.getGameLevel.GetStarScore(1))) + 0.6f;
+                scoreStar[0].sprite = starDefulSprite;
                 scoreStar[1].sprite = starDefulSprite;
                 break;
             case 3:
                 scoreBar.fillAmount = 1.0f;
+                scoreStar[0].sprite = starDefulSprite;
+                scoreStar[1].sprite = starDefulSprite;
                 scoreStar[2].sprite = starDefulSprite;
                 break;
         }

@@ -78,9 +78,9 @@ public class UI_ItemUI_ReplacedItemUI : MonoBehaviour
             positionTween.gameObject.SetActive(true);
 
             positionTween.fromVector = Vector3.zero;
-            // The target is the cell's world position converted into the note's local space, so
-            // the icon travels from the note to the cell.
-            positionTween.toVector = itemNote.transform.InverseTransformPoint(worldPosition);
+            // The target is the cell's world position converted into itemsRoot's local space,
+            // where the notes sit, so the icon travels from the root to the cell.
+            positionTween.toVector = itemsRoot.transform.InverseTransformPoint(worldPosition);
             positionTween.Play();
             positionTween.GetComponent<Cyvotor_ScaleTween>().Play();
 

@@ -27,12 +27,16 @@ public class UI_StoreUI_GoodsObjectUI : MonoBehaviour {
 	{
 		this.curGoods = storeGoods;
 		BonusData firstBonus = storeGoods.firstBonus;
-		// Without a first bonus, icon and count keep their previous values, which matters because
-		// rows are pooled.
+		// Without a first bonus, icon and count are cleared, because rows are pooled.
 		if(firstBonus != null)
 		{
 			goodsIcon.sprite = firstBonus.getIcon;
 			getCountLabel.text = "X" + firstBonus.count;
+		}
+		else
+		{
+			goodsIcon.sprite = null;
+			getCountLabel.text = "";
 		}
 
 		goodsNameText.text = storeGoods.itemName;

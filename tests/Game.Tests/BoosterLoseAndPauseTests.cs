@@ -55,7 +55,10 @@ public class BoosterLoseAndPauseTests
 		{
 			Play(game);
 			Assert.Equal(23, Bubbles(game).Count);
-			game.Do("click booster2", "wait 0.5", "press 539 1700", "release 539 1700", "wait 0.2");
+			// Picked, the booster marks a bubble before any tap.
+			game.Do("click booster2", "wait 0.5");
+			Assert.Contains(game.Show(), l => l.StartsWith("Image selectIcon selectIcon "));
+			game.Do("press 539 1700", "release 539 1700", "wait 0.2");
 			Assert.Contains("Image selectIcon selectIcon (0, 964)", game.Show());
 			game.Do("click yesButton", "wait 3");
 			// Row 1 pops, and row 2, left hanging, drops: row 0 stays.

@@ -23,6 +23,12 @@ public class LaunchAndMapTests
 			Assert.Equal(3, PlayerDataManager.inter.lives);
 			Assert.Equal(40, PlayerDataManager.inter.diamond);
 		}
+		// A save with no booster count kept: each booster keeps its starting 2.
+		using (Launch game = new Launch(1, "FirstOpened\tstring\tIsOpened\n"))
+		{
+			game.Do("wait 1");
+			Assert.Equal(2, Resources.Load<GameBoosterManager>("GameBoosterManager").GetBooster(1).playerOwnCount);
+		}
 	}
 
 	[Fact]
