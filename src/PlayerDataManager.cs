@@ -115,10 +115,6 @@ public class PlayerDataManager : MonoBehaviour
             }
             // Capped at maxLives and clamped to zero, then saved if changed.
             SetValidate(ref _lives, value > maxLives ? maxLives : value);
-            if (_lives > maxLives)
-            {
-                _lives = maxLives;                              
-            }
         }
     }
 
