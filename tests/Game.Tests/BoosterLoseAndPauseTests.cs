@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// J9 lose, continue or game over, J10 boosters in a level, J11 pause, J16 settings.
+/// Lose, continue or game over, boosters in a level, pause, settings.
 /// </summary>
 public class BoosterLoseAndPauseTests
 {

@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// J1 launch and relaunch, J2 daily reset, J3 title screen, J4 level map and opening a level.
+/// Launch and relaunch, daily reset, title screen, level map and opening a level.
 /// </summary>
 public class LaunchAndMapTests
 {

@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// J6 play a level, J7 swap and discard, J8 win a level, J19 tutorial; then the rules they rest
+/// Play a level, swap and discard, win a level, tutorial; then the rules they rest
 /// on: the match threshold, magic items and each level's win condition.
 /// </summary>
 public class PlayTests

@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// J17 back key, J18 analytics, J20 the samples shipped with the scripts.
+/// Back key, analytics, the samples shipped with the scripts.
 /// </summary>
 public class SamplesTests
 {

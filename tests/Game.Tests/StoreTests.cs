@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// J2 daily reset, J5 lives refill, J12 store, J13 full lives, J14 rewarded videos, J15 spin wheel.
+/// Daily reset, lives refill, store, full lives, rewarded videos, spin wheel.
 /// </summary>
 public class StoreTests
 {
