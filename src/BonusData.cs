@@ -62,7 +62,7 @@ public class BonusData
 			{
                 // The int Random.Range excludes the max, so maxCount is never returned. If min
                 // equals max, the result is min.
-                return (int)Random.Range(m_minCount, m_maxCount);
+                return Random.Range(m_minCount, m_maxCount);
             }
         }
         set { m_count = value; }

@@ -43,7 +43,7 @@ public class Effect_LineEffect : MonoBehaviour {
         {
             // When the pool is empty a clone is made under this transform, so the pool only ever
             // grows.
-            GameObject newLineGameObject= GameObject.Instantiate(lineObject.gameObject, this.transform) as GameObject;
+            GameObject newLineGameObject= GameObject.Instantiate(lineObject.gameObject, this.transform);
             effect_LineObject = newLineGameObject.GetComponent<Effect_LineObject>();
         }
         showLineObjects.Add(effect_LineObject);

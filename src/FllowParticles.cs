@@ -93,7 +93,7 @@ public class FllowParticles : MonoBehaviour {
             }
             if (newParticleTrans == null)
             {
-                GameObject newGameObject = GameObject.Instantiate(particleNote.gameObject, this.transform) as GameObject;
+                GameObject newGameObject = GameObject.Instantiate(particleNote.gameObject, this.transform);
                 newParticleTrans = newGameObject.transform;
             }
             newParticleTrans.transform.position = spawnPosition;

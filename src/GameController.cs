@@ -1633,7 +1633,7 @@ public class GameController : MonoBehaviour {
         Vector3 downleft = new Vector3(-1, -2, 0);
         Vector3 right = new Vector3(2, 0, 0);
         Vector3 upRight = new Vector3(1, 2, 0);
-        Vector3 downRight = new Vector3(1, -2, 0); ;
+        Vector3 downRight = new Vector3(1, -2, 0);
 
         Vector3 angelVector = hitPoint - canvasPosition;
         float hitAngel = 360;
@@ -1658,8 +1658,7 @@ public class GameController : MonoBehaviour {
             hitAngel = Vector3.Angle(downRight, angelVector);
         }
 
-        Lattice getLattice = GetAddLatticeFromDirection(hitLattice, hitDirection);
-        return getLattice;
+        return GetAddLatticeFromDirection(hitLattice, hitDirection);
     }
     private Lattice GetAddLatticeFromDirection(Lattice hitLattice, LatticeMatrixDirection direction) {
         //===檢查往指定方式是否有Lattice
@@ -2004,8 +2003,7 @@ public class GameController : MonoBehaviour {
     /// 魔法物件彈出
     /// </summary>
     private IEnumerator MagicItemToPop(Lattice thisLattice, Lattice.LatticeLayer thisLatticeLayer, GameItem popGameItem, Item sameItem, ItemPopType popType, DoItemDeathType doDeathType) {
-        ItemMagicType toPopItemType = popGameItem.magicItemType;
-        switch (toPopItemType) {
+        switch (popGameItem.magicItemType) {
             case ItemMagicType.HorizontalPop:
                 yield return StartCoroutine(LatticeLayerDie(thisLattice, thisLatticeLayer, doDeathType));
                 yield return StartCoroutine(LatticesPop(GetHorizontalLattices(thisLattice, false), false, sameItem, ItemPopType.HorizontalPop, popGameItem.item.score));
@@ -2292,8 +2290,7 @@ public class GameController : MonoBehaviour {
         // Odd rows shift right by half a cell to form the hex layout. For example, (2,1) →
         // (256+64, −111).
         float xAdd = y % 2 == 0 ? 0 : horizontalSpace * 0.5f;
-        Vector3 localPosition = new Vector3(x * horizontalSpace + xAdd, -y * verticalSpace, 0);
-        return localPosition;
+        return new Vector3(x * horizontalSpace + xAdd, -y * verticalSpace, 0);
     }
     /// <summary>
     /// 取得某個亂數標準格
@@ -2710,17 +2707,17 @@ public class GameController : MonoBehaviour {
                 // The centre shakes with (range+1) × 0.5 × strength power. Each ring i gets
                 // (range−i+1) times the base amounts and a 0.06·i delay. For example, range 1,
                 // strength 1 gives the centre power 1.0 and ring 1 range 32, power 0.5, time 0.3.
-                float setPower = (float)(range + 1) * addPower;
-                float setTime = (float)(range + 1) * addTime * 0.5f;
+                float setPower = (range + 1) * addPower;
+                float setTime = (range + 1) * addTime * 0.5f;
                 gameItem.AddForce(Vector3.zero, 0, setPower, 0, setTime);
             }
         }
         for (int i = 1; i < range + 1; i++) {
             List<Lattice> aroundLattices = latticeMatrix.GetAroundLattices(thisLattice, i);
             for (int g = 0; g < aroundLattices.Count; g++) {
-                float setRange = (float)(range - i + 1) * addRange;
-                float setPower = (float)(range - i + 1) * addPower;
-                float setTime = (float)(range - i + 1) * addTime;
+                float setRange = (range - i + 1) * addRange;
+                float setPower = (range - i + 1) * addPower;
+                float setTime = (range - i + 1) * addTime;
                 Lattice thisAroundLattice = aroundLattices[g];
                 for (int l = 0; l < thisAroundLattice.layerCount; l++) {
                     Lattice.LatticeLayer getLayer = thisAroundLattice.GetLayer(l);
@@ -2778,8 +2775,7 @@ public class GameController : MonoBehaviour {
         return getDepthLayer;
     }
     private GameObject GetDepthObject(int depth) {
-        GameDepthLayers depthLayer = GetDepthLayer(depth);
-        return depthLayer.layerObj;
+        return GetDepthLayer(depth).layerObj;
     }
     private GameObject GetDepthObject(GameItem getItemUI) {
         return GetDepthObject(getItemUI.depth);

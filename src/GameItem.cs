@@ -982,7 +982,7 @@ public class GameItem : MonoBehaviour
 
         // The effect is spawned under the parent, not the item, so it stays if the item is hidden
         // or moved to the pool.
-        GameObject newEffect = Instantiate(thisEffect.gameObject, transform.parent) as GameObject;
+        GameObject newEffect = Instantiate(thisEffect.gameObject, transform.parent);
         newEffect.transform.position = this.transform.position;
         newEffect.GetComponent<ItemEffect>().Play();
     }

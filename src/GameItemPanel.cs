@@ -398,8 +398,6 @@ public class GameItemPanel : MonoBehaviour {
 			// x, and ends at the target. For a move from (0,0) to (100,200), the midpoint is
 			// (100,100) and the control point is (25,-25), so the piece first dips away from its
 			// direction of travel.
-			Vector3 flipDir = _from.x < _to.x ? Vector3.right : Vector3.left;
-
 			Vector3 _centerPoint = (_to - _from) * 0.5f + _from;		// 中点
 			_centerPoint = new Vector3( _to.x, _centerPoint.y, _centerPoint.z);
 			Vector3 moveDir = (_centerPoint - _from) * 0.5f;

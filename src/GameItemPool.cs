@@ -53,7 +53,7 @@ public class GameItemPool : MonoBehaviour {
 
 		// When the pool is empty a fresh copy is made. That copy is not recorded in showItem.
 		if( _resultObject == null ) {
-			GameObject _object = Instantiate( copyObject.gameObject, parentObject.transform ) as GameObject;
+			GameObject _object = Instantiate( copyObject.gameObject, parentObject.transform );
 			_resultObject = _object.GetComponent<GameItem>();
 		}
 		return _resultObject;

@@ -16,7 +16,7 @@ public class GameItemRoot : Cyvotor_ComponentSingletonObject<GameItemRoot> {
 			if (i == 0) {
 				notes [i] = lineNote.transform;
 			} else {
-				GameObject _itemNote = Instantiate (lineNote.gameObject, noteRoot) as GameObject;
+				GameObject _itemNote = Instantiate (lineNote.gameObject, noteRoot);
 				notes [i] = _itemNote.transform;
 			}
 			notes [i].transform.localPosition = new Vector3 ( i * 128 , 115 , 0);

@@ -79,8 +79,7 @@ public class GameOpenTopIcon : MonoBehaviour {
 			m_isMoving = false;
 		}
 		else {
-			Vector3 _pos = movePos[1];
-			GameItemPanel.MoveItem (this.transform, _pos, MovePosition, moveSpeed);
+			GameItemPanel.MoveItem (this.transform, movePos[1], MovePosition, moveSpeed);
 			movePos.RemoveAt (0);
 		}
 	}

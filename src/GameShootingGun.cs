@@ -319,7 +319,7 @@ public class GameShootingGun : MonoBehaviour
     {
         if (hideIconList.Count <= 0)
         {
-            GameObject item = GameObject.Instantiate(itemIcon.gameObject,itemRoot)as GameObject;
+            GameObject item = GameObject.Instantiate(itemIcon.gameObject,itemRoot);
             item.gameObject.SetActive(false);
             hideIconList.Add(item.GetComponent<Image>());
         }

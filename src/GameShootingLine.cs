@@ -45,7 +45,6 @@ public class GameShootingLine : MonoBehaviour
         }
         line.startColor = line.endColor = lineColor;
         point.color = lineColor;
-        Vector3 lp = path[path.Count - 1];
-        point.transform.localPosition = trailParticles.transform.localPosition = lp;
+        point.transform.localPosition = trailParticles.transform.localPosition = path[path.Count - 1];
     }
 }

@@ -51,7 +51,6 @@ public class IntVector2
     /// </summary>
     public IntVector2 New()
     {
-        IntVector2 newItem = new IntVector2(this.x, this.y);
-        return newItem;
+        return new IntVector2(this.x, this.y);
     }
 }

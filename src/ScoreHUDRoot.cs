@@ -76,7 +76,7 @@ public class ScoreHUDRoot : MonoBehaviour {
 
 		//沒有可用的label就實例化一個新的
 		if (showLabel == null) {
-			GameObject newLabel = (GameObject)Instantiate(scoreLabel.gameObject, transform);
+			GameObject newLabel = Instantiate(scoreLabel.gameObject, transform);
 			showLabel = newLabel.GetComponent<Text> ();
 		}
 

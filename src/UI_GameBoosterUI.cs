@@ -40,7 +40,7 @@ public class UI_GameBoosterUI : MonoBehaviour
 
 			UI_ShowPropsInfoUI newUIProps = null;
 
-			GameObject newUIPropsObj = (GameObject)Instantiate (this.propObjectUI.gameObject, propsUIGrid);
+			GameObject newUIPropsObj = Instantiate (this.propObjectUI.gameObject, propsUIGrid);
 			newUIProps = newUIPropsObj.GetComponent<UI_ShowPropsInfoUI> ();
 			newUIProps.SetPropsData (newGameBooster);
 			newUIProps.GetComponent<GUI_Button> ().SetNewListener (OnPropUI_OnClick);

@@ -14,7 +14,7 @@ public class UI_GameGuideUI : MonoBehaviour
 			GameController.inter.onGameStepChange += OnGameStepChange;
 			GameController.inter.onGameStatusChange += OnGameStatusChange;
 
-			GameObject newGameTips = (GameObject) Instantiate (GameController.getGameLevel.gameGuide.gameObject, transform);
+			GameObject newGameTips = Instantiate (GameController.getGameLevel.gameGuide.gameObject, transform);
 			gameTipsInfo = newGameTips.GetComponent<GameGuide> ();
 		} else {
 			this.enabled = false;

@@ -135,7 +135,7 @@ public class UI_GameLevelSelectUI : MonoBehaviour {
 	{
 		for(int i = 0;i < levelIconList.Count; i++)
 		{
-			UI_GameLevelIcon icon = levelIconList [i] as UI_GameLevelIcon;
+			UI_GameLevelIcon icon = levelIconList [i];
 			float posY = levelMapUI_DragPanel.transform.InverseTransformPoint(icon.transform.position).y;
 			if (Mathf.Abs (posY) < 1200) {
 				if (!icon.gameObject.activeSelf)
@@ -209,7 +209,6 @@ public class UI_GameLevelSelectUI : MonoBehaviour {
 		}
 		mapLenght += groupDistance;
 
-		GameLevelGroup curGroup = levelGroup;
 		UI_GameLevelLineInfo lineInfo = null;
 		GameLevelMapData data = null;
 		if (groupID < gameLevelMapData.Length) {
@@ -230,7 +229,7 @@ public class UI_GameLevelSelectUI : MonoBehaviour {
 		if (groupID > 0) {
 			// Group 0 reuses the scene background, and later groups get a copy placed behind
 			// earlier siblings so it stays under the path and icons.
-			GameObject go =  Instantiate (backgroundObj.gameObject, mapRoot.transform) as GameObject;
+			GameObject go =  Instantiate (backgroundObj.gameObject, mapRoot.transform);
 			go.transform.localPosition = new Vector3(0,height,0);
 			go.transform.SetSiblingIndex (0);
 			curBackground = go.GetComponent<Image> ();
@@ -250,10 +249,9 @@ public class UI_GameLevelSelectUI : MonoBehaviour {
 		// local space, unlike the world-offset points used for the line.
 		Vector3[] pathNodes = lineInfo.linePoints.ToArray ();
 
-		for (int i = 0; i < curGroup.levelCount; i++) {
-			GameLevel level = curGroup.GetLevel (i);
-			GameObject go = null;
-			go = GameObject.Instantiate (levelIcon.gameObject, gameLevelRoot) as GameObject;
+		for (int i = 0; i < levelGroup.levelCount; i++) {
+			GameLevel level = levelGroup.GetLevel (i);
+			GameObject go = GameObject.Instantiate (levelIcon.gameObject, gameLevelRoot);
 			levelIconList.Add (go.GetComponent<UI_GameLevelIcon>());
 			UI_GameLevelIcon icon = go.GetComponent<UI_GameLevelIcon>();
 			icon.SetLevel (level);
@@ -261,7 +259,7 @@ public class UI_GameLevelSelectUI : MonoBehaviour {
 
 			// Spreads icons evenly from the path's start to its end. A single-level group puts its
 			// icon at the start.
-			float percent = curGroup.levelCount > 1 ? (i * 1f / (curGroup.levelCount - 1)) : 0;
+			float percent = levelGroup.levelCount > 1 ? (i * 1f / (levelGroup.levelCount - 1)) : 0;
 			go.transform.position = iTween.PointOnPath (pathNodes, percent);
 			Vector3 iconPos = go.transform.localPosition;
 			go.transform.localPosition = new Vector3 (iconPos.x, iconPos.y + height, iconPos.z);

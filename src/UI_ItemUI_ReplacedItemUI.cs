@@ -28,7 +28,7 @@ public class UI_ItemUI_ReplacedItemUI : MonoBehaviour
 
         GameController.inter.onReplacedItems += OnReplacedItem;
 
-        itemsRoot.fromVector = showPosition; ;
+        itemsRoot.fromVector = showPosition;
         itemsRoot.toVector = hidePosition;
 
         itemsRoot.transform.localPosition = hidePosition;
@@ -72,7 +72,7 @@ public class UI_ItemUI_ReplacedItemUI : MonoBehaviour
             }
             else
             {
-                GameObject itemNoteObj = Instantiate(itemNote.gameObject, itemsRoot.transform) as GameObject;
+                GameObject itemNoteObj = Instantiate(itemNote.gameObject, itemsRoot.transform);
                 positionTween = itemNoteObj.GetComponent<Cyvotor_PositionTween>();
             }
             positionTween.gameObject.SetActive(true);

@@ -279,7 +279,7 @@ public class UI_StoreUI : MonoBehaviour {
 		}
 		else
 		{
-			GameObject newObject = GameObject.Instantiate(goodsObjectUI.gameObject,goodsUIGrid) as GameObject;
+			GameObject newObject = GameObject.Instantiate(goodsObjectUI.gameObject,goodsUIGrid);
 			objectUI = newObject.GetComponent<UI_StoreUI_GoodsObjectUI>();
 			objectUI.payButton.GetComponent<GUI_Button>().SetNewListener(BuyButton_OnClick);
 		}
