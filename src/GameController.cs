@@ -1594,9 +1594,9 @@ public class GameController : MonoBehaviour {
                 // Adding half a cell (64 of the 128 width) makes the floor division land in the
                 // column under the hit point. For example, local x 100 → 164/128 → column 1.
                 float pointX = localPosition.x + 64;
-                if (pointX < 0 || pointX > latticeMatrix.xCount * 128)
+                if (pointX < 0 || pointX > latticeMatrix.xCount * horizontalSpace)
                     return null;
-                int xPos = Mathf.FloorToInt(pointX / 128f);
+                int xPos = Mathf.FloorToInt(pointX / horizontalSpace);
                 xPos = xPos < 0 ? 0 : xPos;
                 xPos = xPos >= latticeMatrix.xCount ? latticeMatrix.xCount - 1 : xPos;
                 // The hit on the root is stored in canvas space, like the other path points.

@@ -16,7 +16,7 @@ public class InitScript : MonoBehaviour {
 		}
         
 		if (string.IsNullOrEmpty (PlayerPrefs.GetString ("FirstOpened"))) {
-			PlayerDataManager.inter.lives = 5;
+			PlayerDataManager.inter.lives = PlayerDataManager.maxLives;
 			PlayerDataManager.inter.playerNewDayData.Reset ();
 
 			if (gameBoosterManager != null) {

@@ -113,8 +113,8 @@ public class UI_GameLevelSelectUI : MonoBehaviour {
 		string livesStr = PlayerDataManager.inter.lives.ToString ();
 		string livesTimeStr = "FULL";
 		// Below five lives, shows the time to the next life, counted down from 1800 seconds.
-		if (PlayerDataManager.inter.lives < 5) {
-			livesTimeStr = Cyvotor_GameTool.TimeString (1800 - TimeManager.inter.getLastLivesTimeSpace, 2);
+		if (PlayerDataManager.inter.lives < PlayerDataManager.maxLives) {
+			livesTimeStr = Cyvotor_GameTool.TimeString (PlayerDataManager.getLivesTime - TimeManager.inter.getLastLivesTimeSpace, 2);
 		}
 
 		lifeTextBox.SetText (livesTimeStr, livesStr);

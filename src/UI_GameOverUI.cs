@@ -48,10 +48,10 @@ public class UI_GameOverUI : MonoBehaviour {
 		energyCountLabel.text = PlayerDataManager.inter.lives.ToString();
 		// Lives are shown as full only at exactly 5, and below that as the countdown from 1800
 		// seconds.
-		if (PlayerDataManager.inter.lives == 5) {
+		if (PlayerDataManager.inter.lives == PlayerDataManager.maxLives) {
 			energyLabel.text = "Full";
 		} else {
-			energyLabel.text = Cyvotor_GameTool.TimeString (1800 - TimeManager.inter.getLastLivesTimeSpace, 2);
+			energyLabel.text = Cyvotor_GameTool.TimeString (PlayerDataManager.getLivesTime - TimeManager.inter.getLastLivesTimeSpace, 2);
 		}
 		if (!isShow) {
 			if (!tweenPosition.enabled) {

@@ -27,17 +27,17 @@ public class UI_ShowGetDiamondInfo : MonoBehaviour
             case ShowType.Diamond:
                 // For example, with 3 videos watched today the count shows 7. It can go negative
                 // if the counter exceeds 10.
-                canVideoCount = 10 - PlayerDataManager.inter.playerNewDayData.videoGetDiamond;
+                canVideoCount = PlayerDataManager.maxVideoGetDiamondCount - PlayerDataManager.inter.playerNewDayData.videoGetDiamond;
                 getCount = 1;
                 break;
 
             case ShowType.Moves:
-                canVideoCount = 10 - PlayerDataManager.inter.playerNewDayData.videoGetMoves;
+                canVideoCount = PlayerDataManager.maxVideoGetMovesCount - PlayerDataManager.inter.playerNewDayData.videoGetMoves;
                 getCount = 1;
                 break;
 
             case ShowType.Energy:
-                canVideoCount = 10 - PlayerDataManager.inter.playerNewDayData.videoGetLives;
+                canVideoCount = PlayerDataManager.maxVideoGetLivesCount - PlayerDataManager.inter.playerNewDayData.videoGetLives;
                 getCount = 1;
                 break;
 

@@ -29,9 +29,9 @@ public class UI_StoreUI_LivesPageUI : MonoBehaviour {
 		string nextLiveTimeString = "FULL";
 		// Each life takes 1800 seconds. For example, 600 s since the last life shows 1200 s
 		// remaining. At 5 or more lives it reads FULL.
-		if(PlayerDataManager.inter.lives < 5)
+		if(PlayerDataManager.inter.lives < PlayerDataManager.maxLives)
 		{
-			nextLiveTimeString = Cyvotor_GameTool.TimeString(1800 - TimeManager.inter.getLastLivesTimeSpace,2);
+			nextLiveTimeString = Cyvotor_GameTool.TimeString(PlayerDataManager.getLivesTime - TimeManager.inter.getLastLivesTimeSpace,2);
 		}
 		nextLiveTime.text = nextLiveTimeString;
 		//设置体力的显示个数
