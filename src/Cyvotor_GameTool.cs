@@ -111,8 +111,8 @@ public class Cyvotor_GameTool
             // Recursion reaches every descendant, not only the direct children.
             for (int i = 0; i < go.transform.childCount; i++)
             {
-                Transform childTime = go.transform.GetChild(i);
-                SetLayer(childTime.gameObject, layerID, true);
+                Transform child = go.transform.GetChild(i);
+                SetLayer(child.gameObject, layerID, true);
             }
         }
     }

@@ -22,7 +22,7 @@ public class Cyvotor_MultiLanguage
 	/// </summary>
 	public string GetLanguage(SystemLanguage systemLanguage)
 	{
-		bool noLanguage = false;
+		bool foundLanguage = false;
 		if(languages==null)
 		{
 			return string.Empty;
@@ -36,12 +36,12 @@ public class Cyvotor_MultiLanguage
 		{
 			if(SameLanguages(l.systemLanguage,systemLanguage))
 			{
-				noLanguage=true;
+				foundLanguage=true;
 				return l.languageText;
 			}
 		}
 		
-		if(!noLanguage)
+		if(!foundLanguage)
 		{
 			if(languages.Length>0)
 			{

@@ -25,13 +25,13 @@ public class GameBackground : MonoBehaviour
         int count = rawCount - 11; count = count < 1 ? 1 : count;
 
         // Count 4 gives mid scale 34, mid y 1602 and top y 2982; top moves twice as far as mid.
-        float m_height = (count * 8.5f);
+        float midHeight = (count * 8.5f);
         float moveDis = 54f;
 
-        mid.localScale = new Vector3(mid.localScale.x, m_height, mid.localScale.z);
+        mid.localScale = new Vector3(mid.localScale.x, midHeight, mid.localScale.z);
         mid.localPosition = new Vector3(0, 1386 + (count * moveDis), 0); 
         top.localPosition = new Vector3(0, 2550 + (count * moveDis * 2), 0);
 
-        Debug.Log(m_height.ToString());
+        Debug.Log(midHeight.ToString());
     }
 }

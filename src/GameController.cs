@@ -999,17 +999,17 @@ public class GameController : MonoBehaviour {
             if (aroundLattices.Count > 0) {
                 for (int i = 0; i < aroundLattices.Count; i++) {
                     Lattice thisAroundLattice = aroundLattices[i];
-                    bool canPop = true;
+                    bool canLand = true;
                     // A landing cell must not already be claimed this pass and must lie in the
                     // computing rows.
                     if (excludeLattice.Contains(thisAroundLattice) || thisAroundLattice.y < computingY || Lattice.IsNull(thisAroundLattice))
-                        canPop = false;
+                        canLand = false;
 
                     // The open-top marker's cell is never used as a landing spot.
                     if (gameLevel.completeType == GameLevelCompleteType.OpenTop && gamingData.currentTopLattice == thisAroundLattice)
-                        canPop = false;
+                        canLand = false;
 
-                    if (canPop) {
+                    if (canLand) {
                         // A spot is only used if an A* path from the flying cell reaches it.
                         List<Lattice> path = LatticeMatrixExtend.GetAStarPath(latticeMatrix, flyLattice, thisAroundLattice);
                         if (path.Count > 0) {
@@ -1458,8 +1458,8 @@ public class GameController : MonoBehaviour {
                         // The first segment starts at the gun in the middle, so the reflected
                         // segment is doubled to cross the full width to the opposite wall. Later
                         // bounces already span the full width.
-                        float addCount = moveCount > 1 ? addVector.magnitude : addVector.magnitude * 2f; //第一條線的反射長度加*2
-                        addPoint = movePoint + addReflectVector.normalized * addCount;
+                        float reflectLength = moveCount > 1 ? addVector.magnitude : addVector.magnitude * 2f; //第一條線的反射長度加*2
+                        addPoint = movePoint + addReflectVector.normalized * reflectLength;
                     }
 
                     HitLatticeData checkHitLattice = GetHitLattice(addPoint - movePoint, movePoint);
@@ -1581,8 +1581,8 @@ public class GameController : MonoBehaviour {
                 // the ray, angleWidth the distance along it. The shot stops removeWidth before the
                 // closest approach. For example, a head-on hit 300 units away (angleHeight 0)
                 // gives removeWidth 90 and a stop point 210 along the ray.
-                float needLength = Mathf.Asin(angleHeight / hitItemLength) / Mathf.PI * 180f; //弳度轉角度
-                float removeWidth = Mathf.Cos((needLength / 180) * Mathf.PI) * hitItemLength;
+                float contactAngle = Mathf.Asin(angleHeight / hitItemLength) / Mathf.PI * 180f; //弳度轉角度
+                float removeWidth = Mathf.Cos((contactAngle / 180) * Mathf.PI) * hitItemLength;
                 setHitData.hitPoint = startPosition + ray.normalized * (angleWidth - removeWidth);
                 setHitData.addLattice = GetShootingAddLattice(setHitData.hitLattice, setHitData.hitPoint);
                 if (setHitData.addLattice == null)
@@ -2115,11 +2115,11 @@ public class GameController : MonoBehaviour {
     /// <summary>
     /// 做物件功能
     /// </summary>
-    private IEnumerator DoItemEvent(ItemEvent deathEvent, GameItem thisGameItem) {
+    private IEnumerator DoItemEvent(ItemEvent itemEvent, GameItem thisGameItem) {
         // Events run only if the item allows them and the event's stop condition is not met.
-        if (!thisGameItem.StopTypeIsTrue(deathEvent.stopType) && thisGameItem.isDoItemEvent) {
-            List<Lattice> thisAroundLattice = latticeMatrix.GetAroundLattices(thisGameItem.inLattice);
-            switch (deathEvent.eventType) {
+        if (!thisGameItem.StopTypeIsTrue(itemEvent.stopType) && thisGameItem.isDoItemEvent) {
+            List<Lattice> aroundLattices = latticeMatrix.GetAroundLattices(thisGameItem.inLattice);
+            switch (itemEvent.eventType) {
                 case ItemEventType.AroundDyeing:
                     Lattice randomStanLat = GetRandomStandardLattice();
                     Lattice.LatticeLayer stanLayer = LatticeExtend.GetStandardItemLayer(randomStanLat);
@@ -2130,8 +2130,8 @@ public class GameController : MonoBehaviour {
                     if (currentShootingItem != null && currentShootingItem.itemType == ItemType.Standard) {
                         stanItem = currentShootingItem;
                     }
-                    for (int i = 0; i < thisAroundLattice.Count; i++) {
-                        Lattice thisLattice = thisAroundLattice[i];
+                    for (int i = 0; i < aroundLattices.Count; i++) {
+                        Lattice thisLattice = aroundLattices[i];
                         if (LatticeExtend.IsHaveItemLattice(thisLattice) && LatticeExtend.IsStandardLattice(thisLattice)) {
                             for (int layerID = 0; layerID < thisLattice.layerCount; layerID++) {
                                 Lattice.LatticeLayer thisLayer = thisLattice.GetLayer(layerID);
@@ -2148,17 +2148,17 @@ public class GameController : MonoBehaviour {
                     }
                     break;
                 case ItemEventType.AroundReplacedItem:
-                    for (int i = 0; i < thisAroundLattice.Count; i++) {
-                        Lattice thisLattice = thisAroundLattice[i];
-                        if (!Lattice.IsNull(thisLattice) && deathEvent.item != null && thisLattice != thisGameItem.inLattice) {
+                    for (int i = 0; i < aroundLattices.Count; i++) {
+                        Lattice thisLattice = aroundLattices[i];
+                        if (!Lattice.IsNull(thisLattice) && itemEvent.item != null && thisLattice != thisGameItem.inLattice) {
                             // Replacement only targets empty or standard cells other than the
                             // item's own cell. The new item starts at the source cell and moves
                             // out.
                             if (LatticeExtend.IsStandardLattice(thisLattice) || thisLattice.layerCount == 0) {
-                                if (deathEvent.clearLattice) {
+                                if (itemEvent.clearLattice) {
                                     ClearLatticeAllLayer(thisLattice);
                                 }
-                                Lattice.LatticeLayer newLayer = GetLatticeLayer(deathEvent.item);
+                                Lattice.LatticeLayer newLayer = GetLatticeLayer(itemEvent.item);
                                 LatticeAddLayer(thisLattice, newLayer);
                                 newLayer.layerObject.transform.localPosition = GetLatticeLocalPosition(thisGameItem.inLattice);
                                 Vector3 newPosition = GetLatticeLocalPosition(thisLattice);
@@ -2171,24 +2171,24 @@ public class GameController : MonoBehaviour {
                     break;
 
                 case ItemEventType.SelfReplacedItem:
-                    if (deathEvent.item != null) {
-                        if (deathEvent.clearLattice) {
+                    if (itemEvent.item != null) {
+                        if (itemEvent.clearLattice) {
                             ClearLatticeAllLayer(thisGameItem.inLattice);
                         }
                         // The self replacement is skipped if the cell already holds that item, so
                         // it never stacks twice.
-                        if (LatticeExtend.GetItemLayer(thisGameItem.inLattice, deathEvent.item) == null) { //踢銷在執行
-                            Lattice.LatticeLayer newLayer = GetLatticeLayer(deathEvent.item);
+                        if (LatticeExtend.GetItemLayer(thisGameItem.inLattice, itemEvent.item) == null) { //踢銷在執行
+                            Lattice.LatticeLayer newLayer = GetLatticeLayer(itemEvent.item);
                             LatticeAddLayer(thisGameItem.inLattice, newLayer);
                         }
                     }
                     break;
                 case ItemEventType.AddMoves:
-                    onGameStepChange(deathEvent.count);
+                    onGameStepChange(itemEvent.count);
                     break;
                 case ItemEventType.AddTimes:
                     // Adding time lowers the elapsed counter, which gives the player more time.
-                    gamingData.getGameTime -= deathEvent.count;
+                    gamingData.getGameTime -= itemEvent.count;
                     break;
             }
             yield return new WaitForSeconds(0.2f);
@@ -2547,10 +2547,10 @@ public class GameController : MonoBehaviour {
     private void ClearLatticeAllLayer(Lattice thisLattice) {
         for (int i = thisLattice.layerCount - 1; i >= 0; i--) {
             Lattice.LatticeLayer thisLayer = thisLattice.GetLayer(i);
-            GameItem thisGame = thisLayer.layerObject.GetComponent<GameItem>();
+            GameItem thisGameItem = thisLayer.layerObject.GetComponent<GameItem>();
             // Life is forced to 1 so the next die call always removes the layer, however many
             // lives it had.
-            thisGame.life = 1; //強行設定物件掉落
+            thisGameItem.life = 1; //強行設定物件掉落
             StartCoroutine(LatticeLayerDie(thisLattice, thisLayer, DoItemDeathType.ItemSelf));
         }
     }

@@ -383,21 +383,21 @@ public class GameItem : MonoBehaviour
     /// <summary>
     /// 切换道具的图片
     /// </summary>
-    /// <param name="texture"></param>
-    public void SetItemSprite(ItemSprite texture)
+    /// <param name="itemSprite"></param>
+    public void SetItemSprite(ItemSprite itemSprite)
     {
-        if (texture == null)
+        if (itemSprite == null)
         {
             return;
         }
 
-        if (texture.sprite == null)
+        if (itemSprite.sprite == null)
         {
             return;
         }
 
-        itemImage.sprite = texture.sprite;
-        itemOutlineImage.sprite = texture.sprite;
+        itemImage.sprite = itemSprite.sprite;
+        itemOutlineImage.sprite = itemSprite.sprite;
     }
 
     /// <summary>
@@ -876,8 +876,8 @@ public class GameItem : MonoBehaviour
                 }
                 if (inLattice.layerCount > 0)
                 {
-                    Lattice.LatticeLayer topLayer = inLattice.GetLayer(0);
-                    if (topLayer.layerObject != null && topLayer.layerObject.gameObject == this.gameObject)
+                    Lattice.LatticeLayer bottomLayer = inLattice.GetLayer(0);
+                    if (bottomLayer.layerObject != null && bottomLayer.layerObject.gameObject == this.gameObject)
                     {
                         return true;
                     }

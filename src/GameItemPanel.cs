@@ -66,8 +66,8 @@ public class GameItemPanel : MonoBehaviour {
 		// The reference height follows the aspect ratio. At 9:16 (rate 0.5625) it is 2500; at a
 		// taller 1:2 (rate 0.5) it is 5300 * 0.0625 + 2500 = 2831.25.
 		float _rate = 1f * Screen.width / Screen.height;
-		float xx = 5300 * ( 0.5625f - _rate ) + 2500;
-		itemCanvasScaler.referenceResolution = new Vector2( 1080, xx );
+		float _referenceHeight = 5300 * ( 0.5625f - _rate ) + 2500;
+		itemCanvasScaler.referenceResolution = new Vector2( 1080, _referenceHeight );
 	}
 
 	// 掉落
@@ -102,22 +102,22 @@ public class GameItemPanel : MonoBehaviour {
 	// 飞到
 	void FlyMoveItemInfo( MoveItemInfo thisMoveItemInfo ) {
 		// to
-		Vector3 _moveItemPic = itemPlanel.transform.TransformPoint(  thisMoveItemInfo.targetPosition );
-		Vector3 _moveLocalPic = moveItemPlanel.transform.InverseTransformPoint( _moveItemPic );
+		Vector3 _targetWorldPos = itemPlanel.transform.TransformPoint(  thisMoveItemInfo.targetPosition );
+		Vector3 _targetLocalPos = moveItemPlanel.transform.InverseTransformPoint( _targetWorldPos );
 
-		float _moveTime = Vector3.Distance( thisMoveItemInfo.fromPosition, _moveLocalPic ) / thisMoveItemInfo.moveSpeed;
+		float _moveTime = Vector3.Distance( thisMoveItemInfo.fromPosition, _targetLocalPos ) / thisMoveItemInfo.moveSpeed;
 		float _rate = ( Time.time - thisMoveItemInfo.startTime ) / _moveTime;
 		_rate = _rate > 1 ? 1 : _rate;
 
 		// set move
-		var _dir = _moveLocalPic - thisMoveItemInfo.fromPosition;
+		var _dir = _targetLocalPos - thisMoveItemInfo.fromPosition;
 		var _position = _dir * _rate + thisMoveItemInfo.fromPosition;
 		thisMoveItemInfo.moveItem.transform.localPosition = _position;
 
 		if( _rate >= 1 ) {
 			for( int i = 0; i < thisMoveItemInfo.moveItems.Length; i ++ ) {
-				Transform _parentT = thisMoveItemInfo.moveItems[i];
-				GameItem _gameItem = _parentT == null ? null : _parentT.GetComponent<GameItem>();
+				Transform _itemT = thisMoveItemInfo.moveItems[i];
+				GameItem _gameItem = _itemT == null ? null : _itemT.GetComponent<GameItem>();
 				if( _gameItem != null ) {
 					// The pieces arrive inside a container that is then destroyed. Null entries
 					// are skipped.
@@ -135,14 +135,14 @@ public class GameItemPanel : MonoBehaviour {
 		
 		// This is the fraction of the trip done so far, and it can go past 1. LineMove and CurveMove
 		// clamp it themselves.
-		float _moveTime = ( Time.time - thisMoveItemInfo.startTime ) / thisMoveItemInfo.moveTime;
+		float _rate = ( Time.time - thisMoveItemInfo.startTime ) / thisMoveItemInfo.moveTime;
 		switch( thisMoveItemInfo.moveData.moveType ) {
 			case ItemMoveType.None:
 			case ItemMoveType.Line:
-				LineMove( thisMoveItemInfo, _moveTime );
+				LineMove( thisMoveItemInfo, _rate );
 				break;
 			case ItemMoveType.Curve:
-				CurveMove( thisMoveItemInfo, _moveTime );
+				CurveMove( thisMoveItemInfo, _rate );
 				break;
 			case ItemMoveType.ScaleCurve:
 				ScaleCurveMove( thisMoveItemInfo );
@@ -154,13 +154,13 @@ public class GameItemPanel : MonoBehaviour {
 	}
 
 	// line移动
-	void LineMove( MoveItemInfo thisMoveItemInfo, float moveTime ) {
-		moveTime = moveTime > 1 ? 1 : moveTime;
+	void LineMove( MoveItemInfo thisMoveItemInfo, float rate ) {
+		rate = rate > 1 ? 1 : rate;
 		var diff = thisMoveItemInfo.getTargetPosition - thisMoveItemInfo.fromPosition;		// 移动距离
-		var position = diff * moveTime + thisMoveItemInfo.fromPosition;
+		var position = diff * rate + thisMoveItemInfo.fromPosition;
 		thisMoveItemInfo.moveItem.transform.localPosition = position;
 
-		if( moveTime >= 1 ) {
+		if( rate >= 1 ) {
 			if( thisMoveItemInfo.moveFinish != null ) {
 				thisMoveItemInfo.moveFinish();
 			}
@@ -169,11 +169,11 @@ public class GameItemPanel : MonoBehaviour {
 	}
 
 	// 曲线移动
-	void CurveMove( MoveItemInfo thisMoveItemInfo, float moveTime ) {
-		moveTime = moveTime > 1 ? 1 : moveTime;
-		thisMoveItemInfo.moveItem.transform.localPosition = iTween.PointOnPath( thisMoveItemInfo.path, moveTime );
+	void CurveMove( MoveItemInfo thisMoveItemInfo, float rate ) {
+		rate = rate > 1 ? 1 : rate;
+		thisMoveItemInfo.moveItem.transform.localPosition = iTween.PointOnPath( thisMoveItemInfo.path, rate );
 
-		if( moveTime >= 1 ) {
+		if( rate >= 1 ) {
 			if( thisMoveItemInfo.moveFinish != null ) {
 				thisMoveItemInfo.moveFinish();
 			}

@@ -8,9 +8,9 @@ public class GameItemRoot : Cyvotor_ComponentSingletonObject<GameItemRoot> {
 
 	// Use this for initialization
 	void Start () {
-		int _currentcolumn = GameController.inter.gameLevel.xCount;
-		notes = new Transform[_currentcolumn];
-		for (int i = 0; i < _currentcolumn; i++) {
+		int _columnCount = GameController.inter.gameLevel.xCount;
+		notes = new Transform[_columnCount];
+		for (int i = 0; i < _columnCount; i++) {
 			// The template itself serves as the first marker. Markers are placed 128 apart at
 			// height 115. With zero columns the array stays empty.
 			if (i == 0) {

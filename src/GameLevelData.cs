@@ -48,7 +48,7 @@ public class GameLevelTarget
     /// <summary>
     /// Copies both the target item and the count from copyData, which must not be null.
     /// </summary>
-    public void Cope(GameLevelTarget copyData)
+    public void Copy(GameLevelTarget copyData)
     {
         m_targetItem = copyData.targetItem;
         m_targetCount = copyData.targetCount;

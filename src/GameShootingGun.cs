@@ -234,8 +234,8 @@ public class GameShootingGun : MonoBehaviour
 
             // At least three slots are laid out, so one or two bubbles sit 120 degrees apart
             // instead of 180 or 360.
-            float preItemDegress = itemNoteList.Count < 3 ? 3 : itemNoteList.Count;
-            float degressPerItem = 360 / preItemDegress;
+            float slotCount = itemNoteList.Count < 3 ? 3 : itemNoteList.Count;
+            float degressPerItem = 360 / slotCount;
 
             for (int i = 0; i < itemNoteList.Count; i++)
             {
@@ -265,8 +265,8 @@ public class GameShootingGun : MonoBehaviour
     /// </summary>
     void OnShootingItemUpdate(List<Item> itemList)
     {
-        float preItemDegress = itemList.Count < 3 ? 3 : itemList.Count;
-        float degressPerItem = 360/preItemDegress;
+        float slotCount = itemList.Count < 3 ? 3 : itemList.Count;
+        float degressPerItem = 360/slotCount;
         
 
         for(int i = 0; i < itemList.Count; i++)
@@ -319,9 +319,9 @@ public class GameShootingGun : MonoBehaviour
     {
         if (hideIconList.Count <= 0)
         {
-            GameObject item = GameObject.Instantiate(itemIcon.gameObject,itemRoot);
-            item.gameObject.SetActive(false);
-            hideIconList.Add(item.GetComponent<Image>());
+            GameObject newIcon = GameObject.Instantiate(itemIcon.gameObject,itemRoot);
+            newIcon.SetActive(false);
+            hideIconList.Add(newIcon.GetComponent<Image>());
         }
         Image result = hideIconList[hideIconList.Count - 1];
         hideIconList.Remove(result);

@@ -41,7 +41,7 @@ public class GamingData
         {
             GameLevelTarget levelTarget = levelData.GetLevelTarget(i);
             levelTargets[i] = new GamingLevelTargets();
-            levelTargets[i].Cope(levelTarget);
+            levelTargets[i].Copy(levelTarget);
             levelTargets[i].playerGetCount = 0;
         }
         // Moves count down from the level limit; gameTime instead counts elapsed time and starts

@@ -168,12 +168,12 @@ public class UI_GameLevelSelectUI : MonoBehaviour {
 		Vector3[] pathNodes = lineRenderPositions.ToArray ();
 		float length = iTween.PathLength (pathNodes);
 		int pointCount = (int)(length / 0.06f);
-		float timeSpace = 0;
+		float percent = 0;
 		lineRenderer.positionCount = pointCount;
 		for (int i = 0; i < pointCount; i++) {
 			// Point i sits at t = i/(pointCount-1), so the line runs from the path's start to its end.
-			timeSpace = pointCount > 1 ? (i * 1f / (pointCount - 1)) : 0;
-			Vector3 pos = lineRenderer.transform.InverseTransformPoint (iTween.PointOnPath (pathNodes, timeSpace));
+			percent = pointCount > 1 ? (i * 1f / (pointCount - 1)) : 0;
+			Vector3 pos = lineRenderer.transform.InverseTransformPoint (iTween.PointOnPath (pathNodes, percent));
 			lineRenderer.SetPosition (i, pos);
 		}
 		lineRenderer.material.mainTextureScale = new Vector2 (length * 2, 1);

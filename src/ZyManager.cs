@@ -98,16 +98,16 @@ public class ZyManager : MonoBehaviour {
 			AndroidJavaClass playerClass = new
 				AndroidJavaClass("com.unity3d.player.UnityPlayer");
 			AndroidJavaObject activity = playerClass.GetStatic<AndroidJavaObject>("currentActivity");
-			AndroidJavaClass logEx = new AndroidJavaClass(className);
+			AndroidJavaClass javaClass = new AndroidJavaClass(className);
 
 			activity.Call("runOnUiThread", new AndroidJavaRunnable( () => {
 				if(args != null)
 				{
-					logEx.CallStatic(methodName,args);
+					javaClass.CallStatic(methodName,args);
 				}
 				else
 				{
-					logEx.CallStatic(methodName);
+					javaClass.CallStatic(methodName);
 				}
 			}));
 		}
@@ -132,17 +132,17 @@ public class ZyManager : MonoBehaviour {
 			AndroidJavaClass playerClass = new
 				AndroidJavaClass("com.unity3d.player.UnityPlayer");
 			AndroidJavaObject activity = playerClass.GetStatic<AndroidJavaObject>("currentActivity");
-			AndroidJavaClass logEx = new AndroidJavaClass(className);
+			AndroidJavaClass javaClass = new AndroidJavaClass(className);
 
 			// Called directly on the calling thread rather than through runOnUiThread, because the
 			// return value is needed here.
 			if(args != null)
 			{
-				 t = logEx.CallStatic<T>(methodName,args);
+				 t = javaClass.CallStatic<T>(methodName,args);
 			}
 			else
 			{
-				 t = logEx.CallStatic<T>(methodName);
+				 t = javaClass.CallStatic<T>(methodName);
 			}
 		}
 		return t;
