@@ -87,8 +87,8 @@ public class UI_LoadingUI : MonoBehaviour
 
     /// <summary>
     /// Needs an instance from Awake in the current scene. Setting isShow false makes PlayAnimation
-    /// take the reverse branch. Update also stays blocked from hiding only because loadScene is
-    /// set.
+    /// take the forward branch, which covers the screen. Update also stays blocked from hiding
+    /// only because loadScene is set.
     /// </summary>
     public static void LoadLevel(string sceneName)
     {
