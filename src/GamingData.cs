@@ -699,7 +699,7 @@ public class GamingData
     #region  数据更新关数据更新
 
     /// <summary>
-    /// Scans the whole grid on every load and death, so the cost grows with xCount*yCount.
+    /// Scans the whole grid on every read of itemTotalInMap, so the cost grows with xCount*yCount.
     /// </summary>
     private void UpdateItemTotalInMap()
     {
@@ -758,7 +758,6 @@ public class GamingData
                 roundMoveItems.Add(loadItem);
             }
         }
-        UpdateItemTotalInMap();
     }
 
     //道具死亡
@@ -788,8 +787,6 @@ public class GamingData
                 }
                 break;
         }
-
-        UpdateItemTotalInMap();
     }
 
     public void OnGameMovesChange(int changeMoves)
