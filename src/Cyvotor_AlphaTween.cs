@@ -9,6 +9,6 @@ public class Cyvotor_AlphaTween : Cyvotor_TweenRuntime {
 	public float toAlpha = 0f;
 
 	protected override void SetTweenValue( float factor ) {
-		SetAlpha( Lerp( fromAlpha, toAlpha, factor ) );
+		GUI_Alpha.SetAlpha( this, Lerp( fromAlpha, toAlpha, factor ) );
 	}
 }

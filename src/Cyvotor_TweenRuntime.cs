@@ -116,7 +116,7 @@ public class Cyvotor_TweenRuntime : MonoBehaviour {
 				}
 				break;
 			case Cyvotor_TweenType.AlphaTween:
-				SetAlpha( Lerp( value.fromColor.a, value.toColor.a, factor ) );
+				GUI_Alpha.SetAlpha( this, Lerp( value.fromColor.a, value.toColor.a, factor ) );
 				break;
 			case Cyvotor_TweenType.FieldOfViewTween:
 				Camera tweenCamera = GetComponent<Camera>();
@@ -125,18 +125,6 @@ public class Cyvotor_TweenRuntime : MonoBehaviour {
 				}
 				break;
 			}
-		}
-	}
-
-	/// <summary>
-	/// 设置自己和子物体上所有Graphic的透明度
-	/// </summary>
-	protected void SetAlpha( float alpha ) {
-		Graphic[] graphics = GetComponentsInChildren<Graphic>( true );
-		for ( int i = 0; i < graphics.Length; i++ ) {
-			Color color = graphics[i].color;
-			color.a = alpha;
-			graphics[i].color = color;
 		}
 	}
 

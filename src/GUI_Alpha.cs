@@ -12,12 +12,19 @@ public class GUI_Alpha : MonoBehaviour {
 		get { return m_alpha; }
 		set {
 			m_alpha = Mathf.Clamp01( value );
-			Graphic[] graphics = GetComponentsInChildren<Graphic>( true );
-			for ( int i = 0; i < graphics.Length; i++ ) {
-				Color color = graphics[i].color;
-				color.a = m_alpha;
-				graphics[i].color = color;
-			}
+			SetAlpha( this, m_alpha );
+		}
+	}
+
+	/// <summary>
+	/// 设置owner物体及其子物体上所有Graphic的透明度
+	/// </summary>
+	public static void SetAlpha( Component owner, float alpha ) {
+		Graphic[] graphics = owner.GetComponentsInChildren<Graphic>( true );
+		for ( int i = 0; i < graphics.Length; i++ ) {
+			Color color = graphics[i].color;
+			color.a = alpha;
+			graphics[i].color = color;
 		}
 	}
 }
