@@ -174,7 +174,7 @@ namespace UnityEngine
 		static bool Marked(Type t) => t.IsSerializable;
 
 		// A new instance with its field initializers run (or blank when there is no parameterless constructor).
-		static object Create(Type t)
+		internal static object Create(Type t)
 		{
 			ConstructorInfo ctor = t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null);
 			return ctor != null ? ctor.Invoke(null) : RuntimeHelpers.GetUninitializedObject(t);

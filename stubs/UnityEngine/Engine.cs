@@ -206,21 +206,11 @@ namespace UnityEngine
 		// A new active object named after the type, with that component (as dropping a script in the editor).
 		public static Component AddComponent(string typeName)
 		{
-			foreach (Assembly asm in AppDomain.CurrentDomain.GetAssemblies())
-				foreach (Type t in SafeTypes(asm))
-					if ((t.Name == typeName || t.FullName == typeName) && typeof(Component).IsAssignableFrom(t) && !t.IsAbstract)
-						return new GameObject(t.Name).AddComponent(t);
+			Type t = PrefabLoader.ComponentType(typeName);
+			if (t != null)
+				return new GameObject(t.Name).AddComponent(t);
 			Debug.LogError("No component type " + typeName);
 			return null;
-		}
-
-		static Type[] SafeTypes(Assembly asm)
-		{
-			try {
-				return asm.GetTypes();
-			} catch (ReflectionTypeLoadException e) {
-				return e.Types.Where(t => t != null).ToArray();
-			}
 		}
 
 		// Forgets every object, scene, coroutine, time, input and GUI state (for tests).

@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Reflection;
-using System.Runtime.CompilerServices;
 using System.Text.Json;
 
 namespace UnityEngine
@@ -174,7 +173,7 @@ namespace UnityEngine
 			return go;
 		}
 
-		static Type ComponentType(string name)
+		internal static Type ComponentType(string name)
 		{
 			lock (s_componentTypes) {
 				if (s_componentTypes.TryGetValue(name, out Type known))
@@ -344,7 +343,7 @@ namespace UnityEngine
 				return boxed;
 			}
 			if (IsSerializableClass(type)) {
-				object made = New(type);
+				object made = Cloner.Create(type);
 				SetMembers(prefab, made, type, v, where, false);
 				FillDefaults(made, 1, new HashSet<Type> { type });
 				return made;
@@ -468,12 +467,6 @@ namespace UnityEngine
 			&& !typeof(Object).IsAssignableFrom(t) && !typeof(Delegate).IsAssignableFrom(t)
 			&& t.IsDefined(typeof(SerializableAttribute), false);
 
-		static object New(Type t)
-		{
-			ConstructorInfo ctor = t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null);
-			return ctor != null ? ctor.Invoke(null) : RuntimeHelpers.GetUninitializedObject(t);
-		}
-
 		static void FillDefaults(object target, int depth, HashSet<Type> stack)
 		{
 			if (depth > 7)
@@ -498,7 +491,7 @@ namespace UnityEngine
 						FillElements((IList)value, ft.GetGenericArguments()[0], depth, stack);
 					} else if (IsSerializableClass(ft) && !stack.Contains(ft)) {
 						if (value == null)
-							f.SetValue(target, value = New(ft));
+							f.SetValue(target, value = Cloner.Create(ft));
 						stack.Add(ft);
 						FillDefaults(value, depth + 1, stack);
 						stack.Remove(ft);
@@ -520,7 +513,7 @@ namespace UnityEngine
 			stack.Add(element);
 			for (int i = 0; i < list.Count; i++) {
 				if (list[i] == null)
-					list[i] = New(element);
+					list[i] = Cloner.Create(element);
 				FillDefaults(list[i], depth + 1, stack);
 			}
 			stack.Remove(element);
